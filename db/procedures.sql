@@ -1,0 +1,2 @@
+-- Stored procedures of this part of the back office, as PostgreSQL functions (the SQL Server
+-- stand-in calls a procedure as the function of that name, parameters by name).

@@ -1,0 +1,12 @@
+public partial class _Default
+{
+    protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+    protected global::System.Web.UI.WebControls.Panel pnlSignIn;
+    protected global::System.Web.UI.WebControls.TextBox txtLoginId;
+    protected global::System.Web.UI.WebControls.TextBox txtPassword;
+    protected global::System.Web.UI.WebControls.Button btnSignIn;
+    protected global::System.Web.UI.WebControls.Label lblMessage;
+    protected global::System.Web.UI.WebControls.Panel pnlMenu;
+    protected global::System.Web.UI.WebControls.Label lblUser;
+    protected global::System.Web.UI.WebControls.BulletedList blMenu;
+}
