@@ -42,6 +42,7 @@ start_sqlserver() {
     dotnet "$RUN/sqlserver/SqlServer.dll" $SQL_PORT \
         "Host=127.0.0.1;Port=$PG_PORT;Username=postgres;Database=enterprise" >"$RUN/sqlserver.log" 2>&1 &
     PIDS+=($!)
+    disown
     for _ in $(seq 60); do (exec 3<>/dev/tcp/127.0.0.1/$SQL_PORT) 2>/dev/null && break; sleep 0.5; done
 }
 
@@ -114,8 +115,13 @@ case "${1:-}" in
     test)
         start_all
         set +e
-        dotnet test "$ROOT/tests/Tests.csproj" -nologo
+        rm -rf "$RUN/results"
+        dotnet test "$ROOT/tests/Tests.csproj" -nologo --logger "trx;LogFileName=tests.trx" --results-directory "$RUN/results"
         status=$?
+        counters=$(grep -o '<Counters [^>]*' "$RUN/results/tests.trx" 2>/dev/null || true)
+        passed=$(echo "$counters" | sed -n 's/.* passed="\([0-9]*\)".*/\1/p')
+        failed=$(echo "$counters" | sed -n 's/.* failed="\([0-9]*\)".*/\1/p')
+        echo "Tests: ${passed:-0} passed, ${failed:-0} failed"
         exit $status
         ;;
     *)
