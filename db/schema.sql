@@ -48,3 +48,52 @@ create table Master_Settlements (
     Settlements_EndDateTime timestamp,
     Settlements_FundsPayin timestamp
 );
+
+-- Pages and the rights of user groups (start page menu, page access check)
+create table tbl_trans_menu (
+    mnu_id integer primary key,
+    mnu_menuName varchar(100),
+    mnu_page varchar(200),
+    mnu_menuLink varchar(300)
+);
+create table tbl_trans_access (
+    acc_userGroup integer,
+    acc_menuId integer references tbl_trans_menu(mnu_id)
+);
+
+-- NSE F&O orders (frm_NSEFOOrders)
+create table Trans_NSEFOOrders (
+    NSEFOOrders_ID serial primary key,
+    NSEFOOrders_CompanyID varchar(20),
+    NSEFOOrders_SegmentID integer,
+    NSEFOOrders_OrderNumber varchar(30),
+    NSEFOOrders_OrderDateTime timestamp,
+    NSEFOOrders_ClientCode varchar(30),
+    NSEFOOrders_Symbol varchar(50),
+    NSEFOOrders_ExpiryDate date,
+    NSEFOOrders_StrikePrice numeric(18,4),
+    NSEFOOrders_OptionType varchar(2),
+    NSEFOOrders_BuySell varchar(1),
+    NSEFOOrders_Quantity numeric(18,4),
+    NSEFOOrders_Price numeric(18,4),
+    NSEFOOrders_CreateUser integer,
+    NSEFOOrders_CreateDateTime timestamp
+);
+
+-- Exchange trades of the company and segment (ImportCTT_ACE); Source 'CTT' imported, 'PRIVATE' entered
+create table Trans_ExchangeTrades (
+    ExchangeTrades_ID serial primary key,
+    ExchangeTrades_CompanyID varchar(20),
+    ExchangeTrades_SegmentID integer,
+    ExchangeTrades_TradeDate date,
+    ExchangeTrades_TradeNumber varchar(30),
+    ExchangeTrades_OrderNumber varchar(30),
+    ExchangeTrades_ClientCode varchar(30),
+    ExchangeTrades_Symbol varchar(50),
+    ExchangeTrades_BuySell varchar(1),
+    ExchangeTrades_Quantity numeric(18,4),
+    ExchangeTrades_Price numeric(18,4),
+    ExchangeTrades_Source varchar(10),
+    ExchangeTrades_CreateUser integer,
+    ExchangeTrades_CreateDateTime timestamp
+);

@@ -22,3 +22,16 @@ insert into tbl_master_user values
     (1, 'Admin User', 'admin', 'admin123', 1, '1'),
     (2, 'Clerk User', 'clerk', 'clerk123', 2, '1');
 insert into tbl_trans_Lastsegment values (1, 'COR0000001', 2, '2026-2027'), (2, 'COR0000001', 2, '2026-2027');
+
+-- Pages on the start page's menu, and the groups' rights to them
+insert into tbl_trans_menu values
+    (1, 'Import NSE F&O Orders', 'management/frm_NSEFOOrders.aspx', 'management/frm_NSEFOOrders.aspx'),
+    (2, 'Import CTT File', 'management/ImportCTT_ACE.aspx', 'management/ImportCTT_ACE.aspx');
+insert into tbl_trans_access select 1, mnu_id from tbl_trans_menu;
+insert into tbl_trans_access values (2, 1);
+
+-- A private trade of the day that a CTT file replaces
+insert into Trans_ExchangeTrades (ExchangeTrades_CompanyID, ExchangeTrades_SegmentID, ExchangeTrades_TradeDate, ExchangeTrades_TradeNumber,
+    ExchangeTrades_OrderNumber, ExchangeTrades_ClientCode, ExchangeTrades_Symbol, ExchangeTrades_BuySell, ExchangeTrades_Quantity,
+    ExchangeTrades_Price, ExchangeTrades_Source, ExchangeTrades_CreateUser, ExchangeTrades_CreateDateTime) values
+    ('COR0000001', 2, '2026-12-11', 'P0001', 'P0001', 'CL0001', 'NIFTY', 'B', 50, 24000, 'PRIVATE', 1, '2026-12-11 10:00');

@@ -1,5 +1,5 @@
 // Sign-in stand-in: the start page of this part of the back office. It signs a user of
-// tbl_master_user in, fills the session keys that the pages read, and lists the pages.
+// tbl_master_user in, fills the session keys that the pages read, and lists the pages the user's group may open.
 using System;
 using System.Configuration;
 using System.Data;
@@ -9,15 +9,6 @@ using System.Web.UI.WebControls;
 
 public partial class _Default : System.Web.UI.Page
 {
-    #region Menu
-
-    // Title and address of each page in the build, with query-string values from the seed.
-    static readonly string[,] MenuPages = new string[,]
-    {
-    };
-
-    #endregion
-
     #region Page Events
 
     protected void Page_Load(object sender, EventArgs e)
@@ -124,9 +115,14 @@ public partial class _Default : System.Web.UI.Page
         lblUser.Text = "Signed in as " + Session["username"] + ": " + Session["LastCompanyName"] + ", " + Session["Segmentname"] + ", "
             + Session["LastFinYear"] + ", settlement " + Session["LastSettNo"];
         blMenu.Items.Clear();
-        for (int i = 0; i < MenuPages.GetLength(0); i++)
+        using (SqlConnection con = new SqlConnection(ConfigurationManager.AppSettings["DBConnectionDefault"]))
         {
-            blMenu.Items.Add(new ListItem(MenuPages[i, 0], MenuPages[i, 1]));
+            DataTable dtMenu = Select(con, @"select mnu_menuName, mnu_menuLink from tbl_trans_menu join tbl_trans_access on acc_menuId=mnu_id
+                join tbl_master_user on user_group=acc_userGroup where user_id=@UserId order by mnu_id", "@UserId", Session["userid"].ToString());
+            foreach (DataRow dr in dtMenu.Rows)
+            {
+                blMenu.Items.Add(new ListItem(dr["mnu_menuName"].ToString(), dr["mnu_menuLink"].ToString()));
+            }
         }
     }
 

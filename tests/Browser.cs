@@ -78,9 +78,10 @@ public sealed class Browser
         Body = response.Content.ReadAsByteArrayAsync().Result;
         Html = System.Text.Encoding.UTF8.GetString(Body);
         hidden = new Dictionary<string, string>();
-        foreach (Match m in Regex.Matches(Html, "<input type=\"hidden\" name=\"([^\"]+)\" id=\"[^\"]*\" value=\"([^\"]*)\""))
+        foreach (Match m in Regex.Matches(Html, "<input [^>]*type=\"hidden\"[^>]*>"))
         {
-            hidden[m.Groups[1].Value] = WebUtility.HtmlDecode(m.Groups[2].Value);
+            string name = Regex.Match(m.Value, "name=\"([^\"]+)\"").Groups[1].Value;
+            hidden[name] = WebUtility.HtmlDecode(Regex.Match(m.Value, "value=\"([^\"]*)\"").Groups[1].Value);
         }
         return Html;
     }

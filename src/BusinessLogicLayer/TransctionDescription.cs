@@ -1,0 +1,4 @@
+/// <summary>Description of an import transaction; the pages only construct it.</summary>
+public class TransctionDescription
+{
+}
