@@ -42,3 +42,59 @@ begin
     from csv_rows(filepath);
 end
 $$;
+
+-- A date in a procedure's text parameter: '' or null is none.
+create or replace function to_datetime(value text) returns timestamp language sql immutable as $$
+    select nullif(trim(value), '')::timestamp
+$$;
+
+-- F&O product details by Module: SelExchange (series), SelCropAction (corporate actions),
+-- SelDailyStatForFo (daily statistics between FromDt and ToDt, of expiry ExpDt and strike ESP),
+-- SelExpDateFrmEquity (the product's expiries), SelStrickPrFrmEquity (strike prices of an expiry).
+-- ExchSegmentID '0' means every exchange segment.
+create or replace function SP_EQTY_NEW(module text, productid text default null, exchsegmentid text default null,
+    fromdt text default null, todt text default null, expdt text default null, esp text default null)
+returns setof refcursor language plpgsql as $$
+declare
+    result refcursor := 'sp_eqty_new';
+begin
+    if module = 'SelExchange' then
+        open result for
+            select Equity_SeriesID, Equity_TickerSymbol, Equity_FOIdentifier, Equity_Series, Equity_StrikePrice, Equity_TradingLot,
+                Equity_TradingUOM, Equity_DeliveryLot, Equity_DeliveryUOM, Equity_PriceUnits, Equity_PriceUOM, Equity_EffectUntil
+            from Master_Equity
+            where Equity_ProductID = productid::integer and (coalesce(exchsegmentid, '0') = '0' or Equity_ExchSegmentID = exchsegmentid::integer)
+            order by Equity_EffectUntil, Equity_SeriesID;
+    elsif module = 'SelCropAction' then
+        open result for
+            select CorporateAction_Type, CorporateAction_Ratio, CorporateAction_RecordDate, CorporateAction_ExDate, CorporateAction_Remarks
+            from Master_CorporateActions where CorporateAction_ProductID = productid::integer
+            order by CorporateAction_ExDate desc;
+    elsif module = 'SelDailyStatForFo' then
+        open result for
+            select DailyStat_DateTime, Equity_TickerSymbol, Equity_StrikePrice, DailyStat_Open, DailyStat_High, DailyStat_Low, DailyStat_Close,
+                DailyStat_SettlementPrice, DailyStat_OpenInterest, DailyStat_TradedQuantity
+            from Trans_DailyStatistics join Master_Equity on Equity_SeriesID = DailyStat_ProductSeriesID
+            where Equity_ProductID = productid::integer
+                and (to_datetime(fromdt) is null or DailyStat_DateTime >= to_datetime(fromdt))
+                and (to_datetime(todt) is null or DailyStat_DateTime < to_datetime(todt) + interval '1 day')
+                and (to_datetime(expdt) is null or Equity_EffectUntil::date = to_datetime(expdt)::date)
+                and (nullif(trim(esp), '') is null or Equity_StrikePrice = esp::numeric)
+            order by DailyStat_DateTime, Equity_TickerSymbol;
+    elsif module = 'SelExpDateFrmEquity' then
+        open result for
+            select to_char(Equity_EffectUntil, 'DD Mon YYYY') as Equity_EffectUntil
+            from Master_Equity where Equity_ProductID = productid::integer and Equity_EffectUntil is not null
+            group by Equity_EffectUntil order by Master_Equity.Equity_EffectUntil;
+    elsif module = 'SelStrickPrFrmEquity' then
+        open result for
+            select distinct Equity_StrikePrice from Master_Equity
+            where Equity_ProductID = productid::integer and Equity_StrikePrice is not null
+                and Equity_EffectUntil::date = to_datetime(expdt)::date
+            order by Equity_StrikePrice;
+    else
+        raise exception 'SP_EQTY_NEW: unknown module %', module;
+    end if;
+    return next result;
+end
+$$;

@@ -97,3 +97,67 @@ create table Trans_ExchangeTrades (
     ExchangeTrades_CreateUser integer,
     ExchangeTrades_CreateDateTime timestamp
 );
+
+-- Products, F&O series, corporate actions and daily statistics (FOExch_Product_Details)
+create table Master_Products (
+    Products_ID integer primary key,
+    Products_Name varchar(100),
+    Products_ShortName varchar(50)
+);
+create table Master_Equity (
+    Equity_SeriesID serial primary key,
+    Equity_ProductID integer,
+    Equity_ExchSegmentID integer,
+    Equity_TickerSymbol varchar(50),
+    Equity_FOIdentifier varchar(20),
+    Equity_Series varchar(20),
+    Equity_StrikePrice numeric(18,2),
+    Equity_TradingLot numeric(18,2),
+    Equity_TradingUOM varchar(20),
+    Equity_DeliveryLot numeric(18,2),
+    Equity_DeliveryUOM varchar(20),
+    Equity_QuoteCurrencyID integer,
+    Equity_PriceUnits numeric(18,2),
+    Equity_PriceUOM varchar(20),
+    Equity_EffectUntil timestamp
+);
+create table Master_CorporateActions (
+    CorporateAction_ID serial primary key,
+    CorporateAction_ProductID integer,
+    CorporateAction_Type varchar(50),
+    CorporateAction_Ratio varchar(20),
+    CorporateAction_RecordDate timestamp,
+    CorporateAction_ExDate timestamp,
+    CorporateAction_Remarks varchar(200)
+);
+create table Trans_DailyStatistics (
+    DailyStat_ID serial primary key,
+    DailyStat_ProductSeriesID integer,
+    DailyStat_DateTime timestamp,
+    DailyStat_Open numeric(18,2),
+    DailyStat_High numeric(18,2),
+    DailyStat_Low numeric(18,2),
+    DailyStat_Close numeric(18,2),
+    DailyStat_SettlementPrice numeric(18,2),
+    DailyStat_OpenInterest numeric(18,0),
+    DailyStat_TradedQuantity numeric(18,0)
+);
+
+-- Commodity expiries and their daily rates (frmProductComDerivativeRates)
+create table master_Commodity (
+    Commodity_ProductSeriesID serial primary key,
+    Commodity_ProductID integer,
+    Commodity_ExpiryDate timestamp
+);
+create table Trans_ComDailystat (
+    ComDailyStat_ID serial primary key,
+    ComDailyStat_ProductSeriesID integer,
+    ComDailyStat_DateTime timestamp,
+    ComDailyStat_Open numeric(18,2),
+    ComDailyStat_High numeric(18,2),
+    ComDailyStat_Low numeric(18,2),
+    ComDailyStat_Close numeric(18,2),
+    ComDailyStat_SettlementPrice numeric(18,2),
+    ComDailyStat_TradedQuantity numeric(18,0),
+    ComDailyStat_TradedValue numeric(20,2)
+);

@@ -35,3 +35,38 @@ insert into Trans_ExchangeTrades (ExchangeTrades_CompanyID, ExchangeTrades_Segme
     ExchangeTrades_OrderNumber, ExchangeTrades_ClientCode, ExchangeTrades_Symbol, ExchangeTrades_BuySell, ExchangeTrades_Quantity,
     ExchangeTrades_Price, ExchangeTrades_Source, ExchangeTrades_CreateUser, ExchangeTrades_CreateDateTime) values
     ('COR0000001', 2, '2026-12-11', 'P0001', 'P0001', 'CL0001', 'NIFTY', 'B', 50, 24000, 'PRIVATE', 1, '2026-12-11 10:00');
+
+-- Products: RELIANCE (F&O, exchange segment 1 as FOExch_Product_Details stores it), GOLD (commodity)
+insert into Master_Products values (1, 'Reliance Industries Ltd', 'RELIANCE'), (2, 'Nifty 50 Index', 'NIFTY'), (3, 'Gold', 'GOLD');
+insert into Master_Equity (Equity_ProductID, Equity_ExchSegmentID, Equity_TickerSymbol, Equity_FOIdentifier, Equity_Series, Equity_StrikePrice,
+    Equity_TradingLot, Equity_TradingUOM, Equity_DeliveryLot, Equity_DeliveryUOM, Equity_QuoteCurrencyID, Equity_PriceUnits, Equity_PriceUOM, Equity_EffectUntil) values
+    (1, 1, 'RELIANCE26DECFUT', 'FUTSTK', 'XX', null, 500, 'SHARES', 500, 'SHARES', 1, 1, 'INR', '2026-12-31'),
+    (1, 1, 'RELIANCE26DEC1300CE', 'OPTSTK', 'CE', 1300, 500, 'SHARES', 500, 'SHARES', 1, 1, 'INR', '2026-12-31'),
+    (1, 1, 'RELIANCE26DEC1300PE', 'OPTSTK', 'PE', 1300, 500, 'SHARES', 500, 'SHARES', 1, 1, 'INR', '2026-12-31'),
+    (1, 1, 'RELIANCE27JANFUT', 'FUTSTK', 'XX', null, 500, 'SHARES', 500, 'SHARES', 1, 1, 'INR', '2027-01-28');
+insert into Master_CorporateActions (CorporateAction_ProductID, CorporateAction_Type, CorporateAction_Ratio, CorporateAction_RecordDate,
+    CorporateAction_ExDate, CorporateAction_Remarks) values
+    (1, 'Bonus', '1:1', '2026-10-28', '2026-10-28', 'Bonus issue'),
+    (1, 'Dividend', '10', '2026-08-14', '2026-08-14', 'Final dividend Rs 10');
+insert into Trans_DailyStatistics (DailyStat_ProductSeriesID, DailyStat_DateTime, DailyStat_Open, DailyStat_High, DailyStat_Low, DailyStat_Close,
+    DailyStat_SettlementPrice, DailyStat_OpenInterest, DailyStat_TradedQuantity) values
+    (1, '2026-12-09', 1290, 1305, 1285, 1301.5, 1301.5, 1200000, 350000),
+    (1, '2026-12-10', 1301, 1312, 1296, 1309.2, 1309.2, 1250000, 410000),
+    (2, '2026-12-10', 18.5, 22, 17.1, 21.4, 21.4, 90000, 120000),
+    (1, '2026-12-11', 1309, 1320.4, 1302, 1318.75, 1318.75, 1300000, 390000),
+    (2, '2026-12-11', 21.4, 28.9, 20.2, 27.65, 27.65, 95000, 150000),
+    (3, '2026-12-11', 9.8, 10.5, 6.2, 6.9, 6.9, 80000, 98000);
+insert into master_Commodity (Commodity_ProductID, Commodity_ExpiryDate) values (3, '2026-12-31'), (3, '2027-02-26');
+insert into Trans_ComDailystat (ComDailyStat_ProductSeriesID, ComDailyStat_DateTime, ComDailyStat_Open, ComDailyStat_High, ComDailyStat_Low,
+    ComDailyStat_Close, ComDailyStat_SettlementPrice, ComDailyStat_TradedQuantity, ComDailyStat_TradedValue) values
+    (1, '2026-12-09', 76500, 76980, 76210, 76850, 76850, 12450, 956782500),
+    (1, '2026-12-10', 76850, 77320, 76600, 77105, 77105, 13870, 1069446350),
+    (1, '2026-12-11', 77105, 77240, 76420, 76590, 76590, 15120, 1158040800),
+    (2, '2026-12-10', 77420, 77800, 77100, 77650, 77650, 3210, 249256500),
+    (2, '2026-12-11', 77650, 77710, 76900, 77020, 77020, 3680, 283433600);
+insert into tbl_trans_menu values
+    (3, 'Commodity Daily Rates (GOLD)', 'management/frmProductComDerivativeRates.aspx', 'management/frmProductComDerivativeRates.aspx?id=GOLD,3'),
+    (4, 'F&O Product: Exchange Series (RELIANCE)', 'management/FOExch_Product_Details.aspx', 'management/FOExch_Product_Details.aspx?id=1&Flag=Exc&PD=RELIANCE&Type=FO'),
+    (5, 'F&O Product: Corporate Actions (RELIANCE)', 'management/FOExch_Product_Details.aspx', 'management/FOExch_Product_Details.aspx?id=1&Flag=CA&PD=RELIANCE&Type=FO'),
+    (6, 'F&O Product: Daily Statistics (RELIANCE)', 'management/FOExch_Product_Details.aspx', 'management/FOExch_Product_Details.aspx?id=1&Flag=SR&PD=RELIANCE&Type=FO');
+insert into tbl_trans_access select 1, mnu_id from tbl_trans_menu where mnu_id between 3 and 6;

@@ -1,5 +1,5 @@
-// Drives the Web Forms pages as a browser does: GET with cookies, postback with the page's hidden
-// fields, ASP.NET client callbacks, and file uploads; Db reads the database the pages write.
+// Drives the Web Forms pages as a browser does: GET with cookies, postback with the page's fields,
+// ASP.NET client callbacks, and file uploads; Db reads the database the pages write.
 using System.Net;
 using System.Text.RegularExpressions;
 using Npgsql;
@@ -10,11 +10,12 @@ public sealed class Browser
 {
     public const string Site = "http://127.0.0.1:8080/";
     readonly HttpClient http = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer(), AllowAutoRedirect = false }) { BaseAddress = new Uri(Site), Timeout = TimeSpan.FromMinutes(5) };
-    Dictionary<string, string> hidden = new Dictionary<string, string>();
+    Dictionary<string, string> fields = new Dictionary<string, string>();
     public string Url { get; private set; }
     public string Html { get; private set; }
     public HttpResponseMessage Response { get; private set; }
     public byte[] Body { get; private set; }
+    public Dictionary<string, string> Props { get; private set; }
 
     public static Browser SignedIn(string login = "admin", string password = "admin123")
     {
@@ -30,7 +31,7 @@ public sealed class Browser
         return Read(http.GetAsync(url).Result);
     }
 
-    // A postback of the last page: its hidden fields plus the given fields.
+    // A postback of the last page: its fields plus the given ones (a name may be given by its last part after '$').
     public string PostBack(Dictionary<string, string> fields, string eventTarget = "", string eventArgument = "")
     {
         var form = Form(fields);
@@ -39,7 +40,9 @@ public sealed class Browser
         return Read(http.PostAsync(Url, new FormUrlEncodedContent(form)).Result);
     }
 
-    // An ASP.NET client callback (WebForm_DoCallback) to the control with the given UniqueID.
+    // An ASP.NET client callback (WebForm_DoCallback) to the control with the given UniqueID, sending the
+    // form's current fields. A control's new HTML replaces its fields, as in the browser, and is returned;
+    // the client properties it sets are in Props.
     public string Callback(string target, string argument, Dictionary<string, string> fields = null)
     {
         var form = Form(fields ?? new());
@@ -47,8 +50,28 @@ public sealed class Browser
         form["__CALLBACKPARAM"] = argument;
         var response = http.PostAsync(Url, new FormUrlEncodedContent(form)).Result;
         string text = response.Content.ReadAsStringAsync().Result;
-        Assert.True(response.IsSuccessStatusCode, text);
-        return text;
+        Assert.True(response.IsSuccessStatusCode && !text.StartsWith("e"), text);
+        int bar = text.IndexOf('|');
+        text = text.Substring(bar + 1 + int.Parse(text.Substring(0, bar)));
+        Props = new Dictionary<string, string>();
+        if (!text.StartsWith("{"))
+        {
+            return text;
+        }
+        var json = System.Text.Json.JsonDocument.Parse(text).RootElement;
+        foreach (var p in json.GetProperty("props").EnumerateObject())
+        {
+            Props[p.Name] = p.Value.ValueKind == System.Text.Json.JsonValueKind.String ? p.Value.GetString() : p.Value.ToString();
+        }
+        if (!json.TryGetProperty("html", out var html))
+        {
+            return text;
+        }
+        foreach (var kv in Fields(html.GetString()))
+        {
+            this.fields[kv.Key] = kv.Value;
+        }
+        return html.GetString();
     }
 
     public string Upload(Dictionary<string, string> fields, string fileField, string fileName, byte[] content)
@@ -64,10 +87,11 @@ public sealed class Browser
 
     Dictionary<string, string> Form(Dictionary<string, string> fields)
     {
-        var form = new Dictionary<string, string>(hidden);
+        var form = new Dictionary<string, string>(this.fields);
         foreach (var kv in fields)
         {
-            form[kv.Key] = kv.Value;
+            string name = form.Keys.FirstOrDefault(k => k.EndsWith("$" + kv.Key)) ?? kv.Key;
+            form[name] = kv.Value;
         }
         return form;
     }
@@ -77,13 +101,38 @@ public sealed class Browser
         Response = response;
         Body = response.Content.ReadAsByteArrayAsync().Result;
         Html = System.Text.Encoding.UTF8.GetString(Body);
-        hidden = new Dictionary<string, string>();
-        foreach (Match m in Regex.Matches(Html, "<input [^>]*type=\"hidden\"[^>]*>"))
-        {
-            string name = Regex.Match(m.Value, "name=\"([^\"]+)\"").Groups[1].Value;
-            hidden[name] = WebUtility.HtmlDecode(Regex.Match(m.Value, "value=\"([^\"]*)\"").Groups[1].Value);
-        }
+        fields = Fields(Html);
         return Html;
+    }
+
+    // The fields a browser would post: text and hidden inputs, checked boxes, selected options.
+    static Dictionary<string, string> Fields(string html)
+    {
+        var result = new Dictionary<string, string>();
+        foreach (Match m in Regex.Matches(html, "<input [^>]*>"))
+        {
+            string type = Attribute(m.Value, "type") ?? "text", name = Attribute(m.Value, "name");
+            if (name != null && (type == "text" || type == "hidden" || type == "password" || (type == "checkbox" || type == "radio") && m.Value.Contains("checked")))
+            {
+                result[name] = Attribute(m.Value, "value") ?? "";
+            }
+        }
+        foreach (Match m in Regex.Matches(html, "<select [^>]*>(.*?)</select>", RegexOptions.Singleline))
+        {
+            var options = Regex.Matches(m.Groups[1].Value, "<option [^>]*>");
+            var chosen = options.FirstOrDefault(o => o.Value.Contains("selected")) ?? options.FirstOrDefault();
+            if (Attribute(m.Value, "name") is string name && chosen != null)
+            {
+                result[name] = Attribute(chosen.Value, "value") ?? "";
+            }
+        }
+        return result;
+    }
+
+    static string Attribute(string tag, string name)
+    {
+        Match m = Regex.Match(tag, "\\s" + name + "=\"([^\"]*)\"", RegexOptions.IgnoreCase);
+        return m.Success ? WebUtility.HtmlDecode(m.Groups[1].Value) : null;
     }
 }
 

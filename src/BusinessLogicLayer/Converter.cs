@@ -1,0 +1,12 @@
+using System;
+using System.Globalization;
+
+/// <summary>Formats of numbers and dates that the pages show.</summary>
+public class Converter
+{
+    /// <summary>Two decimals with thousands separators, sign kept.</summary>
+    public string getFormattedvaluewithoriginalsign(decimal Value)
+    {
+        return Value.ToString("N2", CultureInfo.CurrentCulture);
+    }
+}

@@ -1,0 +1,672 @@
+// Stand-in for the DevExpress ASP.NET control suite: the grid. It binds DataSource or DataSourceID,
+// renders an HTML table, raises the row and command button events, edits rows in its edit form
+// (or Templates.EditForm), filters by a filter row, and does all of it through client callbacks.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.ComponentModel;
+using System.Data;
+using System.Globalization;
+using System.Linq;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using DevExpress.Web.ASPxClasses;
+using DevExpress.Web.ASPxEditors;
+using DevExpress.Web.Data;
+
+namespace DevExpress.Web.ASPxGridView
+{
+    [ParseChildren(true), PersistChildren(false)]
+    public class ASPxGridView : ASPxDataWebControlBase, INamingContainer
+    {
+        readonly GridViewColumnCollection columns = new GridViewColumnCollection();
+        readonly ASPxGridViewSettings settings = new ASPxGridViewSettings();
+        readonly ASPxGridViewTemplates templates = new ASPxGridViewTemplates();
+        int editingIndex = -1;
+        bool isNewRow;
+        string rowError = "";
+        DataView rows;
+        GridViewEditFormTemplateContainer editForm;
+        readonly Dictionary<GridViewDataColumn, ASPxEditBase> editors = new Dictionary<GridViewDataColumn, ASPxEditBase>();
+
+        public ASPxGridView() : base(HtmlTextWriterTag.Div)
+        {
+        }
+
+        protected override string ClientKind
+        {
+            get { return "grid"; }
+        }
+
+        #region Properties
+
+        [PersistenceMode(PersistenceMode.InnerProperty)]
+        public GridViewColumnCollection Columns
+        {
+            get { return columns; }
+        }
+
+        [PersistenceMode(PersistenceMode.InnerProperty)]
+        public ASPxGridViewSettings Settings
+        {
+            get { return settings; }
+        }
+
+        [PersistenceMode(PersistenceMode.InnerProperty)]
+        public ASPxGridViewTemplates Templates
+        {
+            get { return templates; }
+        }
+
+        public string KeyFieldName
+        {
+            get { return (string)ViewState["KeyFieldName"] ?? ""; }
+            set { ViewState["KeyFieldName"] = value; }
+        }
+
+        public bool AutoGenerateColumns { get; set; }
+
+        public string FilterExpression
+        {
+            get { return (string)ViewState["FilterExpression"] ?? ""; }
+            set { ViewState["FilterExpression"] = value; }
+        }
+
+        public int EditingRowVisibleIndex
+        {
+            get { return editingIndex; }
+        }
+
+        public bool IsEditing
+        {
+            get { return editingIndex >= 0 || isNewRow; }
+        }
+
+        public bool IsNewRowEditing
+        {
+            get { return isNewRow; }
+        }
+
+        public int VisibleRowCount
+        {
+            get { return Rows.Count; }
+        }
+
+        #endregion
+
+        #region Events
+
+        public event ASPxGridViewTableRowEventHandler HtmlRowCreated;
+        public event ASPxGridViewCommandButtonEventHandler CommandButtonInitialize;
+        public event ASPxGridViewCustomCallbackEventHandler CustomCallback;
+        public event ASPxGridViewEditorEventHandler CellEditorInitialize;
+        public event ASPxGridViewEditFormEventHandler HtmlEditFormCreated;
+        public event ASPxGridViewTableFooterCellEventHandler HtmlFooterCellPrepared;
+        public event ASPxGridViewClientJSPropertiesEventHandler CustomJSProperties;
+        public event ASPxDataValidationEventHandler RowValidating;
+        public event ASPxDataInsertingEventHandler RowInserting;
+        public event ASPxDataUpdatingEventHandler RowUpdating;
+        public event ASPxDataDeletingEventHandler RowDeleting;
+        public event ASPxStartRowEditingEventHandler StartRowEditing;
+        public event ASPxStartRowEditingEventHandler CancelRowEditing;
+        public event ASPxParseValueEventHandler ParseValue;
+
+        protected override void OnCustomJSProperties(Dictionary<string, object> properties)
+        {
+            if (CustomJSProperties != null)
+            {
+                CustomJSProperties(this, new ASPxGridViewClientJSPropertiesEventArgs(properties));
+            }
+        }
+
+        #endregion
+
+        #region Data
+
+        public override void DataBind()
+        {
+            IEnumerable data = SelectData();
+            DataView view = data as DataView;
+            if (view == null && data != null)
+            {
+                DataTable table = new DataTable();
+                foreach (object item in data)
+                {
+                    PropertyDescriptorCollection properties = TypeDescriptor.GetProperties(item);
+                    if (table.Columns.Count == 0)
+                    {
+                        foreach (PropertyDescriptor property in properties)
+                        {
+                            table.Columns.Add(property.Name, Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType);
+                        }
+                    }
+                    table.Rows.Add(properties.Cast<PropertyDescriptor>().Select(p => p.GetValue(item) ?? DBNull.Value).ToArray());
+                }
+                view = table.DefaultView;
+            }
+            rows = view == null ? null : Filtered(view.ToTable());
+            OnDataBound();
+        }
+
+        /// <summary>The rows after FilterExpression and the filter row.</summary>
+        DataView Filtered(DataTable table)
+        {
+            List<string> filters = new List<string>();
+            if (FilterExpression != "")
+            {
+                filters.Add("(" + FilterExpression + ")");
+            }
+            if (settings.ShowFilterRow)
+            {
+                foreach (GridViewDataColumn column in VisibleColumns.OfType<GridViewDataColumn>())
+                {
+                    string value = FilterValue(column);
+                    if (value != "" && table.Columns.Contains(column.FieldName))
+                    {
+                        string escaped = value.Replace("'", "''").Replace("[", "[[]").Replace("*", "[*]").Replace("%", "[%]");
+                        filters.Add("Convert([" + column.FieldName + "], 'System.String') LIKE '%" + escaped + "%'");
+                    }
+                }
+            }
+            DataView view = new DataView(table);
+            view.RowFilter = string.Join(" AND ", filters.ToArray());
+            return view;
+        }
+
+        DataView Rows
+        {
+            get
+            {
+                if (rows == null && (DataSourceID != "" || DataSource != null))
+                {
+                    DataBind();
+                }
+                return rows ?? new DataView(new DataTable());
+            }
+        }
+
+        public object GetRowValues(int visibleIndex, string fieldName)
+        {
+            return visibleIndex < 0 || visibleIndex >= Rows.Count ? null : Rows[visibleIndex][fieldName];
+        }
+
+        /// <summary>The grid keeps the order of its data; there is no sorting to clear.</summary>
+        public void ClearSort()
+        {
+        }
+
+        OrderedDictionary RowValues(int visibleIndex, bool keysOnly)
+        {
+            OrderedDictionary values = new OrderedDictionary(StringComparer.OrdinalIgnoreCase);
+            if (visibleIndex < 0 || visibleIndex >= Rows.Count)
+            {
+                return values;
+            }
+            foreach (DataColumn column in Rows.Table.Columns)
+            {
+                if (!keysOnly || string.Equals(column.ColumnName, KeyFieldName, StringComparison.OrdinalIgnoreCase))
+                {
+                    values[keysOnly ? KeyFieldName : column.ColumnName] = Rows[visibleIndex][column.ColumnName];
+                }
+            }
+            return values;
+        }
+
+        #endregion
+
+        #region Columns
+
+        internal List<GridViewColumn> VisibleColumns
+        {
+            get
+            {
+                List<GridViewColumn> list = columns.Count > 0 || rows == null ? columns.ToList() : AutoColumns();
+                return list.Select((c, i) => new { c, i }).Where(x => x.c.Visible)
+                    .OrderBy(x => x.c.VisibleIndex < 0 ? x.i : x.c.VisibleIndex).Select(x => x.c).ToList();
+            }
+        }
+
+        List<GridViewColumn> AutoColumns()
+        {
+            return rows.Table.Columns.Cast<DataColumn>().Select(c => (GridViewColumn)new GridViewDataTextColumn { FieldName = c.ColumnName }).ToList();
+        }
+
+        string FilterValue(GridViewDataColumn column)
+        {
+            return Page == null || !Page.IsPostBack ? "" : (Page.Request.Form[UniqueID + "$F" + columns.IndexOf(column)] ?? "").Trim();
+        }
+
+        #endregion
+
+        #region Editing
+
+        protected override void OnInit(EventArgs e)
+        {
+            base.OnInit(e);
+            if (Page.IsPostBack)
+            {
+                string[] state = (Page.Request.Form[UniqueID + "$State"] ?? "-1|0").Split('|');
+                editingIndex = int.Parse(state[0]);
+                isNewRow = state[1] == "1";
+            }
+        }
+
+        protected override void CreateChildControls()
+        {
+            Controls.Clear();
+            editors.Clear();
+            editForm = null;
+            if (!IsEditing)
+            {
+                return;
+            }
+            object dataItem = !isNewRow && rows != null && editingIndex < rows.Count ? rows[editingIndex] : null;
+            editForm = new GridViewEditFormTemplateContainer(this, editingIndex, dataItem) { ID = "DXEditForm" };
+            if (templates.EditForm != null)
+            {
+                templates.EditForm.InstantiateIn(editForm);
+            }
+            else
+            {
+                foreach (GridViewDataColumn column in VisibleColumns.OfType<GridViewDataColumn>().Where(c => !c.ReadOnly))
+                {
+                    ASPxEditBase editor = column.CreateEditor();
+                    editor.ID = "DXEditor" + columns.IndexOf(column);
+                    if (dataItem != null && ((DataRowView)dataItem).Row.Table.Columns.Contains(column.FieldName))
+                    {
+                        object value = ((DataRowView)dataItem)[column.FieldName];
+                        editor.Value = value == DBNull.Value ? null : value is DateTime ? value : Convert.ToString(value, CultureInfo.CurrentCulture);
+                    }
+                    editForm.Controls.Add(editor);
+                    editors[column] = editor;
+                }
+            }
+            Controls.Add(editForm);
+            if (dataItem != null)
+            {
+                editForm.DataBind();
+            }
+        }
+
+        void Restart()
+        {
+            ChildControlsCreated = false;
+            EnsureChildControls();
+        }
+
+        public void StartEdit(int visibleIndex)
+        {
+            if (StartRowEditing != null)
+            {
+                ASPxStartRowEditingEventArgs args = new ASPxStartRowEditingEventArgs(GetRowValues(visibleIndex, KeyFieldName));
+                StartRowEditing(this, args);
+                if (args.Cancel)
+                {
+                    return;
+                }
+            }
+            editingIndex = visibleIndex;
+            isNewRow = false;
+            rowError = "";
+            Restart();
+        }
+
+        public void AddNewRow()
+        {
+            editingIndex = -1;
+            isNewRow = true;
+            rowError = "";
+            Restart();
+        }
+
+        public void CancelEdit()
+        {
+            editingIndex = -1;
+            isNewRow = false;
+            rowError = "";
+            Restart();
+        }
+
+        public Control FindEditFormTemplateControl(string id)
+        {
+            EnsureChildControls();
+            return editForm == null ? null : editForm.FindControl(id);
+        }
+
+        /// <summary>The edited values: each editor's, or the template controls named by the columns' fields.</summary>
+        OrderedDictionary EditedValues()
+        {
+            EnsureChildControls();
+            OrderedDictionary values = new OrderedDictionary(StringComparer.OrdinalIgnoreCase);
+            foreach (KeyValuePair<GridViewDataColumn, ASPxEditBase> editor in editors)
+            {
+                values[editor.Key.FieldName] = Parse(editor.Key.FieldName, editor.Value.Value);
+            }
+            if (templates.EditForm != null && editForm != null)
+            {
+                foreach (GridViewDataColumn column in columns.OfType<GridViewDataColumn>())
+                {
+                    Control control = editForm.FindControl(column.FieldName);
+                    if (control != null)
+                    {
+                        values[column.FieldName] = Parse(column.FieldName, ControlValue(control));
+                    }
+                }
+            }
+            return values;
+        }
+
+        object Parse(string fieldName, object value)
+        {
+            if (ParseValue == null)
+            {
+                return value;
+            }
+            ASPxParseValueEventArgs args = new ASPxParseValueEventArgs(fieldName, value);
+            ParseValue(this, args);
+            return args.Value;
+        }
+
+        static object ControlValue(Control control)
+        {
+            if (control is ASPxEditBase)
+            {
+                return ((ASPxEditBase)control).Value;
+            }
+            if (control is HiddenField)
+            {
+                return ((HiddenField)control).Value;
+            }
+            if (control is ListControl)
+            {
+                return ((ListControl)control).SelectedValue;
+            }
+            return control is ITextControl ? ((ITextControl)control).Text : null;
+        }
+
+        bool Validate(OrderedDictionary keys, OrderedDictionary newValues)
+        {
+            ASPxDataValidationEventArgs args = new ASPxDataValidationEventArgs(isNewRow, keys, RowValues(editingIndex, false), newValues);
+            if (RowValidating != null)
+            {
+                RowValidating(this, args);
+            }
+            rowError = args.RowError ?? "";
+            return rowError == "";
+        }
+
+        public void DoRowValidation()
+        {
+            Validate(RowValues(editingIndex, true), EditedValues());
+        }
+
+        public void UpdateEdit()
+        {
+            OrderedDictionary keys = RowValues(editingIndex, true);
+            OrderedDictionary newValues = EditedValues();
+            if (!Validate(keys, newValues))
+            {
+                return;
+            }
+            bool wasNew = isNewRow;
+            bool cancel;
+            if (wasNew)
+            {
+                ASPxDataInsertingEventArgs args = new ASPxDataInsertingEventArgs(newValues);
+                if (RowInserting != null)
+                {
+                    RowInserting(this, args);
+                }
+                cancel = args.Cancel;
+                if (!cancel && DataSourceID != "")
+                {
+                    ((IDataSource)FindDataSource()).GetView("").Insert(args.NewValues, delegate { return true; });
+                }
+            }
+            else
+            {
+                ASPxDataUpdatingEventArgs args = new ASPxDataUpdatingEventArgs(keys, RowValues(editingIndex, false), newValues);
+                if (RowUpdating != null)
+                {
+                    RowUpdating(this, args);
+                }
+                cancel = args.Cancel;
+                if (!cancel && DataSourceID != "")
+                {
+                    ((IDataSource)FindDataSource()).GetView("").Update(args.Keys, args.NewValues, args.OldValues, delegate { return true; });
+                }
+            }
+            if (!cancel)
+            {
+                CancelEdit();
+            }
+            if (DataSourceID != "")
+            {
+                DataBind();
+            }
+        }
+
+        public void DeleteRow(int visibleIndex)
+        {
+            ASPxDataDeletingEventArgs args = new ASPxDataDeletingEventArgs(RowValues(visibleIndex, true), RowValues(visibleIndex, false));
+            if (RowDeleting != null)
+            {
+                RowDeleting(this, args);
+            }
+            if (!args.Cancel && DataSourceID != "")
+            {
+                ((IDataSource)FindDataSource()).GetView("").Delete(args.Keys, args.Values, delegate { return true; });
+                DataBind();
+            }
+        }
+
+        #endregion
+
+        #region Callbacks
+
+        protected override string ProcessCallback(string argument)
+        {
+            string command = argument.Split('|')[0];
+            string parameter = argument.Length > command.Length ? argument.Substring(command.Length + 1) : "";
+            switch (command)
+            {
+                case "CUSTOM":
+                    if (CustomCallback != null)
+                    {
+                        CustomCallback(this, new ASPxGridViewCustomCallbackEventArgs(parameter));
+                    }
+                    break;
+                case "STARTEDIT":
+                    StartEdit(int.Parse(parameter));
+                    break;
+                case "ADDNEW":
+                    AddNewRow();
+                    break;
+                case "UPDATE":
+                    UpdateEdit();
+                    break;
+                case "CANCEL":
+                    if (CancelRowEditing != null)
+                    {
+                        CancelRowEditing(this, new ASPxStartRowEditingEventArgs(GetRowValues(editingIndex, KeyFieldName)));
+                    }
+                    CancelEdit();
+                    break;
+                case "DELETE":
+                    DeleteRow(int.Parse(parameter));
+                    break;
+            }
+            string html = RenderToString(RenderInner);
+            return ToJson(new Dictionary<string, object> { { "html", html }, { "props", ClientProperties() } });
+        }
+
+        #endregion
+
+        #region Rendering
+
+        internal string CommandLink(string call, string text, bool enabled)
+        {
+            return enabled
+                ? "<a href=\"javascript:void(0)\" onclick=\"" + HttpUtility.HtmlAttributeEncode(ClientCall(call)) + "\">" + HttpUtility.HtmlEncode(text) + "</a> "
+                : "<a disabled=\"disabled\">" + HttpUtility.HtmlEncode(text) + "</a> ";
+        }
+
+        protected override void Render(HtmlTextWriter writer)
+        {
+            writer.Write("<div id=\"" + ClientID + "\">");
+            RenderInner(writer);
+            writer.Write("</div>");
+            RenderClientObject(writer);
+        }
+
+        void RenderInner(HtmlTextWriter writer)
+        {
+            DataView view = Rows;
+            List<GridViewColumn> visible = VisibleColumns;
+            writer.Write("<input type=\"hidden\" name=\"" + UniqueID + "$State\" value=\"" + editingIndex + "|" + (isNewRow ? 1 : 0) + "\" />");
+            writer.Write("<table class=\"dxgvTable\" border=\"1\" cellspacing=\"0\" cellpadding=\"3\">");
+            if (settings.ShowColumnHeaders)
+            {
+                writer.Write("<tr class=\"dxgvHeader\">");
+                foreach (GridViewColumn column in visible)
+                {
+                    GridViewCommandColumn command = column as GridViewCommandColumn;
+                    writer.Write("<th>" + HttpUtility.HtmlEncode(column.HeaderText)
+                        + (command != null && command.NewButton.Visible ? CommandLink("AddNewRow()", command.NewButton.Text, true) : "") + "</th>");
+                }
+                writer.Write("</tr>");
+            }
+            if (settings.ShowFilterRow)
+            {
+                writer.Write("<tr class=\"dxgvFilterRow\">");
+                foreach (GridViewColumn column in visible)
+                {
+                    GridViewDataColumn data = column as GridViewDataColumn;
+                    writer.Write("<td>" + (data == null ? "" : "<input type=\"text\" name=\"" + UniqueID + "$F" + columns.IndexOf(data) + "\" value=\""
+                        + HttpUtility.HtmlAttributeEncode(FilterValue(data)) + "\" onkeydown=\"if(event.keyCode==13){"
+                        + HttpUtility.HtmlAttributeEncode(ClientCall("ApplyFilter()")) + ";return false;}\" />") + "</td>");
+                }
+                writer.Write("</tr>");
+            }
+            if (isNewRow)
+            {
+                RenderEditForm(writer, visible.Count, -1);
+            }
+            for (int i = 0; i < view.Count; i++)
+            {
+                if (i == editingIndex)
+                {
+                    RenderEditForm(writer, visible.Count, i);
+                }
+                else
+                {
+                    RenderRow(writer, visible, view[i], i);
+                }
+            }
+            if (view.Count == 0)
+            {
+                writer.Write("<tr class=\"dxgvEmptyDataRow\"><td colspan=\"" + Math.Max(visible.Count, 1) + "\">No data to display</td></tr>");
+            }
+            writer.Write("</table>");
+        }
+
+        void RenderRow(HtmlTextWriter writer, List<GridViewColumn> visible, DataRowView row, int visibleIndex)
+        {
+            TableRow tr = new TableRow();
+            tr.CssClass = "dxgvDataRow";
+            List<GridViewCommandColumn> commands = new List<GridViewCommandColumn>();
+            foreach (GridViewColumn column in visible)
+            {
+                TableCell cell = new TableCell();
+                GridViewDataColumn data = column as GridViewDataColumn;
+                if (data != null)
+                {
+                    object value = row.Row.Table.Columns.Contains(data.FieldName ?? "") ? row[data.FieldName] : null;
+                    cell.Text = HttpUtility.HtmlEncode(data.DisplayText(value));
+                }
+                tr.Cells.Add(cell);
+                commands.Add(column as GridViewCommandColumn);
+            }
+            if (HtmlRowCreated != null)
+            {
+                HtmlRowCreated(this, new ASPxGridViewTableRowEventArgs(GridViewRowType.Data, visibleIndex, tr, row));
+            }
+            for (int i = 0; i < commands.Count && i < tr.Cells.Count; i++)
+            {
+                if (commands[i] != null)
+                {
+                    tr.Cells[i].Text = CommandButtons(commands[i], visibleIndex, tr.Cells[i].Enabled);
+                }
+            }
+            tr.RenderControl(writer);
+        }
+
+        string CommandButtons(GridViewCommandColumn column, int visibleIndex, bool cellEnabled)
+        {
+            string html = "";
+            html += CommandButton(column.EditButton, ColumnCommandButtonType.Edit, visibleIndex, "StartEditRow(" + visibleIndex + ")", cellEnabled);
+            html += CommandButton(column.DeleteButton, ColumnCommandButtonType.Delete, visibleIndex, "DeleteRow(" + visibleIndex + ")", cellEnabled);
+            return html;
+        }
+
+        string CommandButton(GridViewCommandColumnButton button, ColumnCommandButtonType type, int visibleIndex, string call, bool cellEnabled)
+        {
+            if (!button.Visible)
+            {
+                return "";
+            }
+            ASPxGridViewCommandButtonEventArgs args = new ASPxGridViewCommandButtonEventArgs(type, visibleIndex);
+            if (CommandButtonInitialize != null)
+            {
+                CommandButtonInitialize(this, args);
+            }
+            return args.Visible ? CommandLink(call, button.Text, args.Enabled && cellEnabled) : "";
+        }
+
+        void RenderEditForm(HtmlTextWriter writer, int columnCount, int visibleIndex)
+        {
+            EnsureChildControls();
+            if (editForm == null)
+            {
+                return;
+            }
+            foreach (KeyValuePair<GridViewDataColumn, ASPxEditBase> editor in editors)
+            {
+                if (CellEditorInitialize != null)
+                {
+                    CellEditorInitialize(this, new ASPxGridViewEditorEventArgs(editor.Key, visibleIndex, editor.Value, editor.Value.Value));
+                }
+            }
+            if (HtmlEditFormCreated != null)
+            {
+                HtmlEditFormCreated(this, new ASPxGridViewEditFormEventArgs(editForm));
+            }
+            writer.Write("<tr class=\"dxgvEditFormRow\"><td colspan=\"" + Math.Max(columnCount, 1) + "\">");
+            if (templates.EditForm != null)
+            {
+                editForm.RenderControl(writer);
+            }
+            else
+            {
+                writer.Write("<table class=\"dxgvEditForm\">");
+                foreach (KeyValuePair<GridViewDataColumn, ASPxEditBase> editor in editors)
+                {
+                    writer.Write("<tr><td>" + HttpUtility.HtmlEncode(editor.Key.HeaderText) + "</td><td>");
+                    editor.Value.RenderControl(writer);
+                    writer.Write("</td></tr>");
+                }
+                writer.Write("</table>");
+                writer.Write(CommandLink("UpdateEdit()", "Update", true) + CommandLink("CancelEdit()", "Cancel", true));
+            }
+            if (rowError != "")
+            {
+                writer.Write("<div class=\"dxgvEditFormError\">" + HttpUtility.HtmlEncode(rowError) + "</div>");
+            }
+            writer.Write("</td></tr>");
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,85 @@
+// Stand-in for the control suite's client side: a client object for each control (named by its
+// ClientInstanceName, else its ID), callbacks through ASP.NET's client callbacks.
+var dx = {
+    init: function (name, kind, uniqueId, clientId, props, events) {
+        var o = window[name];
+        if (!o || o.uniqueId != uniqueId) {
+            o = new dx.Control(kind, uniqueId, clientId);
+            window[name] = o;
+        }
+        for (var k in props) o[k] = props[k];
+        for (var e in events) o[e] = events[e];
+        return o;
+    },
+    // WebForm_DoCallback sends the form's values taken when the page loaded: take them anew.
+    refresh: function () {
+        if (window.WebForm_InitCallback) {
+            window.__theFormPostData = '';
+            window.__theFormPostCollection = [];
+            window.WebForm_InitCallback();
+        }
+    },
+    callback: function (o, arg) {
+        dx.refresh();
+        o.inCallback = true;
+        WebForm_DoCallback(o.uniqueId, arg, function (result) {
+            o.inCallback = false;
+            var r = JSON.parse(result);
+            if (r.html != null) document.getElementById(o.clientId).innerHTML = r.html;
+            if (r.items) o.SetItems(r.items);
+            for (var k in r.props) o[k] = r.props[k];
+            if (o.EndCallback) o.EndCallback(o, {});
+        }, null, function (error) { o.inCallback = false; alert(error); }, true);
+    },
+    raise: function (name, event) {
+        var o = window[name];
+        if (o && o[event]) o[event](o, {});
+    }
+};
+
+dx.Control = function (kind, uniqueId, clientId) {
+    this.kind = kind;
+    this.uniqueId = uniqueId;
+    this.clientId = clientId;
+};
+
+dx.Control.prototype = {
+    element: function () { return document.getElementById(this.clientId); },
+    PerformCallback: function (arg) { dx.callback(this, (this.kind == 'grid' ? 'CUSTOM|' : '') + arg); },
+    GetValue: function () { var e = this.element(); return e && e.value !== '' ? e.value : null; },
+    SetValue: function (v) { this.element().value = v == null ? '' : v; },
+    GetText: function () {
+        var e = this.element();
+        if (e.tagName == 'SELECT') return e.selectedIndex < 0 ? '' : e.options[e.selectedIndex].text;
+        return e.value;
+    },
+    SetText: function (t) { this.SetValue(t); },
+    GetDate: function () { var v = this.GetValue(); return v == null ? null : new Date(v); },
+    SetDate: function (d) { this.SetValue(d == null ? '' : (d.getMonth() + 1) + '/' + d.getDate() + '/' + d.getFullYear()); },
+    GetSelectedIndex: function () { return this.element().selectedIndex; },
+    SetSelectedIndex: function (i) { this.element().selectedIndex = i; },
+    GetSelectedItem: function () {
+        var e = this.element();
+        return e.selectedIndex < 0 ? null : { text: e.options[e.selectedIndex].text, value: e.options[e.selectedIndex].value, index: e.selectedIndex };
+    },
+    GetItemCount: function () { return this.element().options.length; },
+    SetItems: function (items) {
+        var e = this.element();
+        e.options.length = 0;
+        for (var i = 0; i < items.length; i++) e.options[e.options.length] = new Option(items[i][0], items[i][1]);
+    },
+    SetEnabled: function (b) { this.element().disabled = !b; },
+    GetEnabled: function () { return !this.element().disabled; },
+    SetVisible: function (b) { this.element().style.display = b ? '' : 'none'; },
+    GetVisible: function () { return this.element().style.display != 'none'; },
+    Focus: function () { this.element().focus(); },
+    InCallback: function () { return !!this.inCallback; },
+    // grid
+    StartEditRow: function (i) { dx.callback(this, 'STARTEDIT|' + i); },
+    AddNewRow: function () { dx.callback(this, 'ADDNEW'); },
+    UpdateEdit: function () { dx.callback(this, 'UPDATE'); },
+    CancelEdit: function () { dx.callback(this, 'CANCEL'); },
+    DeleteRow: function (i) { dx.callback(this, 'DELETE|' + i); },
+    ApplyFilter: function () { dx.callback(this, 'FILTER'); },
+    GetRowKey: function (i) { return this.keys ? this.keys[i] : null; }
+};
