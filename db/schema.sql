@@ -161,3 +161,52 @@ create table Trans_ComDailystat (
     ComDailyStat_TradedQuantity numeric(18,0),
     ComDailyStat_TradedValue numeric(20,2)
 );
+
+-- Margin rates (MarginRateMaster_Int). The id is text that sorts as a number, as SQL Server compares
+-- it with '' (no row) when an asset has no rate left.
+create collation numeric_text (provider = icu, locale = 'en-u-kn-true');
+create sequence Trans_ComDailyMarginRates_seq;
+create table Master_Exchange (
+    Exchange_ID integer primary key,
+    Exchange_ShortName varchar(20)
+);
+create table Master_Currency (
+    Currency_ID integer primary key,
+    Currency_Name varchar(50),
+    Currency_AlphaCode varchar(5)
+);
+create table Trans_ComDailyMarginRates (
+    ComDailyMarginRates_ID varchar(20) collate numeric_text primary key default nextval('Trans_ComDailyMarginRates_seq')::text,
+    ComDailyMarginRates_AssetID integer,
+    ComDailyMarginRates_ExchangeID integer,
+    ComDailyMarginRates_ExchangeSegmentID integer,
+    ComDailyMarginRates_ExpiryFrom timestamp,
+    ComDailyMarginRates_ExpiryTo timestamp,
+    ComDailyMarginRates_Basis varchar(1),
+    ComDailyMarginRates_InitialMargin numeric(18,4),
+    ComDailyMarginRates_ExposureMargin numeric(18,4),
+    ComDailyMarginRates_AddLongMargin numeric(18,4),
+    ComDailyMarginRates_AddShortMargin numeric(18,4),
+    ComDailyMarginRates_ExpIntRate numeric(18,4),
+    ComDailyMarginRates_isLibor varchar(1),
+    ComDailyMarginRates_CurrencyID integer
+);
+
+-- Charge groups and IPFT charges (CharityStockTransferCharges)
+create table Master_ChargeGroup (
+    ChargeGroup_Code varchar(20) primary key,
+    ChargeGroup_Name varchar(100),
+    ChargeGroup_Type varchar(5)
+);
+create table Config_IPFTCharge (
+    IPFTCharge_ID serial primary key,
+    IPFTCharge_CompanyID varchar(20),
+    IPFTCharge_ExchangeSegmentID integer,
+    IPFTCharge_ChargeGroupID varchar(20),
+    IPFTCharge_Rate numeric(18,6),
+    IPFTCharge_RateOPT numeric(18,6),
+    IPFTCharge_STApplicable varchar(5),
+    IPFTCharge_ApplicableFor varchar(20),
+    IPFTCharge_DateFrom timestamp,
+    IPFTCharge_DateTo timestamp
+);

@@ -70,3 +70,27 @@ insert into tbl_trans_menu values
     (5, 'F&O Product: Corporate Actions (RELIANCE)', 'management/FOExch_Product_Details.aspx', 'management/FOExch_Product_Details.aspx?id=1&Flag=CA&PD=RELIANCE&Type=FO'),
     (6, 'F&O Product: Daily Statistics (RELIANCE)', 'management/FOExch_Product_Details.aspx', 'management/FOExch_Product_Details.aspx?id=1&Flag=SR&PD=RELIANCE&Type=FO');
 insert into tbl_trans_access select 1, mnu_id from tbl_trans_menu where mnu_id between 3 and 6;
+
+-- Margin rates of two assets on the NSE-FO segment: an older closed rate and a newer open one each
+insert into Master_Products values (4, 'Crude Oil', 'CRUDEOIL');
+insert into Master_Exchange values (1, 'NSE'), (2, 'MCX');
+insert into Master_Currency values (1, 'Indian Rupee', 'INR'), (2, 'US Dollar', 'USD');
+insert into Trans_ComDailyMarginRates (ComDailyMarginRates_AssetID, ComDailyMarginRates_ExchangeID, ComDailyMarginRates_ExchangeSegmentID,
+    ComDailyMarginRates_ExpiryFrom, ComDailyMarginRates_ExpiryTo, ComDailyMarginRates_Basis, ComDailyMarginRates_InitialMargin,
+    ComDailyMarginRates_ExposureMargin, ComDailyMarginRates_AddLongMargin, ComDailyMarginRates_AddShortMargin, ComDailyMarginRates_ExpIntRate,
+    ComDailyMarginRates_isLibor, ComDailyMarginRates_CurrencyID) values
+    (3, 2, 2, '2026-10-01', '2026-11-30', 'M', 5, 2, 0, 0, 0, 'N', 1),
+    (3, 2, 2, '2026-12-01', null, 'M', 6, 2.5, 1, 1, 0, 'N', 1),
+    (4, 2, 2, '2026-10-01', '2026-11-30', 'L', 25000, 5000, 0, 0, 0, 'N', 1),
+    (4, 2, 2, '2026-12-01', null, 'L', 27500, 5500, 0, 0, 0, 'N', 1);
+
+-- Charge groups; IPFT charges of the NSE-FO segment: one closed, one open
+insert into Master_ChargeGroup values ('CG01', 'Retail', '2'), ('CG02', 'Institutional', '2');
+insert into Config_IPFTCharge (IPFTCharge_CompanyID, IPFTCharge_ExchangeSegmentID, IPFTCharge_ChargeGroupID, IPFTCharge_Rate, IPFTCharge_RateOPT,
+    IPFTCharge_STApplicable, IPFTCharge_ApplicableFor, IPFTCharge_DateFrom, IPFTCharge_DateTo) values
+    ('COR0000001', 2, 'CG01', 0.0001, 0.0005, 'Yes', 'Both', '2026-04-01', '2026-09-30'),
+    ('COR0000001', 2, 'CG01', 0.00012, 0.0006, 'Yes', 'Both', '2026-10-01', null);
+insert into tbl_trans_menu values
+    (7, 'Margin Rates', 'management/MarginRateMaster_Int.aspx', 'management/MarginRateMaster_Int.aspx'),
+    (8, 'IPFT Charges', 'management/CharityStockTransferCharges.aspx', 'management/CharityStockTransferCharges.aspx');
+insert into tbl_trans_access select 1, mnu_id from tbl_trans_menu where mnu_id between 7 and 8;

@@ -20,7 +20,7 @@ public partial class Management_MarginRateMaster_Int : System.Web.UI.Page
         #endregion
     #region PageInitialize
 
-        protected void Page_preinit(object sender, EventArgs e)
+        protected void Page_PreInit(object sender, EventArgs e)
         {
             string[] spName = { "null" };
             OGM = new GenericMethod();

@@ -27,7 +27,8 @@ namespace DevExpress.Web.ASPxGridView
         int editingIndex = -1;
         bool isNewRow;
         string rowError = "";
-        DataView rows;
+        DataTable data;
+        bool filterCleared;
         GridViewEditFormTemplateContainer editForm;
         readonly Dictionary<GridViewDataColumn, ASPxEditBase> editors = new Dictionary<GridViewDataColumn, ASPxEditBase>();
 
@@ -71,7 +72,11 @@ namespace DevExpress.Web.ASPxGridView
         public string FilterExpression
         {
             get { return (string)ViewState["FilterExpression"] ?? ""; }
-            set { ViewState["FilterExpression"] = value; }
+            set
+            {
+                ViewState["FilterExpression"] = value;
+                filterCleared = value == "";
+            }
         }
 
         public int EditingRowVisibleIndex
@@ -127,12 +132,12 @@ namespace DevExpress.Web.ASPxGridView
 
         public override void DataBind()
         {
-            IEnumerable data = SelectData();
-            DataView view = data as DataView;
-            if (view == null && data != null)
+            IEnumerable source = SelectData();
+            DataView view = source as DataView;
+            if (view == null && source != null)
             {
                 DataTable table = new DataTable();
-                foreach (object item in data)
+                foreach (object item in source)
                 {
                     PropertyDescriptorCollection properties = TypeDescriptor.GetProperties(item);
                     if (table.Columns.Count == 0)
@@ -146,7 +151,7 @@ namespace DevExpress.Web.ASPxGridView
                 }
                 view = table.DefaultView;
             }
-            rows = view == null ? null : Filtered(view.ToTable());
+            data = view == null ? null : view.ToTable();
             OnDataBound();
         }
 
@@ -158,15 +163,14 @@ namespace DevExpress.Web.ASPxGridView
             {
                 filters.Add("(" + FilterExpression + ")");
             }
-            if (settings.ShowFilterRow)
+            if (settings.ShowFilterRow && !filterCleared)
             {
                 foreach (GridViewDataColumn column in VisibleColumns.OfType<GridViewDataColumn>())
                 {
                     string value = FilterValue(column);
                     if (value != "" && table.Columns.Contains(column.FieldName))
                     {
-                        string escaped = value.Replace("'", "''").Replace("[", "[[]").Replace("*", "[*]").Replace("%", "[%]");
-                        filters.Add("Convert([" + column.FieldName + "], 'System.String') LIKE '%" + escaped + "%'");
+                        filters.Add(DevExpress.Data.FilterCriteria.Contains(column.FieldName, value));
                     }
                 }
             }
@@ -179,12 +183,24 @@ namespace DevExpress.Web.ASPxGridView
         {
             get
             {
-                if (rows == null && (DataSourceID != "" || DataSource != null))
+                if (data == null && (DataSourceID != "" || DataSource != null))
                 {
                     DataBind();
                 }
-                return rows ?? new DataView(new DataTable());
+                return Filtered(data ?? new DataTable());
             }
+        }
+
+        /// <summary>The header and the rows as the data columns show them (for the exporter).</summary>
+        internal List<string[]> ExportRows()
+        {
+            List<GridViewDataColumn> shown = VisibleColumns.OfType<GridViewDataColumn>().Where(c => !string.IsNullOrEmpty(c.FieldName)).ToList();
+            List<string[]> table = new List<string[]> { shown.Select(c => c.HeaderText).ToArray() };
+            foreach (DataRowView row in Rows)
+            {
+                table.Add(shown.Select(c => row.Row.Table.Columns.Contains(c.FieldName) ? c.DisplayText(row[c.FieldName]) : "").ToArray());
+            }
+            return table;
         }
 
         public object GetRowValues(int visibleIndex, string fieldName)
@@ -222,7 +238,7 @@ namespace DevExpress.Web.ASPxGridView
         {
             get
             {
-                List<GridViewColumn> list = columns.Count > 0 || rows == null ? columns.ToList() : AutoColumns();
+                List<GridViewColumn> list = columns.Count > 0 || data == null ? columns.ToList() : AutoColumns();
                 return list.Select((c, i) => new { c, i }).Where(x => x.c.Visible)
                     .OrderBy(x => x.c.VisibleIndex < 0 ? x.i : x.c.VisibleIndex).Select(x => x.c).ToList();
             }
@@ -230,12 +246,12 @@ namespace DevExpress.Web.ASPxGridView
 
         List<GridViewColumn> AutoColumns()
         {
-            return rows.Table.Columns.Cast<DataColumn>().Select(c => (GridViewColumn)new GridViewDataTextColumn { FieldName = c.ColumnName }).ToList();
+            return data.Columns.Cast<DataColumn>().Select(c => (GridViewColumn)new GridViewDataTextColumn { FieldName = c.ColumnName }).ToList();
         }
 
         string FilterValue(GridViewDataColumn column)
         {
-            return Page == null || !Page.IsPostBack ? "" : (Page.Request.Form[UniqueID + "$F" + columns.IndexOf(column)] ?? "").Trim();
+            return Page == null || !Page.IsPostBack || filterCleared ? "" : (Page.Request.Form[UniqueID + "$F" + columns.IndexOf(column)] ?? "").Trim();
         }
 
         #endregion
@@ -247,9 +263,10 @@ namespace DevExpress.Web.ASPxGridView
             base.OnInit(e);
             if (Page.IsPostBack)
             {
-                string[] state = (Page.Request.Form[UniqueID + "$State"] ?? "-1|0").Split('|');
+                string[] state = (Page.Request.Form[UniqueID + "$State"] ?? "-1|0|0").Split('|');
                 editingIndex = int.Parse(state[0]);
                 isNewRow = state[1] == "1";
+                settings.ShowFilterRow |= state.Length > 2 && state[2] == "1";
             }
         }
 
@@ -262,6 +279,7 @@ namespace DevExpress.Web.ASPxGridView
             {
                 return;
             }
+            DataView rows = data == null ? null : Rows;
             object dataItem = !isNewRow && rows != null && editingIndex < rows.Count ? rows[editingIndex] : null;
             editForm = new GridViewEditFormTemplateContainer(this, editingIndex, dataItem) { ID = "DXEditForm" };
             if (templates.EditForm != null)
@@ -525,7 +543,7 @@ namespace DevExpress.Web.ASPxGridView
         {
             DataView view = Rows;
             List<GridViewColumn> visible = VisibleColumns;
-            writer.Write("<input type=\"hidden\" name=\"" + UniqueID + "$State\" value=\"" + editingIndex + "|" + (isNewRow ? 1 : 0) + "\" />");
+            writer.Write("<input type=\"hidden\" name=\"" + UniqueID + "$State\" value=\"" + editingIndex + "|" + (isNewRow ? 1 : 0) + "|" + (settings.ShowFilterRow ? 1 : 0) + "\" />");
             writer.Write("<table class=\"dxgvTable\" border=\"1\" cellspacing=\"0\" cellpadding=\"3\">");
             if (settings.ShowColumnHeaders)
             {
@@ -538,7 +556,7 @@ namespace DevExpress.Web.ASPxGridView
                 }
                 writer.Write("</tr>");
             }
-            if (settings.ShowFilterRow)
+            if (settings.ShowFilterRow && !filterCleared)
             {
                 writer.Write("<tr class=\"dxgvFilterRow\">");
                 foreach (GridViewColumn column in visible)
@@ -581,7 +599,13 @@ namespace DevExpress.Web.ASPxGridView
             {
                 TableCell cell = new TableCell();
                 GridViewDataColumn data = column as GridViewDataColumn;
-                if (data != null)
+                if (data != null && data.DataItemTemplate != null)
+                {
+                    PlaceHolder holder = new PlaceHolder();
+                    data.DataItemTemplate.InstantiateIn(holder);
+                    cell.Text = RenderToString(holder.RenderControl);
+                }
+                else if (data != null)
                 {
                     object value = row.Row.Table.Columns.Contains(data.FieldName ?? "") ? row[data.FieldName] : null;
                     cell.Text = HttpUtility.HtmlEncode(data.DisplayText(value));

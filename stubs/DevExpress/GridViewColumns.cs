@@ -60,6 +60,9 @@ namespace DevExpress.Web.ASPxGridView
         public string FieldName { get; set; }
         public bool ReadOnly { get; set; }
 
+        [PersistenceMode(PersistenceMode.InnerProperty), TemplateContainer(typeof(Control))]
+        public ITemplate DataItemTemplate { get; set; }
+
         internal override string HeaderText
         {
             get { return Caption ?? FieldName ?? ""; }
