@@ -98,3 +98,11 @@ begin
     return next result;
 end
 $$;
+
+-- Removes a brokerage setup of the company, client (customer, group or broker) and segment.
+create or replace function BrokerageMain_Delete(brokeragemain_id text, company text, client text, segment text)
+returns void language sql as $$
+    delete from Config_BrokerageMain
+    where Config_BrokerageMain.BrokerageMain_ID = $1::integer and BrokerageMain_CompanyID = $2
+        and BrokerageMain_CustomerID = $3 and BrokerageMain_SegmentID = $4::integer
+$$;

@@ -210,3 +210,57 @@ create table Config_IPFTCharge (
     IPFTCharge_DateFrom timestamp,
     IPFTCharge_DateTo timestamp
 );
+
+-- Contacts (clients "cl...", brokers "bo..."), groups, branches, depository participants
+create table tbl_master_contact (
+    cnt_internalId varchar(20) primary key,
+    cnt_firstName varchar(100),
+    cnt_middleName varchar(100),
+    cnt_lastName varchar(100),
+    cnt_shortName varchar(20),
+    cnt_UCC varchar(20)
+);
+create table tbl_master_groupMaster (
+    gpm_Code varchar(20) primary key,
+    gpm_Description varchar(100)
+);
+create table tbl_master_branch (
+    branch_id integer primary key,
+    branch_description varchar(100)
+);
+create table Master_DepositoryParticipants (
+    DP_ID varchar(20) primary key,
+    DP_Name varchar(100)
+);
+create table Master_MainAccount (
+    MainAccount_ReferenceID bigint primary key,
+    MainAccount_Name varchar(100),
+    MainAccount_AccountCode varchar(20),
+    MainAccount_SubLedgerType varchar(20)
+);
+
+-- Brokerage setups of a customer, group or broker (Brk_dgcx)
+create table Config_BrokerageMain (
+    BrokerageMain_ID serial primary key,
+    BrokerageMain_CustomerID varchar(20),
+    BrokerageMain_CompanyID varchar(20),
+    BrokerageMain_SegmentID integer,
+    BrokerageMain_FromDate timestamp,
+    BrokerageMain_UntilDate timestamp
+);
+
+-- A contact's brokerage codes (Insurance_brokingCode) and DP accounts (OutsourcingComp_DPDetails)
+create table tbl_master_contactBrokerageCode (
+    BrokerageCode_ID serial primary key,
+    BrokerageCode_ContactID varchar(20),
+    BrokerageCode_Code varchar(50),
+    BrokerageCode_ParentBranch integer
+);
+create table tbl_master_contactDPDetails (
+    dpd_id serial primary key,
+    dpd_cntId varchar(20),
+    dpd_accountType varchar(20),
+    dpd_dpId varchar(20),
+    dpd_ClientId varchar(20),
+    dpd_POA varchar(5)
+);

@@ -94,3 +94,35 @@ insert into tbl_trans_menu values
     (7, 'Margin Rates', 'management/MarginRateMaster_Int.aspx', 'management/MarginRateMaster_Int.aspx'),
     (8, 'IPFT Charges', 'management/CharityStockTransferCharges.aspx', 'management/CharityStockTransferCharges.aspx');
 insert into tbl_trans_access select 1, mnu_id from tbl_trans_menu where mnu_id between 7 and 8;
+
+-- Contacts, groups, branches, DPs, main accounts
+insert into tbl_master_contact values
+    ('cl0000001', 'Ravi', 'Kumar', 'Sharma', 'RKS', 'C001'),
+    ('cl0000002', 'Anita', null, 'Desai', 'AD', 'C002'),
+    ('bo0000001', 'Prime', null, 'Brokers', 'PB', 'B001');
+insert into tbl_master_groupMaster values ('G001', 'North Group'), ('G002', 'South Group');
+insert into tbl_master_branch values (1, 'Head Office'), (2, 'Mumbai Branch');
+insert into Master_DepositoryParticipants values ('IN300001', 'Demo DP Services'), ('IN300214', 'Capital DP Ltd');
+insert into Master_MainAccount values
+    (1, 'Clients Account', 'CL001', 'Custom'),
+    (2, 'Other Charges Payable', 'OC001', 'None'),
+    (3, 'Service Tax Payable', 'ST001', 'Custom'),
+    (4, 'Stamp Duty Payable', 'SD001', 'None');
+
+-- Brokerage setups on NSE-FO and DGCX-COMM: the customer's (one open, one closed), the group's, the broker's
+insert into Config_BrokerageMain (BrokerageMain_CustomerID, BrokerageMain_CompanyID, BrokerageMain_SegmentID, BrokerageMain_FromDate, BrokerageMain_UntilDate) values
+    ('cl0000001', 'COR0000001', 2, '2026-04-01', '2026-09-30'),
+    ('cl0000001', 'COR0000001', 2, '2026-10-01', null),
+    ('cl0000001', 'COR0000001', 5, '2026-10-01', null),
+    ('G001', 'COR0000001', 2, '2026-07-01', null),
+    ('bo0000001', 'COR0000001', 2, '2026-08-01', null);
+
+-- A contact's brokerage code and DP account
+insert into tbl_master_contactBrokerageCode (BrokerageCode_ContactID, BrokerageCode_Code, BrokerageCode_ParentBranch) values ('cl0000001', 'BRK-001', 1);
+insert into tbl_master_contactDPDetails (dpd_cntId, dpd_accountType, dpd_dpId, dpd_ClientId, dpd_POA) values ('cl0000001', 'Default', 'IN300001', '10012345', 'Yes');
+insert into tbl_trans_menu values
+    (9, 'DGCX Brokerage Setups', 'management/Brk_dgcx.aspx', 'management/Brk_dgcx.aspx'),
+    (10, 'Brokerage Codes (Ravi Kumar Sharma)', 'management/Insurance_brokingCode.aspx', 'management/Insurance_brokingCode.aspx?id=cl0000001'),
+    (11, 'DP Details (contact chosen in Brokerage Codes)', 'management/OutsourcingComp_DPDetails.aspx', 'management/OutsourcingComp_DPDetails.aspx'),
+    (12, 'Account Summary', 'management/AccountSummary.aspx', 'management/AccountSummary.aspx');
+insert into tbl_trans_access select 1, mnu_id from tbl_trans_menu where mnu_id between 9 and 12;

@@ -74,6 +74,12 @@ public sealed class Browser
         return html.GetString();
     }
 
+    // A plain form post that leaves the current page as it is (the lookups' requests).
+    public string Post(string url, Dictionary<string, string> form)
+    {
+        return http.PostAsync(url, new FormUrlEncodedContent(form)).Result.Content.ReadAsStringAsync().Result;
+    }
+
     public string Upload(Dictionary<string, string> fields, string fileField, string fileName, byte[] content)
     {
         var form = new MultipartFormDataContent();

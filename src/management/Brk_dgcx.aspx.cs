@@ -191,18 +191,17 @@ public partial class management_Brk_dgcx : System.Web.UI.Page, System.Web.UI.ICa
         String strSegment = ddlsegment.Value.ToString();
         String strCompany = HttpContext.Current.Session["LastCompany"].ToString();
         string BrokerId = "";
-        // Unlike the grid callback, the last non-empty field wins here: broker, then group, then
-        // customer. The id sent to the delete can therefore differ from the one used to list the
-        // rows.
+        // As in the grid callback, the first non-empty field wins: customer, then group, then
+        // broker, so the delete goes to the id whose rows are listed.
         if (txtCustomer_hidden.Text != "")
         {
             BrokerId = txtCustomer_hidden.Text;
         }
-        if (txtGroup_hidden.Text != "")
+        if (txtGroup_hidden.Text != "" && BrokerId == "")
         {
             BrokerId = txtGroup_hidden.Text;
         }
-        if (txtBroker_hidden.Text != "")
+        if (txtBroker_hidden.Text != "" && BrokerId == "")
         {
             BrokerId = txtBroker_hidden.Text;
         }

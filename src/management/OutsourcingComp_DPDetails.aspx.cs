@@ -95,9 +95,9 @@ public partial class management_OutsourcingComp_DPDetails : System.Web.UI.Page
             String DPID = e.Keys["Id"].ToString();
             String Category = e.NewValues["Category"].ToString();
             DT = dbEngine.GetFieldValue("tbl_master_contactDPDetails", "dpd_id", " dpd_cntId='" + Session["KeyVal_InternalID"].ToString() + "' and dpd_accountType='" + Category.Replace("'", "''") + "'", 1);
-            // On edit, any other row of this contact with the same category blocks the save,
-            // whatever the category is. The id of the row being edited is allowed to match itself.
-            if (DT[0, 0] != "n" && DPID != DT[0, 0])
+            // On edit, as on insert, only another "Default" row of this contact blocks the save.
+            // The id of the row being edited is allowed to match itself.
+            if (DT[0, 0] != "n" && DPID != DT[0, 0] && Category == "Default")
             {
                 e.RowError = "Default Category Already Exists!";
             }

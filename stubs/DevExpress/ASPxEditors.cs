@@ -272,29 +272,45 @@ namespace DevExpress.Web.ASPxEditors
             get { return SelectedIndex < 0 ? null : items[SelectedIndex]; }
         }
 
+        /// <summary>The selected item's text; set before the items are bound, it selects its item once they are.</summary>
         public string Text
         {
             get { return SelectedItem == null ? Convert.ToString(Value) : SelectedItem.Text; }
             set
             {
-                for (int i = 0; i < items.Count; i++)
+                ViewState["Text"] = value;
+                SelectByText();
+            }
+        }
+
+        void SelectByText()
+        {
+            string text = (string)ViewState["Text"];
+            for (int i = 0; text != null && i < items.Count; i++)
+            {
+                if (items[i].Text == text)
                 {
-                    if (items[i].Text == value)
-                    {
-                        SelectedIndex = i;
-                        return;
-                    }
+                    SelectedIndex = i;
+                    ViewState["Text"] = null;
                 }
-                Value = value;
+            }
+        }
+
+        internal void EnsureDataBound()
+        {
+            if (!bound && DataSourceID != "" && (!Page.IsPostBack || items.Count == 0))
+            {
+                DataBind();
             }
         }
 
         public override void DataBind()
         {
+            OnDataBinding(EventArgs.Empty);
             IEnumerable data = SelectData();
-            items.Clear();
             if (data != null)
             {
+                items.Clear();
                 foreach (object row in data)
                 {
                     items.Add(new ListEditItem(Convert.ToString(Eval(row, TextField)), Eval(row, string.IsNullOrEmpty(ValueField) ? TextField : ValueField)));
@@ -302,14 +318,12 @@ namespace DevExpress.Web.ASPxEditors
             }
             bound = true;
             OnDataBound();
+            SelectByText();
         }
 
         protected override void OnPreRender(EventArgs e)
         {
-            if (!bound && DataSourceID != "" && (!Page.IsPostBack || items.Count == 0))
-            {
-                DataBind();
-            }
+            EnsureDataBound();
             base.OnPreRender(e);
         }
 

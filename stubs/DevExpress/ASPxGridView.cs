@@ -25,6 +25,8 @@ namespace DevExpress.Web.ASPxGridView
         readonly ASPxGridViewSettings settings = new ASPxGridViewSettings();
         readonly ASPxGridViewTemplates templates = new ASPxGridViewTemplates();
         int editingIndex = -1;
+        string[] postedKeys;
+        bool startingEdit;
         bool isNewRow;
         string rowError = "";
         DataTable data;
@@ -216,6 +218,12 @@ namespace DevExpress.Web.ASPxGridView
         OrderedDictionary RowValues(int visibleIndex, bool keysOnly)
         {
             OrderedDictionary values = new OrderedDictionary(StringComparer.OrdinalIgnoreCase);
+            if (keysOnly && postedKeys != null && visibleIndex >= 0 && visibleIndex < postedKeys.Length)
+            {
+                // the key of the row the client showed at that index
+                values[KeyFieldName] = postedKeys[visibleIndex];
+                return values;
+            }
             if (visibleIndex < 0 || visibleIndex >= Rows.Count)
             {
                 return values;
@@ -267,6 +275,8 @@ namespace DevExpress.Web.ASPxGridView
                 editingIndex = int.Parse(state[0]);
                 isNewRow = state[1] == "1";
                 settings.ShowFilterRow |= state.Length > 2 && state[2] == "1";
+                string keys = Page.Request.Form[UniqueID + "$Keys"];
+                postedKeys = keys == null ? null : new System.Web.Script.Serialization.JavaScriptSerializer().Deserialize<string[]>(keys);
             }
         }
 
@@ -279,9 +289,10 @@ namespace DevExpress.Web.ASPxGridView
             {
                 return;
             }
-            DataView rows = data == null ? null : Rows;
+            // the row's values fill the editors when the edit starts; later they come from the post
+            DataView rows = data == null && !startingEdit ? null : Rows;
             object dataItem = !isNewRow && rows != null && editingIndex < rows.Count ? rows[editingIndex] : null;
-            editForm = new GridViewEditFormTemplateContainer(this, editingIndex, dataItem) { ID = "DXEditForm" };
+            editForm = new GridViewEditFormTemplateContainer(this, editingIndex, dataItem) { ID = "DXEditForm", ClientIDMode = ClientIDMode.AutoID };
             if (templates.EditForm != null)
             {
                 templates.EditForm.InstantiateIn(editForm);
@@ -328,7 +339,9 @@ namespace DevExpress.Web.ASPxGridView
             editingIndex = visibleIndex;
             isNewRow = false;
             rowError = "";
+            startingEdit = true;
             Restart();
+            startingEdit = false;
         }
 
         public void AddNewRow()
@@ -362,15 +375,19 @@ namespace DevExpress.Web.ASPxGridView
             {
                 values[editor.Key.FieldName] = Parse(editor.Key.FieldName, editor.Value.Value);
             }
-            if (templates.EditForm != null && editForm != null)
+            IBindableTemplate bindable = templates.EditForm as IBindableTemplate;
+            if (bindable != null && editForm != null)
             {
-                foreach (GridViewDataColumn column in columns.OfType<GridViewDataColumn>())
+                foreach (DictionaryEntry entry in bindable.ExtractValues(editForm))
                 {
-                    Control control = editForm.FindControl(column.FieldName);
-                    if (control != null)
-                    {
-                        values[column.FieldName] = Parse(column.FieldName, ControlValue(control));
-                    }
+                    values[entry.Key] = Parse((string)entry.Key, entry.Value);
+                }
+            }
+            foreach (object key in values.Keys.Cast<object>().ToList())
+            {
+                if (values[key] is string && (string)values[key] == "")
+                {
+                    values[key] = null;
                 }
             }
             return values;
@@ -385,23 +402,6 @@ namespace DevExpress.Web.ASPxGridView
             ASPxParseValueEventArgs args = new ASPxParseValueEventArgs(fieldName, value);
             ParseValue(this, args);
             return args.Value;
-        }
-
-        static object ControlValue(Control control)
-        {
-            if (control is ASPxEditBase)
-            {
-                return ((ASPxEditBase)control).Value;
-            }
-            if (control is HiddenField)
-            {
-                return ((HiddenField)control).Value;
-            }
-            if (control is ListControl)
-            {
-                return ((ListControl)control).SelectedValue;
-            }
-            return control is ITextControl ? ((ITextControl)control).Text : null;
         }
 
         bool Validate(OrderedDictionary keys, OrderedDictionary newValues)
@@ -544,6 +544,11 @@ namespace DevExpress.Web.ASPxGridView
             DataView view = Rows;
             List<GridViewColumn> visible = VisibleColumns;
             writer.Write("<input type=\"hidden\" name=\"" + UniqueID + "$State\" value=\"" + editingIndex + "|" + (isNewRow ? 1 : 0) + "|" + (settings.ShowFilterRow ? 1 : 0) + "\" />");
+            if (KeyFieldName != "")
+            {
+                List<string> keys = view.Cast<DataRowView>().Select(r => r.Row.Table.Columns.Contains(KeyFieldName) ? Convert.ToString(r[KeyFieldName], CultureInfo.InvariantCulture) : "").ToList();
+                writer.Write("<input type=\"hidden\" name=\"" + UniqueID + "$Keys\" value=\"" + HttpUtility.HtmlAttributeEncode(ToJson(keys)) + "\" />");
+            }
             writer.Write("<table class=\"dxgvTable\" border=\"1\" cellspacing=\"0\" cellpadding=\"3\">");
             if (settings.ShowColumnHeaders)
             {
@@ -661,6 +666,10 @@ namespace DevExpress.Web.ASPxGridView
                 if (CellEditorInitialize != null)
                 {
                     CellEditorInitialize(this, new ASPxGridViewEditorEventArgs(editor.Key, visibleIndex, editor.Value, editor.Value.Value));
+                }
+                if (editor.Value is ASPxComboBox)
+                {
+                    ((ASPxComboBox)editor.Value).EnsureDataBound();
                 }
             }
             if (HtmlEditFormCreated != null)

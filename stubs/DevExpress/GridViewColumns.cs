@@ -199,7 +199,7 @@ namespace DevExpress.Web.ASPxGridView
 
     public class ASPxGridViewTemplates
     {
-        [PersistenceMode(PersistenceMode.InnerProperty), TemplateContainer(typeof(GridViewEditFormTemplateContainer))]
+        [PersistenceMode(PersistenceMode.InnerProperty), TemplateContainer(typeof(GridViewEditFormTemplateContainer), BindingDirection.TwoWay)]
         public ITemplate EditForm { get; set; }
     }
 

@@ -1,0 +1,50 @@
+// Lookups: typing in a text box lists the matching entries from Lookup.aspx; choosing one puts its
+// text in the box and its id in the box's <name>_hidden field.
+var lookupUrl = document.currentScript.src.replace(/js\/lookup\.js.*$/, 'Lookup.aspx');
+
+function CallList(box, kind, e) { lookup(box, kind, null); }
+function CallAjax(box, kind, e, query) { lookup(box, kind, query); }
+function CallAjaxclient(box, kind, e) { lookup(box, kind, null); }
+
+function lookup(box, kind, query) {
+    var request = new XMLHttpRequest();
+    request.open('POST', lookupUrl, true);
+    request.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
+    request.onreadystatechange = function () {
+        if (request.readyState == 4 && request.status == 200) showLookup(box, request.responseText);
+    };
+    request.send('kind=' + encodeURIComponent(kind) + '&letters=' + encodeURIComponent(box.value)
+        + (query ? '&query=' + encodeURIComponent(query) : ''));
+}
+
+function showLookup(box, text) {
+    var list = document.getElementById('lookupList');
+    if (!list) {
+        list = document.createElement('div');
+        list.id = 'lookupList';
+        list.style.cssText = 'position:absolute;background:#fff;border:1px solid #888;z-index:100';
+        document.body.appendChild(list);
+    }
+    var r = box.getBoundingClientRect();
+    list.style.left = (r.left + window.scrollX) + 'px';
+    list.style.top = (r.bottom + window.scrollY) + 'px';
+    list.innerHTML = '';
+    var lines = text.split('\n');
+    for (var i = 0; i < lines.length; i++) {
+        if (lines[i] == '') continue;
+        var parts = lines[i].split('\t');
+        var entry = document.createElement('div');
+        entry.textContent = parts[0];
+        entry.style.cursor = 'pointer';
+        entry.onclick = (function (label, id) {
+            return function () {
+                box.value = label;
+                var hidden = document.getElementsByName(box.name + '_hidden')[0] || document.getElementById(box.id + '_hidden');
+                if (hidden) hidden.value = id;
+                list.style.display = 'none';
+            };
+        })(parts[0], parts[1]);
+        list.appendChild(entry);
+    }
+    list.style.display = list.childNodes.length ? '' : 'none';
+}
