@@ -106,3 +106,70 @@ returns void language sql as $$
     where Config_BrokerageMain.BrokerageMain_ID = $1::integer and BrokerageMain_CompanyID = $2
         and BrokerageMain_CustomerID = $3 and BrokerageMain_SegmentID = $4::integer
 $$;
+
+-- T-SQL's conversions of a text value: '' (or blank) is 0 as a number and 1900-01-01 as a date.
+create or replace function sql_number(value text) returns numeric language sql immutable as $$
+    select coalesce(nullif(trim(value), ''), '0')::numeric
+$$;
+create or replace function sql_datetime(value text) returns timestamp language sql immutable as $$
+    select coalesce(nullif(trim(value), ''), '1900-01-01')::timestamp
+$$;
+
+-- A new other-charge rate; ResultId gives its id.
+create or replace function OtherChargeInsert(othercharge_exchangesegmentid text, othercharge_companyid text, othercharge_slabid text,
+    othercharge_masterid text, othercharge_applicablefrom text, othercharge_rate text, othercharge_stapplicable text,
+    othercharge_applicablefor text, othercharge_gnaccodeclient text, othercharge_gnaccodecharge text, othercharge_sbaccodecharge text,
+    othercharge_gnaccodest text, othercharge_sbaccodest text, othercharge_createuser text, othercharge_createdatetime text,
+    othercharge_modifyuser text, othercharge_chargegroupid text, inout resultid bigint default null)
+language sql as $$
+    insert into Config_OtherChargeRates (OtherCharge_MasterID, OtherCharge_CompanyID, OtherCharge_ExchangeSegmentID, OtherCharge_ChargeGroupID,
+        OtherCharge_ApplicableFrom, OtherCharge_Rate, OtherCharge_SlabID, OtherCharge_STApplicable, OtherCharge_ApplicableFor,
+        OtherCharge_GnAcCodeClient, OtherCharge_GnAcCodeCharge, OtherCharge_SbAcCodeCharge, OtherCharge_GnAcCodeST, OtherCharge_SbAcCodeST,
+        OtherCharge_CreateUser, OtherCharge_CreateDateTime, OtherCharge_ModifyUser)
+    values (sql_number(othercharge_masterid), othercharge_companyid, sql_number(othercharge_exchangesegmentid), othercharge_chargegroupid,
+        sql_datetime(othercharge_applicablefrom), sql_number(othercharge_rate), othercharge_slabid, othercharge_stapplicable,
+        othercharge_applicablefor,
+        othercharge_gnaccodeclient, othercharge_gnaccodecharge, othercharge_sbaccodecharge, othercharge_gnaccodest, othercharge_sbaccodest,
+        sql_number(othercharge_createuser), sql_datetime(othercharge_createdatetime), sql_number(othercharge_modifyuser))
+    returning OtherCharge_ID
+$$;
+
+-- A new stamp duty rate.
+create or replace function StampInsert(stampduty_companyid text, stampduty_applicablestate text, stampduty_exchangesegmentid text,
+        stampduty_datefrom text, stampduty_calbasis text, stampduty_ratecldel text, stampduty_mincldel text, stampduty_maxcldel text,
+        stampduty_rateclsqr text, stampduty_minclsqr text, stampduty_maxclsqr text, stampduty_rateprodel text, stampduty_minprodel text,
+        stampduty_maxprodel text, stampduty_rateprosqr text, stampduty_minprosqr text, stampduty_maxprosqr text, stampduty_cntrslabmultiple
+        text, stampduty_slabamount text, stampduty_mincntr text, stampduty_maxcntr text, stampduty_rateclfut text, stampduty_minclfut text,
+        stampduty_maxclfut text, stampduty_rateprofut text, stampduty_minprofut text, stampduty_maxprofut text, stampduty_rateclopt text,
+        stampduty_minclopt text, stampduty_maxclopt text, stampduty_rateproopt text, stampduty_minproopt text, stampduty_maxproopt text,
+        stampduty_rateclfs text, stampduty_minclfs text, stampduty_maxclfs text, stampduty_rateprofs text, stampduty_minprofs text,
+        stampduty_maxprofs text, stampduty_sqcntrslabmultiple text, stampduty_sqslabamount text, stampduty_sqmincntr text,
+        stampduty_sqmaxcntr text, stampduty_fsbasis text, stampduty_optbasis text, stampduty_stapplicable text, stampduty_applicablefor
+        text, stampduty_gnaccode text, stampduty_sbaccode text, stampduty_gnaccodest text, stampduty_sbaccodest text, stampduty_createuser
+        text, stampduty_createdatetime text, stampduty_modifyuser text, stampduty_chargegroupid text)
+returns void language sql as $$
+    insert into Config_StampDuty (StampDuty_CompanyID, StampDuty_ApplicableState, StampDuty_ExchangeSegmentID, StampDuty_DateFrom,
+        StampDuty_CalBasis, StampDuty_RateCLDel, StampDuty_MinCLDel, StampDuty_MaxCLDel, StampDuty_RateCLSqr, StampDuty_MinCLSqr,
+        StampDuty_MaxCLSqr, StampDuty_RatePRODel, StampDuty_MinPRODel, StampDuty_MaxPRODel, StampDuty_RatePROSqr, StampDuty_MinPROSqr,
+        StampDuty_MaxPROSqr, StampDuty_CntrSlabMultiple, StampDuty_SlabAmount, StampDuty_MinCntr, StampDuty_MaxCntr, StampDuty_RateCLFut,
+        StampDuty_MinCLFut, StampDuty_MaxCLFut, StampDuty_RatePROFut, StampDuty_MinPROFut, StampDuty_MaxPROFut, StampDuty_RateCLOpt,
+        StampDuty_MinCLOpt, StampDuty_MaxCLOpt, StampDuty_RatePROOpt, StampDuty_MinPROOpt, StampDuty_MaxPROOpt, StampDuty_RateCLFS,
+        StampDuty_MinCLFS, StampDuty_MaxCLFS, StampDuty_RatePROFS, StampDuty_MinPROFS, StampDuty_MaxPROFS, StampDuty_SQCntrSlabMultiple,
+        StampDuty_SQSlabAmount, StampDuty_SQMinCntr, StampDuty_SQMaxCntr, StampDuty_FSBasis, StampDuty_OptBasis, StampDuty_STApplicable,
+        StampDuty_ApplicableFor, StampDuty_GnAcCode, StampDuty_SbAcCode, StampDuty_GnAcCodeST, StampDuty_SbAcCodeST, StampDuty_CreateUser,
+        StampDuty_CreateDateTime, StampDuty_ModifyUser, StampDuty_ChargeGroupID)
+    values (stampduty_companyid, stampduty_applicablestate, sql_number(stampduty_exchangesegmentid), sql_datetime(stampduty_datefrom),
+        stampduty_calbasis, sql_number(stampduty_ratecldel), sql_number(stampduty_mincldel), sql_number(stampduty_maxcldel),
+        sql_number(stampduty_rateclsqr), sql_number(stampduty_minclsqr), sql_number(stampduty_maxclsqr), sql_number(stampduty_rateprodel),
+        sql_number(stampduty_minprodel), sql_number(stampduty_maxprodel), sql_number(stampduty_rateprosqr), sql_number(stampduty_minprosqr),
+        sql_number(stampduty_maxprosqr), sql_number(stampduty_cntrslabmultiple), sql_number(stampduty_slabamount),
+        sql_number(stampduty_mincntr), sql_number(stampduty_maxcntr), sql_number(stampduty_rateclfut), sql_number(stampduty_minclfut),
+        sql_number(stampduty_maxclfut), sql_number(stampduty_rateprofut), sql_number(stampduty_minprofut), sql_number(stampduty_maxprofut),
+        sql_number(stampduty_rateclopt), sql_number(stampduty_minclopt), sql_number(stampduty_maxclopt), sql_number(stampduty_rateproopt),
+        sql_number(stampduty_minproopt), sql_number(stampduty_maxproopt), sql_number(stampduty_rateclfs), sql_number(stampduty_minclfs),
+        sql_number(stampduty_maxclfs), sql_number(stampduty_rateprofs), sql_number(stampduty_minprofs), sql_number(stampduty_maxprofs),
+        sql_number(stampduty_sqcntrslabmultiple), sql_number(stampduty_sqslabamount), sql_number(stampduty_sqmincntr),
+        sql_number(stampduty_sqmaxcntr), stampduty_fsbasis, stampduty_optbasis, stampduty_stapplicable, stampduty_applicablefor,
+        stampduty_gnaccode, stampduty_sbaccode, stampduty_gnaccodest, stampduty_sbaccodest, sql_number(stampduty_createuser),
+        sql_datetime(stampduty_createdatetime), sql_number(stampduty_modifyuser), stampduty_chargegroupid)
+$$;

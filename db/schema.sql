@@ -264,3 +264,178 @@ create table tbl_master_contactDPDetails (
     dpd_ClientId varchar(20),
     dpd_POA varchar(5)
 );
+
+-- Other-charge rates (ChargeRate): columns in this order, as the log copies them with "*,'U'"
+create table Master_OtherCharge (
+    OtherChargeMaster_ID bigint primary key,
+    OtherChargeMaster_Name varchar(100)
+);
+create table Master_OtherChargeSlab (
+    OtherChargeSlab_ID serial primary key,
+    OtherChargeSlab_Code varchar(20),
+    OtherChargeSlab_From numeric(18,2),
+    OtherChargeSlab_To numeric(18,2),
+    OtherChargeSlab_Rate numeric(18,6)
+);
+create table Master_SubAccount (
+    SubAccount_Code varchar(20) primary key,
+    SubAccount_Name varchar(100),
+    SubAccount_MainAccountCode varchar(20)
+);
+create table tbl_master_state (
+    state_id integer primary key,
+    state_name varchar(50)
+);
+create table Config_OtherChargeRates (
+    OtherCharge_ID serial primary key,
+    OtherCharge_MasterID bigint,
+    OtherCharge_CompanyID varchar(20),
+    OtherCharge_ExchangeSegmentID bigint,
+    OtherCharge_ChargeGroupID varchar(20),
+    OtherCharge_ApplicableFrom timestamp,
+    OtherCharge_ApplicableUntil timestamp,
+    OtherCharge_Rate numeric(18,6),
+    OtherCharge_SlabID varchar(20),
+    OtherCharge_STApplicable varchar(5),
+    OtherCharge_ApplicableFor varchar(20),
+    OtherCharge_GnAcCodeClient varchar(20),
+    OtherCharge_GnAcCodeCharge varchar(20),
+    OtherCharge_SbAcCodeCharge varchar(20),
+    OtherCharge_GnAcCodeST varchar(20),
+    OtherCharge_SbAcCodeST varchar(20),
+    OtherCharge_CreateUser integer,
+    OtherCharge_CreateDateTime timestamp,
+    OtherCharge_ModifyUser integer,
+    OtherCharge_ModifyDateTime timestamp
+);
+create table Config_OtherChargeRates_Log (like Config_OtherChargeRates);
+alter table Config_OtherChargeRates_Log alter column OtherCharge_ID drop default, add column OtherCharge_Status varchar(1);
+
+-- Stamp duty rates (stamp). ApplicableState "All" is kept as '': the page compares it with ''
+-- (SQL Server reads that as 0) and writes it as '0'.
+create table Config_StampDuty (
+    StampDuty_ID serial primary key,
+    StampDuty_CompanyID varchar(20),
+    StampDuty_ExchangeSegmentID integer,
+    StampDuty_ChargeGroupID varchar(20),
+    StampDuty_ApplicableState varchar(20),
+    StampDuty_DateFrom timestamp,
+    StampDuty_DateTo timestamp,
+    StampDuty_CalBasis varchar(30),
+    StampDuty_RateCLDel numeric(18,6),
+    StampDuty_MinCLDel numeric(18,6),
+    StampDuty_MaxCLDel numeric(18,6),
+    StampDuty_RateCLSqr numeric(18,6),
+    StampDuty_MinCLSqr numeric(18,6),
+    StampDuty_MaxCLSqr numeric(18,6),
+    StampDuty_RatePRODel numeric(18,6),
+    StampDuty_MinPRODel numeric(18,6),
+    StampDuty_MaxPRODel numeric(18,6),
+    StampDuty_RatePROSqr numeric(18,6),
+    StampDuty_MinPROSqr numeric(18,6),
+    StampDuty_MaxPROSqr numeric(18,6),
+    StampDuty_CntrSlabMultiple numeric(18,6),
+    StampDuty_SlabAmount numeric(18,6),
+    StampDuty_MinCntr numeric(18,6),
+    StampDuty_MaxCntr numeric(18,6),
+    StampDuty_RateCLFut numeric(18,6),
+    StampDuty_MinCLFut numeric(18,6),
+    StampDuty_MaxCLFut numeric(18,6),
+    StampDuty_RatePROFut numeric(18,6),
+    StampDuty_MinPROFut numeric(18,6),
+    StampDuty_MaxPROFut numeric(18,6),
+    StampDuty_OptBasis varchar(20),
+    StampDuty_RateCLOpt numeric(18,6),
+    StampDuty_MinCLOpt numeric(18,6),
+    StampDuty_MaxCLOpt numeric(18,6),
+    StampDuty_RatePROOpt numeric(18,6),
+    StampDuty_MinPROOpt numeric(18,6),
+    StampDuty_MaxPROOpt numeric(18,6),
+    StampDuty_FSBasis varchar(20),
+    StampDuty_RateCLFS numeric(18,6),
+    StampDuty_MinCLFS numeric(18,6),
+    StampDuty_MaxCLFS numeric(18,6),
+    StampDuty_RatePROFS numeric(18,6),
+    StampDuty_MinPROFS numeric(18,6),
+    StampDuty_MaxPROFS numeric(18,6),
+    StampDuty_STApplicable varchar(5),
+    StampDuty_ApplicableFor varchar(20),
+    StampDuty_GnAcCode varchar(20),
+    StampDuty_SbAcCode varchar(20),
+    StampDuty_GnAcCodeST varchar(20),
+    StampDuty_SbAcCodeST varchar(20),
+    StampDuty_CreateUser integer,
+    StampDuty_CreateDateTime timestamp,
+    StampDuty_ModifyUser integer,
+    StampDuty_ModifyDateTime timestamp,
+    StampDuty_SQCntrSlabMultiple numeric(18,6),
+    StampDuty_SQSlabAmount numeric(18,6),
+    StampDuty_SQMinCntr numeric(18,6),
+    StampDuty_SQMaxCntr numeric(18,6)
+);
+create table Config_StampDuty_Log (
+    StampDuty_ID integer,
+    StampDuty_CompanyID varchar(20),
+    StampDuty_ExchangeSegmentID integer,
+    StampDuty_ChargeGroupID varchar(20),
+    StampDuty_ApplicableState varchar(20),
+    StampDuty_DateFrom timestamp,
+    StampDuty_DateTo timestamp,
+    StampDuty_CalBasis varchar(30),
+    StampDuty_RateCLDel numeric(18,6),
+    StampDuty_MinCLDel numeric(18,6),
+    StampDuty_MaxCLDel numeric(18,6),
+    StampDuty_RateCLSqr numeric(18,6),
+    StampDuty_MinCLSqr numeric(18,6),
+    StampDuty_MaxCLSqr numeric(18,6),
+    StampDuty_RatePRODel numeric(18,6),
+    StampDuty_MinPRODel numeric(18,6),
+    StampDuty_MaxPRODel numeric(18,6),
+    StampDuty_RatePROSqr numeric(18,6),
+    StampDuty_MinPROSqr numeric(18,6),
+    StampDuty_MaxPROSqr numeric(18,6),
+    StampDuty_CntrSlabMultiple numeric(18,6),
+    StampDuty_SlabAmount numeric(18,6),
+    StampDuty_MinCntr numeric(18,6),
+    StampDuty_MaxCntr numeric(18,6),
+    StampDuty_RateCLFut numeric(18,6),
+    StampDuty_MinCLFut numeric(18,6),
+    StampDuty_MaxCLFut numeric(18,6),
+    StampDuty_RatePROFut numeric(18,6),
+    StampDuty_MinPROFut numeric(18,6),
+    StampDuty_MaxPROFut numeric(18,6),
+    StampDuty_OptBasis varchar(20),
+    StampDuty_RateCLOpt numeric(18,6),
+    StampDuty_MinCLOpt numeric(18,6),
+    StampDuty_MaxCLOpt numeric(18,6),
+    StampDuty_RatePROOpt numeric(18,6),
+    StampDuty_MinPROOpt numeric(18,6),
+    StampDuty_MaxPROOpt numeric(18,6),
+    StampDuty_FSBasis varchar(20),
+    StampDuty_RateCLFS numeric(18,6),
+    StampDuty_MinCLFS numeric(18,6),
+    StampDuty_MaxCLFS numeric(18,6),
+    StampDuty_RatePROFS numeric(18,6),
+    StampDuty_MinPROFS numeric(18,6),
+    StampDuty_MaxPROFS numeric(18,6),
+    StampDuty_STApplicable varchar(5),
+    StampDuty_ApplicableFor varchar(20),
+    StampDuty_GnAcCode varchar(20),
+    StampDuty_SbAcCode varchar(20),
+    StampDuty_GnAcCodeST varchar(20),
+    StampDuty_SbAcCodeST varchar(20),
+    StampDuty_CreateUser integer,
+    StampDuty_CreateDateTime timestamp,
+    StampDuty_ModifyUser integer,
+    StampDuty_ModifyDateTime timestamp,
+    StampDuty_Status varchar(1)
+);
+create function stampduty_allstates() returns trigger language plpgsql as $$
+begin
+    if new.StampDuty_ApplicableState = '0' then
+        new.StampDuty_ApplicableState := '';
+    end if;
+    return new;
+end
+$$;
+create trigger stampduty_allstates before insert or update on Config_StampDuty for each row execute function stampduty_allstates();

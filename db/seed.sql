@@ -126,3 +126,32 @@ insert into tbl_trans_menu values
     (11, 'DP Details (contact chosen in Brokerage Codes)', 'management/OutsourcingComp_DPDetails.aspx', 'management/OutsourcingComp_DPDetails.aspx'),
     (12, 'Account Summary', 'management/AccountSummary.aspx', 'management/AccountSummary.aspx');
 insert into tbl_trans_access select 1, mnu_id from tbl_trans_menu where mnu_id between 9 and 12;
+
+-- Charge masters, slabs, sub-accounts, states; one saved other-charge rate and one saved stamp duty rate
+insert into Master_OtherCharge values (1, 'Transaction Charges'), (2, 'SEBI Turnover Fees');
+insert into Master_OtherChargeSlab (OtherChargeSlab_Code, OtherChargeSlab_From, OtherChargeSlab_To, OtherChargeSlab_Rate) values
+    ('SLAB1', 0, 1000000, 0.0003), ('SLAB1', 1000000, 999999999, 0.0002), ('SLAB2', 0, 999999999, 0.00025);
+insert into Master_SubAccount values
+    ('CL001-01', 'Ravi Sharma', 'CL001'), ('CL001-02', 'Anita Desai', 'CL001'), ('ST001-01', 'Service Tax Mumbai', 'ST001');
+insert into tbl_master_state values (1, 'Maharashtra'), (2, 'Gujarat');
+insert into Config_OtherChargeRates (OtherCharge_MasterID, OtherCharge_CompanyID, OtherCharge_ExchangeSegmentID, OtherCharge_ChargeGroupID,
+    OtherCharge_ApplicableFrom, OtherCharge_Rate, OtherCharge_SlabID, OtherCharge_STApplicable, OtherCharge_ApplicableFor, OtherCharge_GnAcCodeClient,
+    OtherCharge_GnAcCodeCharge, OtherCharge_SbAcCodeCharge, OtherCharge_GnAcCodeST, OtherCharge_SbAcCodeST, OtherCharge_CreateUser, OtherCharge_CreateDateTime) values
+    (1, 'COR0000001', 2, 'CG01', '2026-10-01', 0.0002, ' ', 'Yes', 'All', 'CL001', 'OC001', '0', 'ST001', 'ST001-01', 1, '2026-10-01 10:00');
+insert into Config_StampDuty (StampDuty_CompanyID, StampDuty_ExchangeSegmentID, StampDuty_ChargeGroupID, StampDuty_ApplicableState, StampDuty_DateFrom,
+    StampDuty_CalBasis, StampDuty_RateCLDel, StampDuty_MinCLDel, StampDuty_MaxCLDel, StampDuty_RateCLSqr, StampDuty_MinCLSqr, StampDuty_MaxCLSqr,
+    StampDuty_RatePRODel, StampDuty_MinPRODel, StampDuty_MaxPRODel, StampDuty_RatePROSqr, StampDuty_MinPROSqr, StampDuty_MaxPROSqr, StampDuty_CntrSlabMultiple,
+    StampDuty_SlabAmount, StampDuty_MinCntr, StampDuty_MaxCntr, StampDuty_RateCLFut, StampDuty_MinCLFut, StampDuty_MaxCLFut, StampDuty_RatePROFut,
+    StampDuty_MinPROFut, StampDuty_MaxPROFut, StampDuty_OptBasis, StampDuty_RateCLOpt, StampDuty_MinCLOpt, StampDuty_MaxCLOpt, StampDuty_RatePROOpt,
+    StampDuty_MinPROOpt, StampDuty_MaxPROOpt, StampDuty_FSBasis, StampDuty_RateCLFS, StampDuty_MinCLFS, StampDuty_MaxCLFS, StampDuty_RatePROFS,
+    StampDuty_MinPROFS, StampDuty_MaxPROFS, StampDuty_STApplicable, StampDuty_ApplicableFor, StampDuty_GnAcCode, StampDuty_SbAcCode, StampDuty_GnAcCodeST,
+    StampDuty_SbAcCodeST, StampDuty_CreateUser, StampDuty_CreateDateTime) values
+    ('COR0000001', 2, 'CG01', '1', '2026-10-01', 'Market Turnover', 0.00015, 0, 0, 0.00003, 0, 0, 0.00015, 0, 0, 0.00003, 0, 0, 0, 0, 0, 0,
+    0.00002, 0, 0, 0.00002, 0, 0, 'Premium', 0.00003, 0, 0, 0.00003, 0, 0, 'Strike', 0.00002, 0, 0, 0.00002, 0, 0,
+    'No', 'All', 'CL001', 'CL001-01', 'SD001', '0', 1, '2026-10-01 10:00');
+insert into tbl_trans_menu values
+    (13, 'Other Charge Rate: Add', 'management/ChargeRate.aspx', 'management/ChargeRate.aspx?id=ADD'),
+    (14, 'Other Charge Rate: Edit (rate 1)', 'management/ChargeRate.aspx', 'management/ChargeRate.aspx?id=1'),
+    (15, 'Stamp Duty Rate: Add', 'management/stamp.aspx', 'management/stamp.aspx?id=ADD'),
+    (16, 'Stamp Duty Rate: Edit (rate 1)', 'management/stamp.aspx', 'management/stamp.aspx?id=1');
+insert into tbl_trans_access select 1, mnu_id from tbl_trans_menu where mnu_id between 13 and 16;

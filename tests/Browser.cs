@@ -111,14 +111,14 @@ public sealed class Browser
         return Html;
     }
 
-    // The fields a browser would post: text and hidden inputs, checked boxes, selected options.
+    // The fields a browser would post: enabled text and hidden inputs, checked boxes, selected options.
     static Dictionary<string, string> Fields(string html)
     {
         var result = new Dictionary<string, string>();
         foreach (Match m in Regex.Matches(html, "<input [^>]*>"))
         {
             string type = Attribute(m.Value, "type") ?? "text", name = Attribute(m.Value, "name");
-            if (name != null && (type == "text" || type == "hidden" || type == "password" || (type == "checkbox" || type == "radio") && m.Value.Contains("checked")))
+            if (name != null && !m.Value.Contains("disabled=") && (type == "text" || type == "hidden" || type == "password" || (type == "checkbox" || type == "radio") && m.Value.Contains("checked")))
             {
                 result[name] = Attribute(m.Value, "value") ?? "";
             }
@@ -127,7 +127,7 @@ public sealed class Browser
         {
             var options = Regex.Matches(m.Groups[1].Value, "<option [^>]*>");
             var chosen = options.FirstOrDefault(o => o.Value.Contains("selected")) ?? options.FirstOrDefault();
-            if (Attribute(m.Value, "name") is string name && chosen != null)
+            if (Attribute(m.Value, "name") is string name && chosen != null && !m.Value.Substring(0, m.Value.IndexOf('>')).Contains("disabled="))
             {
                 result[name] = Attribute(chosen.Value, "value") ?? "";
             }

@@ -9,4 +9,10 @@ public class Converter
     {
         return Value.ToString("N2", CultureInfo.CurrentCulture);
     }
+
+    /// <summary>The edit format of the pages' date editors ("Date": day-month-year).</summary>
+    public string GetDateFormat(string Kind)
+    {
+        return "dd-MM-yyyy";
+    }
 }

@@ -238,10 +238,18 @@ namespace DevExpress.Web.ASPxEditors
             get { return "combobox"; }
         }
 
+        /// <summary>The items; on the page, a DataSourceID's items are bound first, so items that code inserts come on top.</summary>
         [PersistenceMode(PersistenceMode.InnerProperty)]
         public ListEditItemCollection Items
         {
-            get { return items; }
+            get
+            {
+                if (Page != null && IsTrackingViewState)
+                {
+                    EnsureDataBound();
+                }
+                return items;
+            }
         }
 
         public string TextField { get; set; }
@@ -263,7 +271,7 @@ namespace DevExpress.Web.ASPxEditors
 
         public int SelectedIndex
         {
-            get { return Value == null ? -1 : items.IndexOfValue(Value); }
+            get { return items.IndexOfValue(Value); }
             set { Value = value < 0 || value >= items.Count ? null : items[value].Value; }
         }
 
