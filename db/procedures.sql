@@ -173,3 +173,165 @@ returns void language sql as $$
         stampduty_gnaccode, stampduty_sbaccode, stampduty_gnaccodest, stampduty_sbaccodest, sql_number(stampduty_createuser),
         sql_datetime(stampduty_createdatetime), sql_number(stampduty_modifyuser), stampduty_chargegroupid)
 $$;
+
+create or replace function GetGlobalSettingsValue(segment text, setting text) returns integer language sql as $$
+    select coalesce((select gs_Value from tbl_master_globalSettings where gs_SegmentID = segment::integer and gs_Name = setting), 0)
+$$;
+
+-- A trades file (TradeDate,TradeNumber,OrderNumber,ClientCode,Symbol,BuySell,Quantity,Price) for the company and
+-- segment, as the 11 file kinds of Frm_ARBETRADES import it. Three result sets: the summary (or one message row
+-- with LOCKED, EXPIRED or ERROR), the file's clients missing from the masters, its products missing from them.
+-- ReImport 'Y' replaces the file's trades; Delete 'Y' removes them and gives one message row.
+create or replace function import_trades(filepath text, modifyuser text, excsegmt text, companyid text, lcktradedate text,
+    expiredate text, reimport text, "delete" text)
+returns setof refcursor language plpgsql as $$
+#variable_conflict use_column
+declare
+    fname text := regexp_replace(filepath, '^.*[/\\]', '');
+    summary refcursor := 'summary';
+    clients refcursor := 'clients';
+    products refcursor := 'products';
+    deleted integer;
+    message text;
+begin
+    if "delete" = 'Y' then
+        delete from Trans_ExchangeTrades where ExchangeTrades_FileName = fname and ExchangeTrades_CompanyID = $4
+            and ExchangeTrades_SegmentID = excsegmt::integer and ExchangeTrades_Source = 'FILE';
+        get diagnostics deleted = row_count;
+        message := deleted || ' trades of ' || fname || ' deleted';
+    elsif exists (select 1 from csv_rows(filepath) where trim(f[1])::date <= lcktradedate::date) then
+        message := 'LOCKED: trades on or before ' || to_char(lcktradedate::date, 'DD Mon YYYY') || ' are locked';
+    elsif exists (select 1 from csv_rows(filepath) where trim(f[1])::date > expiredate::date) then
+        message := 'EXPIRED: the contract expired on ' || to_char(expiredate::date, 'DD Mon YYYY');
+    elsif reimport <> 'Y' and exists (select 1 from Trans_ExchangeTrades where ExchangeTrades_FileName = fname
+            and ExchangeTrades_CompanyID = $4 and ExchangeTrades_SegmentID = excsegmt::integer and ExchangeTrades_Source = 'FILE') then
+        message := 'ERROR: ' || fname || ' is already imported; choose Re-Import';
+    end if;
+    if message is not null then
+        open summary for select message as Message;
+        open clients for select null::text as ClientCode where false;
+        open products for select null::text as Symbol where false;
+    else
+        delete from Trans_ExchangeTrades where ExchangeTrades_FileName = fname and ExchangeTrades_CompanyID = $4
+            and ExchangeTrades_SegmentID = excsegmt::integer and ExchangeTrades_Source = 'FILE';
+        insert into Trans_ExchangeTrades (ExchangeTrades_CompanyID, ExchangeTrades_SegmentID, ExchangeTrades_TradeDate,
+            ExchangeTrades_TradeNumber, ExchangeTrades_OrderNumber, ExchangeTrades_ClientCode, ExchangeTrades_Symbol,
+            ExchangeTrades_BuySell, ExchangeTrades_Quantity, ExchangeTrades_Price, ExchangeTrades_Source, ExchangeTrades_FileName,
+            ExchangeTrades_CreateUser, ExchangeTrades_CreateDateTime)
+        select $4, excsegmt::integer, trim(f[1])::date, trim(f[2]), trim(f[3]), trim(f[4]), trim(f[5]), upper(trim(f[6])),
+            trim(f[7])::numeric, trim(f[8])::numeric, 'FILE', fname, modifyuser::integer, localtimestamp
+        from csv_rows(filepath);
+        open summary for
+            select ExchangeTrades_TradeDate as "TradeDate", ExchangeTrades_Symbol as "Symbol", count(*) as "Trades",
+                sum(ExchangeTrades_Quantity) as "Quantity", sum(ExchangeTrades_Quantity * ExchangeTrades_Price) as "TradeValue"
+            from Trans_ExchangeTrades where ExchangeTrades_FileName = fname and ExchangeTrades_CompanyID = $4
+                and ExchangeTrades_SegmentID = excsegmt::integer and ExchangeTrades_Source = 'FILE'
+            group by ExchangeTrades_TradeDate, ExchangeTrades_Symbol order by 1, 2;
+        open clients for
+            select distinct trim(f[4]) as "ClientCode" from csv_rows(filepath)
+            where not exists (select 1 from tbl_master_contact where cnt_UCC = trim(f[4])) order by 1;
+        open products for
+            select distinct trim(f[5]) as "Symbol" from csv_rows(filepath)
+            where not exists (select 1 from Master_Products where Products_ShortName = trim(f[5])) order by 1;
+    end if;
+    return next summary;
+    return next clients;
+    return next products;
+end
+$$;
+
+create or replace function Import_CYNONEX_ATIN(filepath text, modifyuser text, excsegmt text, companyid text, lcktradedate text, expiredate text, reimport text, "delete" text)
+returns setof refcursor language sql as $$ select import_trades($1, $2, $3, $4, $5, $6, $7, $8) $$;
+create or replace function Import_CYNONEX_Aarna(filepath text, modifyuser text, excsegmt text, companyid text, lcktradedate text, expiredate text, reimport text, "delete" text)
+returns setof refcursor language sql as $$ select import_trades($1, $2, $3, $4, $5, $6, $7, $8) $$;
+create or replace function Import_CYNONEX_INBX(filepath text, modifyuser text, excsegmt text, companyid text, lcktradedate text, expiredate text, reimport text, "delete" text)
+returns setof refcursor language sql as $$ select import_trades($1, $2, $3, $4, $5, $6, $7, $8) $$;
+create or replace function Import_CYNONEX_DGCX(filepath text, modifyuser text, excsegmt text, companyid text, lcktradedate text, expiredate text, reimport text, "delete" text)
+returns setof refcursor language sql as $$ select import_trades($1, $2, $3, $4, $5, $6, $7, $8) $$;
+create or replace function Import_Orient_Trades_CYNONEX(filepath text, modifyuser text, excsegmt text, companyid text, lcktradedate text, expiredate text, reimport text, "delete" text)
+returns setof refcursor language sql as $$ select import_trades($1, $2, $3, $4, $5, $6, $7, $8) $$;
+create or replace function Import_CYNONEX_EDF40(filepath text, modifyuser text, excsegmt text, companyid text, lcktradedate text, expiredate text, reimport text, "delete" text)
+returns setof refcursor language sql as $$ select import_trades($1, $2, $3, $4, $5, $6, $7, $8) $$;
+create or replace function Import_MCX_Trades_CYNONEX(filepath text, modifyuser text, excsegmt text, companyid text, lcktradedate text, expiredate text, reimport text, "delete" text)
+returns setof refcursor language sql as $$ select import_trades($1, $2, $3, $4, $5, $6, $7, $8) $$;
+create or replace function Import_CYNONEX_CQG(filepath text, modifyuser text, excsegmt text, companyid text, lcktradedate text, expiredate text, reimport text, "delete" text)
+returns setof refcursor language sql as $$ select import_trades($1, $2, $3, $4, $5, $6, $7, $8) $$;
+create or replace function Import_CYNONEX_Stonex(filepath text, modifyuser text, excsegmt text, companyid text, lcktradedate text, expiredate text, reimport text, "delete" text)
+returns setof refcursor language sql as $$ select import_trades($1, $2, $3, $4, $5, $6, $7, $8) $$;
+create or replace function Import_CYNONEX_Iress(filepath text, modifyuser text, excsegmt text, companyid text, lcktradedate text, expiredate text, reimport text, "delete" text)
+returns setof refcursor language sql as $$ select import_trades($1, $2, $3, $4, $5, $6, $7, $8) $$;
+create or replace function Import_CYNONEX_OpenTrades(filepath text, modifyuser text, excsegmt text, companyid text, lcktradedate text, expiredate text, reimport text, "delete" text)
+returns setof refcursor language sql as $$ select import_trades($1, $2, $3, $4, $5, $6, $7, $8) $$;
+
+-- Scrip code file (ScripCode,Symbol), Module NSECL_CODES: each code set on the product of that symbol.
+-- A message row, then the codes whose symbol is no product's.
+create or replace function Update_NSECL_ScripCodes(module text, filepath text, modifyuser text)
+returns setof refcursor language plpgsql as $$
+declare
+    message refcursor := 'message';
+    missing refcursor := 'missing';
+    mapped integer;
+begin
+    update Master_Products set Products_NSECLCode = trim(f[1])
+    from csv_rows(filepath) where upper(Products_ShortName) = upper(trim(f[2]));
+    get diagnostics mapped = row_count;
+    open message for select mapped || ' scrip codes mapped' as Message;
+    open missing for
+        select trim(f[1]) as "ScripCode", trim(f[2]) as "Symbol" from csv_rows(filepath)
+        where not exists (select 1 from Master_Products where upper(Products_ShortName) = upper(trim(f[2])));
+    return next message;
+    return next missing;
+end
+$$;
+
+-- CDSL holding: the holding times already imported.
+create or replace function cdslHoldingCheck(id text) returns table(holdingtime timestamp) language sql as $$
+    select distinct CdslHolding_DateTime from Trans_CdslHolding
+$$;
+
+-- CDSL holding CSV made by the page (DPID,BOID,ISIN,Quantity,Free,Pledged,LockIn,Earmarked,Price[,...]) at the
+-- holding time: rows of known clients and ISINs stored (Status 1 replaces that time's holding).
+-- One row: records inserted, client mismatches, ISIN mismatches.
+create or replace function SP_Import_CdslHolding(filepath text, module text, modifyuser text, status text, "time" text)
+returns table(Inserted integer, ClientMismatch integer, ISINMismatch integer) language plpgsql as $$
+#variable_conflict use_column
+begin
+    if status = '1' then
+        delete from Trans_CdslHolding where CdslHolding_DateTime = "time"::timestamp;
+    end if;
+    insert into Trans_CdslHolding (CdslHolding_DateTime, CdslHolding_DPID, CdslHolding_BOID, CdslHolding_ISIN, CdslHolding_Quantity,
+        CdslHolding_Free, CdslHolding_Pledged, CdslHolding_LockIn, CdslHolding_Earmarked, CdslHolding_Price, CdslHolding_CreateUser)
+    select "time"::timestamp, trim(f[1]), trim(f[2]), trim(f[3]), sql_number(f[4]), sql_number(f[5]), sql_number(f[6]),
+        sql_number(f[7]), sql_number(f[8]), sql_number(f[9]), modifyuser::integer
+    from csv_rows(filepath)
+    where exists (select 1 from Master_CdslClients where CdslClients_DPID = trim(f[1]) and CdslClients_BOID = trim(f[2]))
+        and exists (select 1 from Master_ISIN where ISIN_Code = trim(f[3]));
+    get diagnostics Inserted = row_count;
+    select count(*) into ClientMismatch from csv_rows(filepath)
+    where not exists (select 1 from Master_CdslClients where CdslClients_DPID = trim(f[1]) and CdslClients_BOID = trim(f[2]));
+    select count(*) into ISINMismatch from csv_rows(filepath) where not exists (select 1 from Master_ISIN where ISIN_Code = trim(f[3]));
+    return next;
+end
+$$;
+
+-- 1 when the month of the date is billed for the DP, else 0.
+create or replace function cdsl_ISBilledMonth(currentdate text, dpid text) returns table(Billed integer) language sql as $$
+    select case when exists (select 1 from Trans_CdslBilling where Billing_DPID = dpid
+        and date_trunc('month', Billing_Month) = date_trunc('month', currentdate::timestamp)) then 1 else 0 end
+$$;
+
+-- The DP's holding charges of the month of the holding time, computed anew from that holding: the DP's
+-- rate (percent of the holding value), at least its minimum, one bill number a client.
+create or replace function Cdsl_HoldingChargeCalculation(month text, companyid text, dpid text, segmentid text, depository text,
+    holdingtime text, billnofinyear text)
+returns void language sql as $$
+    delete from Trans_CdslHoldingCharges where HoldingCharge_DPID = dpid and HoldingCharge_Month = date_trunc('month', holdingtime::timestamp);
+    insert into Trans_CdslHoldingCharges (HoldingCharge_Month, HoldingCharge_DPID, HoldingCharge_BOID, HoldingCharge_HoldingValue,
+        HoldingCharge_Charge, HoldingCharge_BillNo)
+    select date_trunc('month', holdingtime::timestamp), dpid, CdslHolding_BOID, sum(CdslHolding_Quantity * CdslHolding_Price),
+        greatest(round(sum(CdslHolding_Quantity * CdslHolding_Price) * DPHoldingCharge_RatePercent / 100, 2), DPHoldingCharge_Minimum),
+        depository || billnofinyear || CdslHolding_BOID
+    from Trans_CdslHolding join Config_DPHoldingCharge on DPHoldingCharge_DPID = CdslHolding_DPID
+    where CdslHolding_DPID = dpid and CdslHolding_DateTime = holdingtime::timestamp
+    group by CdslHolding_BOID, DPHoldingCharge_RatePercent, DPHoldingCharge_Minimum
+$$;

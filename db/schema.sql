@@ -80,7 +80,8 @@ create table Trans_NSEFOOrders (
     NSEFOOrders_CreateDateTime timestamp
 );
 
--- Exchange trades of the company and segment (ImportCTT_ACE); Source 'CTT' imported, 'PRIVATE' entered
+-- Exchange trades of the company and segment: Source 'CTT' (ImportCTT_ACE), 'PRIVATE' entered,
+-- 'FILE' imported by Frm_ARBETRADES from the file FileName
 create table Trans_ExchangeTrades (
     ExchangeTrades_ID serial primary key,
     ExchangeTrades_CompanyID varchar(20),
@@ -94,6 +95,7 @@ create table Trans_ExchangeTrades (
     ExchangeTrades_Quantity numeric(18,4),
     ExchangeTrades_Price numeric(18,4),
     ExchangeTrades_Source varchar(10),
+    ExchangeTrades_FileName varchar(200),
     ExchangeTrades_CreateUser integer,
     ExchangeTrades_CreateDateTime timestamp
 );
@@ -102,7 +104,8 @@ create table Trans_ExchangeTrades (
 create table Master_Products (
     Products_ID integer primary key,
     Products_Name varchar(100),
-    Products_ShortName varchar(50)
+    Products_ShortName varchar(50),
+    Products_NSECLCode varchar(20)
 );
 create table Master_Equity (
     Equity_SeriesID serial primary key,
@@ -439,3 +442,53 @@ begin
 end
 $$;
 create trigger stampduty_allstates before insert or update on Config_StampDuty for each row execute function stampduty_allstates();
+
+-- Global settings by segment (GS_DEBUGSTATE: 1 writes the trade imports' debug file)
+create table tbl_master_globalSettings (
+    gs_SegmentID integer,
+    gs_Name varchar(50),
+    gs_Value integer
+);
+
+-- CDSL clients, ISINs, holdings, bills and holding charges (cdslImportHolding)
+create table Master_ISIN (
+    ISIN_Code varchar(12) primary key,
+    ISIN_Name varchar(100)
+);
+create table Master_CdslClients (
+    CdslClients_DPID varchar(8),
+    CdslClients_BOID varchar(8),
+    CdslClients_FirstHolderName varchar(100),
+    primary key (CdslClients_DPID, CdslClients_BOID)
+);
+create table Trans_CdslHolding (
+    CdslHolding_DateTime timestamp,
+    CdslHolding_DPID varchar(8),
+    CdslHolding_BOID varchar(8),
+    CdslHolding_ISIN varchar(12),
+    CdslHolding_Quantity numeric(18,3),
+    CdslHolding_Free numeric(18,3),
+    CdslHolding_Pledged numeric(18,3),
+    CdslHolding_LockIn numeric(18,3),
+    CdslHolding_Earmarked numeric(18,3),
+    CdslHolding_Price numeric(18,4),
+    CdslHolding_CreateUser integer
+);
+create table Trans_CdslBilling (
+    Billing_DPID varchar(8),
+    Billing_Month date,
+    Billing_BillNo varchar(30)
+);
+create table Config_DPHoldingCharge (
+    DPHoldingCharge_DPID varchar(8) primary key,
+    DPHoldingCharge_RatePercent numeric(10,4),
+    DPHoldingCharge_Minimum numeric(18,2)
+);
+create table Trans_CdslHoldingCharges (
+    HoldingCharge_Month date,
+    HoldingCharge_DPID varchar(8),
+    HoldingCharge_BOID varchar(8),
+    HoldingCharge_HoldingValue numeric(20,2),
+    HoldingCharge_Charge numeric(18,2),
+    HoldingCharge_BillNo varchar(30)
+);

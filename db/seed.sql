@@ -155,3 +155,18 @@ insert into tbl_trans_menu values
     (15, 'Stamp Duty Rate: Add', 'management/stamp.aspx', 'management/stamp.aspx?id=ADD'),
     (16, 'Stamp Duty Rate: Edit (rate 1)', 'management/stamp.aspx', 'management/stamp.aspx?id=1');
 insert into tbl_trans_access select 1, mnu_id from tbl_trans_menu where mnu_id between 13 and 16;
+
+-- A depository user on the CDSL segment; global settings; ISINs, CDSL clients, a billed month and its charges
+insert into tbl_master_user values (3, 'Depository User', 'dpuser', 'dpuser123', 1, '1');
+insert into tbl_trans_Lastsegment values (3, 'COR0000001', 7, '2026-2027');
+insert into tbl_master_globalSettings values (2, 'GS_DEBUGSTATE', 0), (7, 'GS_DEBUGSTATE', 0);
+insert into Master_ISIN values ('INE002A01018', 'Reliance Industries Ltd'), ('INE062A01020', 'State Bank of India');
+insert into Master_CdslClients values ('12010600', '00012345', 'Ravi Kumar Sharma'), ('12010600', '00067890', 'Anita Desai');
+insert into Config_DPHoldingCharge values ('12010600', 0.01, 10);
+insert into Trans_CdslBilling values ('12010600', '2026-11-01', 'CDSL-2627-NOV');
+insert into Trans_CdslHoldingCharges values ('2026-11-01', '12010600', '00012345', 50000, 10, 'CDSL-2627-00012345');
+insert into tbl_trans_menu values
+    (17, 'Import Trades File', 'management/Frm_ARBETRADES.aspx', 'management/Frm_ARBETRADES.aspx'),
+    (18, 'Import Scrip Code Mapping', 'management/Import_BSEScripsMap.aspx', 'management/Import_BSEScripsMap.aspx'),
+    (19, 'Import CDSL Holding (sign in as dpuser)', 'management/cdslImportHolding.aspx', 'management/cdslImportHolding.aspx');
+insert into tbl_trans_access select 1, mnu_id from tbl_trans_menu where mnu_id between 17 and 19;

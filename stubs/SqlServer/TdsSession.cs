@@ -366,6 +366,10 @@ public sealed class ResultSet
         for (int i = 0; i < reader.FieldCount; i++)
         {
             var column = new ResultColumn { Name = reader.GetName(i), ClrType = reader.GetFieldType(i) };
+            if (column.ClrType == typeof(DateOnly))
+            {
+                column.ClrType = typeof(DateTime);
+            }
             Match m = Regex.Match(reader.GetDataTypeName(i), @"^numeric\((\d+),(\d+)\)");
             if (m.Success)
             {
@@ -382,7 +386,7 @@ public sealed class ResultSet
             object[] row = new object[reader.FieldCount];
             for (int i = 0; i < row.Length; i++)
             {
-                row[i] = reader.IsDBNull(i) ? null : reader.GetValue(i);
+                row[i] = reader.IsDBNull(i) ? null : reader.GetValue(i) is DateOnly d ? d.ToDateTime(TimeOnly.MinValue) : reader.GetValue(i);
             }
             set.Rows.Add(row);
         }
