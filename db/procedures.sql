@@ -335,3 +335,113 @@ returns void language sql as $$
     where CdslHolding_DPID = dpid and CdslHolding_DateTime = holdingtime::timestamp
     group by CdslHolding_BOID, DPHoldingCharge_RatePercent, DPHoldingCharge_Minimum
 $$;
+
+-- The text of a child element of a staged TradeEntry record.
+create or replace function person_value(person xml, name text) returns text language sql immutable as $$
+    select (xpath('/person/' || name || '/text()', person))[1]::text
+$$;
+
+-- The saved trades of the settlement and trade date, in the 26 columns TradeEntry reads by position.
+create or replace function Fetch_TradeEntry(company text, segmentid text, exchangesegmentid text, exchangesegmentname text, finyear text,
+    settno text, setttype text, settdate text, "user" text)
+returns setof refcursor language plpgsql as $$
+declare
+    trades refcursor := 'trades';
+begin
+    open trades for
+        select CustomerTrades_ID, CustomerTrades_CreateUser::text, CustomerTrades_OrderNo, CustomerTrades_TradeNo, CustomerTrades_Instrument,
+            CustomerTrades_Quantity, CustomerTrades_MarketRate, CustomerTrades_BoughtFrom, CustomerTrades_BoughtFromName, CustomerTrades_BoughtFromTCode,
+            CustomerTrades_SoldTo, CustomerTrades_SoldToName, CustomerTrades_SoldToTCode, CustomerTrades_Brokerage, CustomerTrades_TradeCategory,
+            CustomerTrades_EffectiveDate, CustomerTrades_BoughtFromHidden, CustomerTrades_SoldToHidden, CustomerTrades_SeriesID,
+            CustomerTrades_BoughtFromID, CustomerTrades_SoldToID, CustomerTrades_EntryType, CustomerTrades_ID::text, '',
+            case when CustomerTrades_Processed then 'NoEdit' else 'NULL' end, case when CustomerTrades_Processed then 'NoDelete' else 'NULL' end
+        from Trans_CustomerTrades
+        where CustomerTrades_CompanyID = company and CustomerTrades_SegmentID = segmentid::integer and CustomerTrades_SettNo = settno
+            and CustomerTrades_SettType = setttype and CustomerTrades_TradeDate = settdate::date
+        order by 1;
+    return next trades;
+end
+$$;
+
+-- Saves the staged TradeEntry records (PersonXML): EntryMode A inserted, E updated, D deleted (by TransExchangeTradesID1).
+create or replace function Insert_TradeEntry(company text, segmentid text, exchangesegment text, finyear text, settno text, setttype text,
+    settdate text, "user" text, personxml text)
+returns void language plpgsql as $$
+declare
+    person xml;
+    mode text;
+begin
+    for person in select unnest(xpath('/NewDataSet/person', regexp_replace(personxml, '^\s*<\?xml[^>]*\?>', '')::xml)) loop
+        mode := person_value(person, 'EntryMode');
+        if mode = 'D' then
+            delete from Trans_CustomerTrades where CustomerTrades_ID = person_value(person, 'TransExchangeTradesID1')::integer;
+        elsif mode = 'E' then
+            update Trans_CustomerTrades set CustomerTrades_OrderNo = person_value(person, 'OrderNoD'), CustomerTrades_TradeNo = person_value(person, 'TradeNoD'),
+                CustomerTrades_SeriesID = person_value(person, 'InstrumentHiddenValue'), CustomerTrades_Instrument = person_value(person, 'InstrumentD'),
+                CustomerTrades_Quantity = sql_number(person_value(person, 'QuantityD')), CustomerTrades_MarketRate = sql_number(person_value(person, 'MarketRateD')),
+                CustomerTrades_BoughtFrom = person_value(person, 'BoughtFromD'), CustomerTrades_BoughtFromID = person_value(person, 'BoughtFromClientHiddenValueD'),
+                CustomerTrades_BoughtFromName = person_value(person, 'BoughtFromClientD'), CustomerTrades_BoughtFromTCode = person_value(person, 'BoughtFromClientTCodeD'),
+                CustomerTrades_BoughtFromHidden = person_value(person, 'BoughtFromClientHiddenValue'), CustomerTrades_SoldTo = person_value(person, 'SoldToD'),
+                CustomerTrades_SoldToID = person_value(person, 'SoldToClientHiddenValueD'), CustomerTrades_SoldToName = person_value(person, 'SoldToClientD'),
+                CustomerTrades_SoldToTCode = person_value(person, 'SoldToClientTCodeD'), CustomerTrades_SoldToHidden = person_value(person, 'SoldToClientHiddenValue'),
+                CustomerTrades_Brokerage = person_value(person, 'BrokerageD'), CustomerTrades_TradeCategory = person_value(person, 'TradeCategoryD'),
+                CustomerTrades_EffectiveDate = to_datetime(person_value(person, 'EffectiveDateD')), CustomerTrades_EntryType = person_value(person, 'EntryType')
+            where CustomerTrades_ID = person_value(person, 'TransExchangeTradesID1')::integer;
+        elsif mode = 'A' then
+            insert into Trans_CustomerTrades (CustomerTrades_CompanyID, CustomerTrades_SegmentID, CustomerTrades_ExchangeSegment, CustomerTrades_FinYear,
+                CustomerTrades_SettNo, CustomerTrades_SettType, CustomerTrades_TradeDate, CustomerTrades_OrderNo, CustomerTrades_TradeNo, CustomerTrades_SeriesID,
+                CustomerTrades_Instrument, CustomerTrades_Quantity, CustomerTrades_MarketRate, CustomerTrades_BoughtFrom, CustomerTrades_BoughtFromID,
+                CustomerTrades_BoughtFromName, CustomerTrades_BoughtFromTCode, CustomerTrades_BoughtFromHidden, CustomerTrades_SoldTo, CustomerTrades_SoldToID,
+                CustomerTrades_SoldToName, CustomerTrades_SoldToTCode, CustomerTrades_SoldToHidden, CustomerTrades_Brokerage, CustomerTrades_TradeCategory,
+                CustomerTrades_EffectiveDate, CustomerTrades_EntryType, CustomerTrades_CreateUser)
+            values (company, segmentid::integer, exchangesegment, finyear, settno, setttype, settdate::date, person_value(person, 'OrderNoD'),
+                person_value(person, 'TradeNoD'), person_value(person, 'InstrumentHiddenValue'), person_value(person, 'InstrumentD'),
+                sql_number(person_value(person, 'QuantityD')), sql_number(person_value(person, 'MarketRateD')), person_value(person, 'BoughtFromD'),
+                person_value(person, 'BoughtFromClientHiddenValueD'), person_value(person, 'BoughtFromClientD'), person_value(person, 'BoughtFromClientTCodeD'),
+                person_value(person, 'BoughtFromClientHiddenValue'), person_value(person, 'SoldToD'), person_value(person, 'SoldToClientHiddenValueD'),
+                person_value(person, 'SoldToClientD'), person_value(person, 'SoldToClientTCodeD'), person_value(person, 'SoldToClientHiddenValue'),
+                person_value(person, 'BrokerageD'), person_value(person, 'TradeCategoryD'), to_datetime(person_value(person, 'EffectiveDateD')),
+                person_value(person, 'EntryType'), "user"::integer);
+        end if;
+    end loop;
+end
+$$;
+
+-- Processes the settlement's trades of the date: charges on each trade's turnover at the rates in force that day
+-- (other charges: the latest rate of each charge; stamp duty: the latest client futures rate; IPFT: the open rate),
+-- stored anew, and the trades marked processed.
+create or replace function trade_processing_test(trades_segment text, trades_settlementno text, tradedate text, createuser text,
+    companyid text, inout returnvalue text default null)
+language plpgsql as $$
+declare
+    day date := tradedate::date;
+    other numeric;
+    stamp numeric;
+    ipft numeric;
+    processed integer;
+begin
+    select coalesce(sum(OtherCharge_Rate), 0) into other from (
+        select distinct on (OtherCharge_MasterID) OtherCharge_Rate from Config_OtherChargeRates
+        where OtherCharge_CompanyID = companyid and OtherCharge_ExchangeSegmentID = trades_segment::integer and OtherCharge_ApplicableFrom <= day
+        order by OtherCharge_MasterID, OtherCharge_ApplicableFrom desc) as latest;
+    select coalesce((select StampDuty_RateCLFut from Config_StampDuty where StampDuty_CompanyID = companyid
+        and StampDuty_ExchangeSegmentID = trades_segment::integer and StampDuty_DateFrom <= day order by StampDuty_DateFrom desc limit 1), 0) into stamp;
+    select coalesce((select IPFTCharge_Rate from Config_IPFTCharge where IPFTCharge_ExchangeSegmentID = trades_segment::integer
+        and IPFTCharge_DateFrom <= day and (IPFTCharge_DateTo is null or IPFTCharge_DateTo >= day) order by IPFTCharge_DateFrom desc limit 1), 0) into ipft;
+    delete from Trans_TradeCharges where TradeCharges_TradeID in (select CustomerTrades_ID from Trans_CustomerTrades
+        where CustomerTrades_CompanyID = companyid and CustomerTrades_SegmentID = trades_segment::integer
+            and CustomerTrades_SettNo || CustomerTrades_SettType = trades_settlementno and CustomerTrades_TradeDate = day);
+    insert into Trans_TradeCharges
+    select CustomerTrades_ID, CustomerTrades_Quantity * CustomerTrades_MarketRate, round(CustomerTrades_Quantity * CustomerTrades_MarketRate * other, 4),
+        round(CustomerTrades_Quantity * CustomerTrades_MarketRate * stamp, 4), round(CustomerTrades_Quantity * CustomerTrades_MarketRate * ipft, 4),
+        createuser::integer, localtimestamp
+    from Trans_CustomerTrades
+    where CustomerTrades_CompanyID = companyid and CustomerTrades_SegmentID = trades_segment::integer
+        and CustomerTrades_SettNo || CustomerTrades_SettType = trades_settlementno and CustomerTrades_TradeDate = day;
+    get diagnostics processed = row_count;
+    update Trans_CustomerTrades set CustomerTrades_Processed = true
+    where CustomerTrades_CompanyID = companyid and CustomerTrades_SegmentID = trades_segment::integer
+        and CustomerTrades_SettNo || CustomerTrades_SettType = trades_settlementno and CustomerTrades_TradeDate = day;
+    returnvalue := processed || ' trades of settlement ' || trades_settlementno || ' processed';
+end
+$$;

@@ -492,3 +492,54 @@ create table Trans_CdslHoldingCharges (
     HoldingCharge_Charge numeric(18,2),
     HoldingCharge_BillNo varchar(30)
 );
+
+-- Clients' and brokers' trading codes on an exchange segment ("NSE - FO") (TradeEntry lookups)
+create table tbl_master_contactExchange (
+    crg_cntID varchar(20),
+    crg_exchange varchar(30),
+    crg_tcode varchar(20),
+    crg_suspensionDate timestamp
+);
+
+-- Customer trades entered through TradeEntry, and the charges Trade_Processing computes on them
+create table Trans_CustomerTrades (
+    CustomerTrades_ID serial primary key,
+    CustomerTrades_CompanyID varchar(20),
+    CustomerTrades_SegmentID integer,
+    CustomerTrades_ExchangeSegment varchar(20),
+    CustomerTrades_FinYear varchar(20),
+    CustomerTrades_SettNo varchar(7),
+    CustomerTrades_SettType varchar(1),
+    CustomerTrades_TradeDate date,
+    CustomerTrades_OrderNo varchar(30),
+    CustomerTrades_TradeNo varchar(30),
+    CustomerTrades_SeriesID varchar(20),
+    CustomerTrades_Instrument varchar(50),
+    CustomerTrades_Quantity numeric(18,4),
+    CustomerTrades_MarketRate numeric(18,4),
+    CustomerTrades_BoughtFrom varchar(10),
+    CustomerTrades_BoughtFromID varchar(50),
+    CustomerTrades_BoughtFromName varchar(150),
+    CustomerTrades_BoughtFromTCode varchar(20),
+    CustomerTrades_BoughtFromHidden varchar(100),
+    CustomerTrades_SoldTo varchar(10),
+    CustomerTrades_SoldToID varchar(50),
+    CustomerTrades_SoldToName varchar(150),
+    CustomerTrades_SoldToTCode varchar(20),
+    CustomerTrades_SoldToHidden varchar(100),
+    CustomerTrades_Brokerage varchar(20),
+    CustomerTrades_TradeCategory varchar(20),
+    CustomerTrades_EffectiveDate timestamp,
+    CustomerTrades_EntryType varchar(2),
+    CustomerTrades_Processed boolean default false,
+    CustomerTrades_CreateUser integer
+);
+create table Trans_TradeCharges (
+    TradeCharges_TradeID integer references Trans_CustomerTrades(CustomerTrades_ID) on delete cascade,
+    TradeCharges_Turnover numeric(20,4),
+    TradeCharges_OtherCharges numeric(18,4),
+    TradeCharges_StampDuty numeric(18,4),
+    TradeCharges_IPFT numeric(18,4),
+    TradeCharges_CreateUser integer,
+    TradeCharges_CreateDateTime timestamp
+);

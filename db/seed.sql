@@ -170,3 +170,25 @@ insert into tbl_trans_menu values
     (18, 'Import Scrip Code Mapping', 'management/Import_BSEScripsMap.aspx', 'management/Import_BSEScripsMap.aspx'),
     (19, 'Import CDSL Holding (sign in as dpuser)', 'management/cdslImportHolding.aspx', 'management/cdslImportHolding.aspx');
 insert into tbl_trans_access select 1, mnu_id from tbl_trans_menu where mnu_id between 17 and 19;
+
+-- Trading codes on NSE - FO; NIFTY futures of the NSE-FO segment (2) for trade entry; one saved trade of the settlement
+insert into tbl_master_contactExchange values
+    ('cl0000001', 'NSE - FO', 'T001', null), ('cl0000002', 'NSE - FO', 'T002', null), ('bo0000001', 'NSE - FO', 'BT01', null);
+insert into Master_Equity (Equity_ProductID, Equity_ExchSegmentID, Equity_TickerSymbol, Equity_FOIdentifier, Equity_Series, Equity_StrikePrice,
+    Equity_TradingLot, Equity_TradingUOM, Equity_DeliveryLot, Equity_DeliveryUOM, Equity_QuoteCurrencyID, Equity_PriceUnits, Equity_PriceUOM, Equity_EffectUntil) values
+    (2, 2, 'NIFTY26DECFUT', 'FUTIDX', 'XX', null, 50, 'UNITS', 50, 'UNITS', 1, 1, 'INR', '2026-12-31'),
+    (2, 2, 'NIFTY27JANFUT', 'FUTIDX', 'XX', null, 50, 'UNITS', 50, 'UNITS', 1, 1, 'INR', '2027-01-28');
+insert into Trans_CustomerTrades (CustomerTrades_CompanyID, CustomerTrades_SegmentID, CustomerTrades_ExchangeSegment, CustomerTrades_FinYear,
+    CustomerTrades_SettNo, CustomerTrades_SettType, CustomerTrades_TradeDate, CustomerTrades_OrderNo, CustomerTrades_TradeNo, CustomerTrades_SeriesID,
+    CustomerTrades_Instrument, CustomerTrades_Quantity, CustomerTrades_MarketRate, CustomerTrades_BoughtFrom, CustomerTrades_BoughtFromID,
+    CustomerTrades_BoughtFromName, CustomerTrades_BoughtFromTCode, CustomerTrades_BoughtFromHidden, CustomerTrades_SoldTo, CustomerTrades_SoldToID,
+    CustomerTrades_SoldToName, CustomerTrades_SoldToTCode, CustomerTrades_SoldToHidden, CustomerTrades_Brokerage, CustomerTrades_TradeCategory,
+    CustomerTrades_EffectiveDate, CustomerTrades_EntryType, CustomerTrades_CreateUser) values
+    ('COR0000001', 2, '2', '2026-2027', '2026240', 'F', '2026-12-11', '5001', '6001',
+     (select Equity_SeriesID::text from Master_Equity where Equity_TickerSymbol = 'NIFTY26DECFUT'), 'NIFTY26DECFUT', 50, 24100, 'Client', 'cl0000001',
+     'Ravi Kumar Sharma [T001]', 'T001', 'Bought~T001~cl0000001', 'Client', 'cl0000002', 'Anita Desai [T002]', 'T002', 'Sold~T002~cl0000002',
+     'Inclusive', 'N', '2026-12-11', 'CC', 1);
+insert into tbl_trans_menu values
+    (20, 'Trade Entry', 'management/TradeEntry.aspx', 'management/TradeEntry.aspx'),
+    (21, 'Trade Processing', 'management/Trade_Processing.aspx', 'management/Trade_Processing.aspx');
+insert into tbl_trans_access select 1, mnu_id from tbl_trans_menu where mnu_id between 20 and 21;

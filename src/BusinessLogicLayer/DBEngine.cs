@@ -160,8 +160,3 @@ public class DBEngine
 
     #endregion
 }
-
-// Pages import this namespace (using BusinessLogicLayer;).
-namespace BusinessLogicLayer
-{
-}

@@ -1,5 +1,6 @@
 using System;
 using System.Configuration;
+using System.Data;
 using System.Data.SqlClient;
 using System.IO;
 using System.Web;
@@ -54,5 +55,47 @@ public class GenericMethod
         {
             File.WriteAllText(strPath, Content);
         }
+    }
+
+    /// <summary>The lookup query ("table $fields $show $where$order", ' written \', RequestLetter for the typed
+    /// letters) of the instruments of the exchange segment.</summary>
+    public string GetAssetsOrDerivative(string Kind, int ExchangeSegmentID, int ProductID, string Option)
+    {
+        return InstrumentQuery(ExchangeSegmentID, "");
+    }
+
+    /// <summary>As above, the instruments valid on the trade date.</summary>
+    public string GetAssetsOrDerivative(string Kind, int ExchangeSegmentID, int ProductID, string Option, DateTime TradeDate)
+    {
+        return InstrumentQuery(ExchangeSegmentID, " and Equity_EffectUntil>='" + TradeDate.ToString("yyyy-MM-dd") + "'");
+    }
+
+    static string InstrumentQuery(int ExchangeSegmentID, string strValidity)
+    {
+        string strQuery = "Master_Equity join Master_Products on Products_ID=Equity_ProductID and Equity_ExchSegmentID=" + ExchangeSegmentID + strValidity
+            + " and (Equity_TickerSymbol like '%RequestLetter%' or Products_ShortName like '%RequestLetter%') $top 10 Equity_TickerSymbol, Equity_SeriesID $ $$Equity_TickerSymbol";
+        return strQuery.Replace("'", "\\'");
+    }
+
+    /// <summary>"true~&lt;message&gt;" when no instrument of the user's exchange segment is valid on the trade date, else "false~".</summary>
+    public string IsProductExpired(DateTime TradeDate)
+    {
+        DataTable dt = GetDataTable("select max(Equity_EffectUntil) from Master_Equity where Equity_ExchSegmentID=" + Convert.ToInt32(HttpContext.Current.Session["ExchangeSegmentID"]));
+        if (dt.Rows[0][0] == DBNull.Value || Convert.ToDateTime(dt.Rows[0][0]).Date < TradeDate.Date)
+        {
+            return "true~The products of " + TradeDate.ToString("dd MMM yyyy") + " have expired";
+        }
+        return "false~";
+    }
+
+    /// <summary>The database's current date and time in a T-SQL CONVERT style (113: dd mon yyyy hh:mi:ss:mmm).</summary>
+    public string GetDate(int Style)
+    {
+        return GetDataTable("select convert(varchar(30), getdate(), " + Style + ")").Rows[0][0].ToString();
+    }
+
+    public DataTable GetDataTable(string strSql)
+    {
+        return new DBEngine(string.Empty).GetDataTable(strSql);
     }
 }

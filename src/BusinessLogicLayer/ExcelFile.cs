@@ -1,0 +1,4 @@
+/// <summary>Reports as Excel or PDF files for the browser.</summary>
+public class ExcelFile
+{
+}
