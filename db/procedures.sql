@@ -445,3 +445,104 @@ begin
     returnvalue := processed || ' trades of settlement ' || trades_settlementno || ' processed';
 end
 $$;
+
+-- The last bill and the last slip of a depository account, as the client sheets show them.
+create or replace function dp_last_bill(depository text, account text) returns text language sql as $$
+    select DPBill_Number || ' (' || to_char(DPBill_Date, 'DD Mon YYYY') || ')' from Trans_DPBills
+    where DPBill_Depository = depository and DPBill_AccountID = account order by DPBill_Date desc limit 1
+$$;
+create or replace function dp_last_transaction(depository text, account text) returns text language sql as $$
+    select to_char(max(Slip_ExecutionDate), 'DD Mon YYYY') from Trans_DPSlips where Slip_Depository = depository and Slip_BenAccountID = account
+$$;
+
+-- An NSDL client's account sheet (one row) and its signatures, for the user's branches.
+create or replace function Sp_Fetch_slipsinwardregister_Data(benaccountid text, exchangesegmentid text, branchid text)
+returns setof refcursor language plpgsql as $$
+declare
+    client refcursor := 'client';
+    signatures refcursor := 'signatures';
+begin
+    open client for
+        select coalesce(to_char(NsdlClients_AccountClosureDate, 'DD Mon YYYY'), '01 Jan 1900') as NsdlClients_AccountClosureDate, NsdlClients_BenSubType,
+            NsdlClients_BeneficiaryStatus, NsdlClients_BenType, NsdlClients_FirstHolderAdd1, NsdlClients_FirstHolderAdd2, NsdlClients_FirstHolderAdd3,
+            NsdlClients_FirstHolderAdd4 as NsdlClients_FristHolderAdd4, NsdlClients_FirstHolderPinCode, NsdlClients_FirstHolderPhone, NsdlClients_FirstHolderMobile,
+            NsdlClients_FirstHolderEmail, NsdlClients_BenAccountID, NsdlClients_BenFirstHolderName, NsdlClients_BenSecondHolderName, NsdlClients_FirstHolderPAN,
+            NsdlClients_SecondHolderPAN, NsdlClients_AccountOpeningDate, NsdlClients_BranchID, branch_description as NsdlClients_BranchName,
+            gpm_Description as NsdlClients_GroupDescription,
+            coalesce((select max(AccountsLedger_TransactionDate) from Trans_AccountsLedger where AccountsLedger_SubAccountID = NsdlClients_BenAccountID
+                and AccountsLedger_ExchangeSegmentID = exchangesegmentid::integer), '1900-01-01') as BalanceSince,
+            coalesce((select AccountsLedger_AmountCr from Trans_AccountsLedger where AccountsLedger_SubAccountID = NsdlClients_BenAccountID
+                and AccountsLedger_ExchangeSegmentID = exchangesegmentid::integer and AccountsLedger_AmountCr > 0
+                order by AccountsLedger_TransactionDate desc limit 1), 0) as ACCOUNTSLEDGER_AMOUNTCR,
+            dp_last_transaction('NSDL', NsdlClients_BenAccountID) as LastTransaction, '' as NextAmcDue, dp_last_bill('NSDL', NsdlClients_BenAccountID) as LastBill
+        from Master_NsdlClients left join tbl_master_branch on branch_id = NsdlClients_BranchID
+            left join tbl_master_groupMaster on gpm_Code = NsdlClients_GroupCode
+        where NsdlClients_BenAccountID = benaccountid and NsdlClients_BranchID::text = any (string_to_array(branchid, ','));
+    open signatures for
+        select Signature_Holder as "Holder", Signature_Name as "Name", Signature_File as "Signature" from Master_ClientSignatures
+        where Signature_Depository = 'NSDL' and Signature_AccountID = benaccountid order by Signature_Holder;
+    return next client;
+    return next signatures;
+end
+$$;
+
+-- A CDSL client's account sheet (one row) and its signatures, for the company and the user's branches.
+create or replace function Fetch_slipsinwardregister_Data_CDSL(compid text, cdslclients_boid text, exchangesegmentid text, cdslclients_branchid text)
+returns setof refcursor language plpgsql as $$
+#variable_conflict use_column
+declare
+    client refcursor := 'client';
+    signatures refcursor := 'signatures';
+begin
+    open client for
+        select coalesce(to_char(CdslClients_AccountClosSuspDate, 'DD Mon YYYY'), '01 Jan 1900') as AccountClosSuspDate, CdslClients_BOSubStatus,
+            CdslClients_AccountStatus, CdslClients_AccountCategory, CdslClients_BOAddress1, CdslClients_BOAddress2, CdslClients_BOAddress3, CdslClients_BOCity,
+            CdslClients_BOState, CdslClients_BOCountry, CdslClients_BOPinCode, CdslClients_BOPhone, CdslClients_BOPermanentPhone, CdslClients_EmailID,
+            CdslClients_BOID, CdslClients_FirstHolderName, CdslClients_SecondHolderName, CdslClients_FirstHolderPAN, CdslClients_SecondHolderPan,
+            CdslClients_AccountOpeningDate as AccountOpeningDate, CdslClients_BranchID, branch_description as CdslClients_BranchName,
+            gpm_Description as CdslClients_GroupDescription,
+            coalesce((select max(AccountsLedger_TransactionDate) from Trans_AccountsLedger where AccountsLedger_SubAccountID = CdslClients_BOID
+                and AccountsLedger_ExchangeSegmentID = $3::integer), '1900-01-01') as BalanceSince,
+            coalesce((select AccountsLedger_AmountCr from Trans_AccountsLedger where AccountsLedger_SubAccountID = CdslClients_BOID
+                and AccountsLedger_ExchangeSegmentID = $3::integer and AccountsLedger_AmountCr > 0
+                order by AccountsLedger_TransactionDate desc limit 1), 0) as ACCOUNTSLEDGER_AMOUNTCR,
+            dp_last_transaction('CDSL', CdslClients_BOID) as LastTransaction, '' as NextAmcDue, dp_last_bill('CDSL', CdslClients_BOID) as LastBill
+        from Master_CdslClients left join tbl_master_branch on branch_id = CdslClients_BranchID
+            left join tbl_master_groupMaster on gpm_Code = CdslClients_GroupCode
+        where CdslClients_BOID = $2 and CdslClients_DPID in (select exch_TMCode from tbl_master_companyExchange where exch_compId = $1)
+            and CdslClients_BranchID::text = any (string_to_array($4, ','));
+    open signatures for
+        select Signature_Holder as "Holder", Signature_Name as "Name", Signature_File as "Signature" from Master_ClientSignatures
+        where Signature_Depository = 'CDSL' and Signature_AccountID = $2 order by Signature_Holder;
+    return next client;
+    return next signatures;
+end
+$$;
+
+-- The DP instruction slips verified on the date for the depository: MatchedRecord, those whose second capture
+-- agrees with the first (else those that disagree); in the 17 columns the export shows.
+create or replace function Sp_Fetch_Matched_UnMatchedRecord_Verification("date" text, whichrecord text, whichdp text)
+returns setof refcursor language plpgsql as $$
+declare
+    slips refcursor := 'slips';
+begin
+    open slips for
+        select case when matched then 'Accepted' else 'Rejected' end as "AcceptReject", f.Slip_Number as "SlipNumber",
+            f.Slip_BenAccountID || ' ' || coalesce((select NsdlClients_BenFirstHolderName from Master_NsdlClients where NsdlClients_BenAccountID = f.Slip_BenAccountID),
+                (select CdslClients_FirstHolderName from Master_CdslClients where CdslClients_BOID = f.Slip_BenAccountID), '') as "BenIDName",
+            f.Slip_TransactionType as "TransactionType", f.Slip_MarketType as "MarketType", f.Slip_SettlementNumber as "SettlementNumber",
+            f.Slip_OtherDPID as "OtherDPID", f.Slip_OtherBenAccountID as "OtherBenIDName", f.Slip_OtherCMBPID as "OtherCMBPID", f.Slip_CCCMID as "CCCMID",
+            f.Slip_OtherMarketType as "OtherMarketType", f.Slip_OtherSettlementNumber as "OtherSettlementNumber", f.Slip_ISIN as "ISIN",
+            f.Slip_Quantity as "Quantity", to_char(f.Slip_TransactionDate, 'DD Mon YYYY') as "TransactionDate",
+            to_char(f.Slip_ExecutionDate, 'DD Mon YYYY') as "ExecutionDate", f.Slip_EntryUserRole as "EntryUserRole"
+        from (select first.*, (first.Slip_BenAccountID, first.Slip_TransactionType, first.Slip_ISIN, first.Slip_Quantity, first.Slip_ExecutionDate,
+                first.Slip_OtherDPID, first.Slip_OtherBenAccountID) is not distinct from (second.Slip_BenAccountID, second.Slip_TransactionType, second.Slip_ISIN,
+                second.Slip_Quantity, second.Slip_ExecutionDate, second.Slip_OtherDPID, second.Slip_OtherBenAccountID) as matched
+            from Trans_DPSlips first join Trans_DPSlips second on second.Slip_Depository = first.Slip_Depository and second.Slip_Number = first.Slip_Number
+                and second.Slip_CaptureNo = 2
+            where first.Slip_CaptureNo = 1 and first.Slip_Depository = whichdp and second.Slip_EntryDate = "date"::date) as f
+        where matched = (whichrecord = 'MatchedRecord')
+        order by f.Slip_Number;
+    return next slips;
+end
+$$;

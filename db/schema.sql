@@ -459,6 +459,26 @@ create table Master_CdslClients (
     CdslClients_DPID varchar(8),
     CdslClients_BOID varchar(8),
     CdslClients_FirstHolderName varchar(100),
+    CdslClients_SecondHolderName varchar(100),
+    CdslClients_FirstHolderPAN varchar(10),
+    CdslClients_SecondHolderPan varchar(10),
+    CdslClients_BOAddress1 varchar(100),
+    CdslClients_BOAddress2 varchar(100),
+    CdslClients_BOAddress3 varchar(100),
+    CdslClients_BOCity varchar(50),
+    CdslClients_BOState varchar(50),
+    CdslClients_BOCountry varchar(50),
+    CdslClients_BOPinCode varchar(10),
+    CdslClients_BOPhone varchar(20),
+    CdslClients_BOPermanentPhone varchar(20),
+    CdslClients_EmailID varchar(100),
+    CdslClients_AccountStatus varchar(20),
+    CdslClients_BOSubStatus varchar(30),
+    CdslClients_AccountCategory varchar(30),
+    CdslClients_AccountOpeningDate timestamp,
+    CdslClients_AccountClosSuspDate timestamp,
+    CdslClients_BranchID integer,
+    CdslClients_GroupCode varchar(20),
     primary key (CdslClients_DPID, CdslClients_BOID)
 );
 create table Trans_CdslHolding (
@@ -542,4 +562,87 @@ create table Trans_TradeCharges (
     TradeCharges_IPFT numeric(18,4),
     TradeCharges_CreateUser integer,
     TradeCharges_CreateDateTime timestamp
+);
+
+-- NSDL clients, holdings and ISIN prices, client ledger, signatures, bills (frmNsdlQBR_ClientRelated)
+create table Master_NsdlClients (
+    NsdlClients_BenAccountID varchar(8) primary key,
+    NsdlClients_DPID varchar(8),
+    NsdlClients_BenFirstHolderName varchar(100),
+    NsdlClients_BenSecondHolderName varchar(100),
+    NsdlClients_FirstHolderPAN varchar(10),
+    NsdlClients_SecondHolderPAN varchar(10),
+    NsdlClients_BenType varchar(30),
+    NsdlClients_BenSubType varchar(30),
+    NsdlClients_BeneficiaryStatus varchar(20),
+    NsdlClients_FirstHolderAdd1 varchar(100),
+    NsdlClients_FirstHolderAdd2 varchar(100),
+    NsdlClients_FirstHolderAdd3 varchar(100),
+    NsdlClients_FirstHolderAdd4 varchar(100),
+    NsdlClients_FirstHolderPinCode varchar(10),
+    NsdlClients_FirstHolderPhone varchar(20),
+    NsdlClients_FirstHolderMobile varchar(20),
+    NsdlClients_FirstHolderEmail varchar(100),
+    NsdlClients_AccountOpeningDate timestamp,
+    NsdlClients_AccountClosureDate timestamp,
+    NsdlClients_BranchID integer,
+    NsdlClients_GroupCode varchar(20)
+);
+create table Trans_NsdlHolding (
+    NsdlHolding_Date date,
+    NsdlHolding_BenAccountID varchar(8),
+    NsdlHolding_ISIN varchar(12),
+    NsdlHolding_Quantity numeric(18,3)
+);
+create table Trans_ISINPrices (
+    ISINPrice_ISIN varchar(12),
+    ISINPrice_Date date,
+    ISINPrice_Price numeric(18,4)
+);
+create table Trans_AccountsLedger (
+    AccountsLedger_MainAccountID varchar(20),
+    AccountsLedger_SubAccountID varchar(20),
+    AccountsLedger_TransactionDate timestamp,
+    AccountsLedger_AmountDr numeric(18,2) default 0,
+    AccountsLedger_AmountCr numeric(18,2) default 0,
+    AccountsLedger_ExchangeSegmentID integer,
+    AccountsLedger_CompanyID varchar(20),
+    AccountsLedger_Narration varchar(200)
+);
+create table Master_ClientSignatures (
+    Signature_Depository varchar(4),
+    Signature_AccountID varchar(8),
+    Signature_Holder varchar(10),
+    Signature_Name varchar(100),
+    Signature_File varchar(100)
+);
+create table Trans_DPBills (
+    DPBill_Depository varchar(4),
+    DPBill_AccountID varchar(8),
+    DPBill_Date date,
+    DPBill_Number varchar(30),
+    DPBill_Amount numeric(18,2)
+);
+
+-- DP instruction slips, each entered twice (capture 1, and capture 2 on verification) (frm_DoubleCapture)
+create table Trans_DPSlips (
+    Slip_Depository varchar(4),
+    Slip_CaptureNo integer,
+    Slip_Number varchar(20),
+    Slip_BenAccountID varchar(16),
+    Slip_TransactionType varchar(20),
+    Slip_MarketType varchar(20),
+    Slip_SettlementNumber varchar(20),
+    Slip_OtherDPID varchar(16),
+    Slip_OtherBenAccountID varchar(16),
+    Slip_OtherCMBPID varchar(16),
+    Slip_CCCMID varchar(16),
+    Slip_OtherMarketType varchar(20),
+    Slip_OtherSettlementNumber varchar(20),
+    Slip_ISIN varchar(12),
+    Slip_Quantity numeric(18,3),
+    Slip_TransactionDate date,
+    Slip_ExecutionDate date,
+    Slip_EntryUserRole varchar(20),
+    Slip_EntryDate date
 );

@@ -192,3 +192,34 @@ insert into tbl_trans_menu values
     (20, 'Trade Entry', 'management/TradeEntry.aspx', 'management/TradeEntry.aspx'),
     (21, 'Trade Processing', 'management/Trade_Processing.aspx', 'management/Trade_Processing.aspx');
 insert into tbl_trans_access select 1, mnu_id from tbl_trans_menu where mnu_id between 20 and 21;
+
+-- Depository clients (NSDL 10012345, CDSL 00012345/00067890), holdings, prices, ledger, signatures, bills, slips
+update Master_CdslClients set CdslClients_SecondHolderName = 'Meena Sharma', CdslClients_FirstHolderPAN = 'ABCPS1234K', CdslClients_BOAddress1 = '12 MG Road',
+    CdslClients_BOCity = 'Mumbai', CdslClients_BOState = 'Maharashtra', CdslClients_BOCountry = 'India', CdslClients_BOPinCode = '400001',
+    CdslClients_BOPhone = '022-2200110', CdslClients_BOPermanentPhone = '9820000001', CdslClients_EmailID = 'ravi@example.com', CdslClients_AccountStatus = 'Active',
+    CdslClients_BOSubStatus = 'Individual Resident', CdslClients_AccountCategory = 'Individual', CdslClients_AccountOpeningDate = '2019-03-15',
+    CdslClients_BranchID = 1, CdslClients_GroupCode = 'G001';
+insert into Master_NsdlClients values ('10012345', 'IN300001', 'Ravi Kumar Sharma', 'Meena Sharma', 'ABCPS1234K', 'ABCPS5678L', 'Individual',
+    'Resident', 'Active', '12 MG Road', 'Fort', 'Mumbai', 'Maharashtra', '400001', '022-2200110', '9820000001', 'ravi@example.com', '2018-06-20', null, 1, 'G001');
+insert into Trans_ISINPrices values ('INE002A01018', '2026-12-11', 1318.75), ('INE062A01020', '2026-12-11', 812.40);
+insert into Trans_NsdlHolding values ('2026-12-11', '10012345', 'INE002A01018', 100), ('2026-12-11', '10012345', 'INE062A01020', 40);
+insert into Trans_CdslHolding (CdslHolding_DateTime, CdslHolding_DPID, CdslHolding_BOID, CdslHolding_ISIN, CdslHolding_Quantity, CdslHolding_Price) values
+    ('2026-12-11 18:30', '12010600', '00067890', 'INE062A01020', 25, 812.40);
+insert into Trans_AccountsLedger (AccountsLedger_MainAccountID, AccountsLedger_SubAccountID, AccountsLedger_TransactionDate, AccountsLedger_AmountDr,
+    AccountsLedger_AmountCr, AccountsLedger_ExchangeSegmentID, AccountsLedger_CompanyID, AccountsLedger_Narration) values
+    ('SYSTM00043', '10012345', '2026-11-01', 0, 5000, 6, 'COR0000001', 'Payment received'),
+    ('SYSTM00043', '10012345', '2026-12-01', 1200, 0, 6, 'COR0000001', 'DP charges'),
+    ('SYSTM00042', '00067890', '2026-12-01', 750, 0, 7, 'COR0000001', 'DP charges');
+insert into Master_ClientSignatures values ('NSDL', '10012345', 'First', 'Ravi Kumar Sharma', 'sign_10012345_1.png'),
+    ('NSDL', '10012345', 'Second', 'Meena Sharma', 'sign_10012345_2.png'), ('CDSL', '00067890', 'First', 'Anita Desai', 'sign_00067890_1.png');
+insert into Trans_DPBills values ('NSDL', '10012345', '2026-11-30', 'NSDL-2627-0011', 1200);
+insert into Trans_DPSlips values
+    ('NSDL', 1, 'S1001', '10012345', 'Delivery', 'Normal', '2026240', 'IN300214', '20011111', '', '', '', '', 'INE002A01018', 10, '2026-12-10', '2026-12-11', 'Maker', '2026-12-10'),
+    ('NSDL', 2, 'S1001', '10012345', 'Delivery', 'Normal', '2026240', 'IN300214', '20011111', '', '', '', '', 'INE002A01018', 10, '2026-12-10', '2026-12-11', 'Checker', '2026-12-11'),
+    ('NSDL', 1, 'S1002', '10012345', 'Delivery', 'Normal', '2026240', 'IN300214', '20011111', '', '', '', '', 'INE062A01020', 5, '2026-12-10', '2026-12-11', 'Maker', '2026-12-10'),
+    ('NSDL', 2, 'S1002', '10012345', 'Delivery', 'Normal', '2026240', 'IN300214', '20011111', '', '', '', '', 'INE062A01020', 50, '2026-12-10', '2026-12-11', 'Checker', '2026-12-11');
+insert into tbl_trans_menu values
+    (22, 'Depository Client Query', 'management/frmNsdlQBR_ClientRelated.aspx', 'management/frmNsdlQBR_ClientRelated.aspx'),
+    (23, 'Matched DP Slips of 11 Dec 2026 (Excel)', 'management/frm_DoubleCapture_MatchedRecord_ExportIframe.aspx', 'management/frm_DoubleCapture_MatchedRecord_ExportIframe.aspx?VerificationDate=12/11/2026&dp=NSDL&ExportTo=E'),
+    (24, 'Matched DP Slips of 11 Dec 2026 (PDF)', 'management/frm_DoubleCapture_MatchedRecord_ExportIframe.aspx', 'management/frm_DoubleCapture_MatchedRecord_ExportIframe.aspx?VerificationDate=12/11/2026&dp=NSDL&ExportTo=P');
+insert into tbl_trans_access select 1, mnu_id from tbl_trans_menu where mnu_id between 22 and 24;

@@ -27,6 +27,10 @@ public partial class Lookup : System.Web.UI.Page
                 return "select top 10 isnull(ChargeGroup_Name,'')+' ['+ChargeGroup_Code+']', ChargeGroup_Code from Master_ChargeGroup where ChargeGroup_Type='2' and (ChargeGroup_Name like @Letters or ChargeGroup_Code like @Letters) order by ChargeGroup_Name";
             case "SearchAccount":
                 return "select top 10 MainAccount_Name+' ['+MainAccount_AccountCode+']', MainAccount_ReferenceID from Master_MainAccount where MainAccount_Name like @Letters or MainAccount_AccountCode like @Letters order by MainAccount_Name";
+            case "SearchClientIdbyDpId":
+                return "select top 10 NsdlClients_BenFirstHolderName+' ['+NsdlClients_BenAccountID+']', NsdlClients_BenAccountID from Master_NsdlClients where NsdlClients_BenFirstHolderName like @Letters or NsdlClients_BenAccountID like @Letters order by NsdlClients_BenFirstHolderName";
+            case "SearchClientIdbyDpIdCDSL":
+                return "select top 10 CdslClients_FirstHolderName+' ['+CdslClients_BOID+']', 'CDSL-'+CdslClients_BOID from Master_CdslClients where CdslClients_FirstHolderName like @Letters or CdslClients_BOID like @Letters order by CdslClients_FirstHolderName";
             case "DPName":
                 return "select top 10 DP_Name+' ['+DP_ID+']', DP_ID from Master_DepositoryParticipants where DP_Name like @Letters or DP_ID like @Letters order by DP_Name";
         }
@@ -54,7 +58,8 @@ public partial class Lookup : System.Web.UI.Page
     protected void Page_Load(object sender, EventArgs e)
     {
         Response.ContentType = "text/plain";
-        string strKind = Request.Form["kind"] ?? "";
+        // a CDSL client's id is "CDSL-" and the 8-character BO id
+        string strKind = (Request.Form["kind"] ?? "") + (Request.Form["segment"] == "c" ? "CDSL" : "");
         string strSql = strKind == "GenericAjaxList" ? GenericQuery(Request.Form["query"] ?? "") : Query(strKind);
         if (Session["userid"] == null || strSql == null)
         {

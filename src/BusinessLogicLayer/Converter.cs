@@ -10,6 +10,12 @@ public class Converter
         return Value.ToString("N2", CultureInfo.CurrentCulture);
     }
 
+    /// <summary>Two decimals, or four where the value has more; thousands separators, sign kept.</summary>
+    public string getFormattedvaluecheckorginaldecimaltwoorfour(decimal Value)
+    {
+        return Value.ToString(decimal.Round(Value, 2) == Value ? "N2" : "N4", CultureInfo.CurrentCulture);
+    }
+
     /// <summary>The edit format of the pages' date editors ("Date": day-month-year).</summary>
     public string GetDateFormat(string Kind)
     {

@@ -62,6 +62,12 @@ public class DBEngine
         return Fill(new SqlCommand(strSql));
     }
 
+    /// <summary>A parameterised query's rows.</summary>
+    public DataTable GetDataTable(SqlCommand cmd)
+    {
+        return Fill(cmd);
+    }
+
     public DataTable GetDataTable(string strTable, string strFields, string strWhere)
     {
         return GetDataTable(Select(strTable, strFields, strWhere, null));
@@ -107,6 +113,20 @@ public class DBEngine
             left join tbl_master_exchange on exh_cntId=exch_exchId where cmp_internalId=@CompanyID and exch_internalId=@SegmentID");
         cmd.Parameters.AddWithValue("@CompanyID", CompanyID);
         cmd.Parameters.AddWithValue("@SegmentID", SegmentID);
+        return Fill(cmd);
+    }
+
+    /// <summary>The ledger balance of the sub-account under the main account up to the date: column cl, credit positive.</summary>
+    public DataTable OpeningBalance(string MainAccountID, string SubAccountID, DateTime AsOn, string ExchangeSegmentID, string CompanyID)
+    {
+        SqlCommand cmd = new SqlCommand(@"select isnull(sum(AccountsLedger_AmountCr - AccountsLedger_AmountDr), 0) as cl from Trans_AccountsLedger
+            where AccountsLedger_MainAccountID=@MainAccountID and AccountsLedger_SubAccountID=@SubAccountID and AccountsLedger_TransactionDate<=@AsOn
+            and AccountsLedger_ExchangeSegmentID=@ExchangeSegmentID and AccountsLedger_CompanyID=@CompanyID");
+        cmd.Parameters.AddWithValue("@MainAccountID", MainAccountID);
+        cmd.Parameters.AddWithValue("@SubAccountID", SubAccountID);
+        cmd.Parameters.AddWithValue("@AsOn", AsOn);
+        cmd.Parameters.AddWithValue("@ExchangeSegmentID", ExchangeSegmentID);
+        cmd.Parameters.AddWithValue("@CompanyID", CompanyID);
         return Fill(cmd);
     }
 

@@ -4,9 +4,13 @@ var lookupUrl = document.currentScript.src.replace(/js\/lookup\.js.*$/, 'Lookup.
 
 function CallList(box, kind, e) { lookup(box, kind, null); }
 function CallAjax(box, kind, e, query) { lookup(box, kind, query); }
-function CallAjaxclient(box, kind, e) { lookup(box, kind, null); }
+// A depository client: the lookup also sends the page's depository (hiddenSegment: n NSDL, c CDSL).
+function CallAjaxclient(box, kind, e) {
+    var segment = document.getElementById('hiddenSegment');
+    lookup(box, kind, null, segment ? '&segment=' + encodeURIComponent(segment.value) : '');
+}
 
-function lookup(box, kind, query) {
+function lookup(box, kind, query, extra) {
     var request = new XMLHttpRequest();
     request.open('POST', lookupUrl, true);
     request.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
@@ -14,7 +18,7 @@ function lookup(box, kind, query) {
         if (request.readyState == 4 && request.status == 200) showLookup(box, request.responseText);
     };
     request.send('kind=' + encodeURIComponent(kind) + '&letters=' + encodeURIComponent(box.value)
-        + (query ? '&query=' + encodeURIComponent(query) : ''));
+        + (query ? '&query=' + encodeURIComponent(query) : '') + (extra || ''));
 }
 
 function showLookup(box, text) {
@@ -41,6 +45,7 @@ function showLookup(box, text) {
                 box.value = label;
                 var hidden = document.getElementsByName(box.name + '_hidden')[0] || document.getElementById(box.id + '_hidden');
                 if (hidden) hidden.value = id;
+                if (window.LookupChosen) window.LookupChosen(box, id);
                 list.style.display = 'none';
             };
         })(parts[0], parts[1]);
