@@ -198,7 +198,13 @@ update Master_CdslClients set CdslClients_SecondHolderName = 'Meena Sharma', Cds
     CdslClients_BOCity = 'Mumbai', CdslClients_BOState = 'Maharashtra', CdslClients_BOCountry = 'India', CdslClients_BOPinCode = '400001',
     CdslClients_BOPhone = '022-2200110', CdslClients_BOPermanentPhone = '9820000001', CdslClients_EmailID = 'ravi@example.com', CdslClients_AccountStatus = 'Active',
     CdslClients_BOSubStatus = 'Individual Resident', CdslClients_AccountCategory = 'Individual', CdslClients_AccountOpeningDate = '2019-03-15',
-    CdslClients_BranchID = 1, CdslClients_GroupCode = 'G001';
+    CdslClients_BranchID = 1, CdslClients_GroupCode = 'G001'
+where CdslClients_BOID = '00012345';
+update Master_CdslClients set CdslClients_FirstHolderPAN = 'AAKPD4321M', CdslClients_BOAddress1 = '4 Ring Road', CdslClients_BOCity = 'Ahmedabad',
+    CdslClients_BOState = 'Gujarat', CdslClients_BOCountry = 'India', CdslClients_BOPinCode = '380001', CdslClients_BOPermanentPhone = '9820000002',
+    CdslClients_EmailID = 'anita@example.com', CdslClients_AccountStatus = 'Active', CdslClients_BOSubStatus = 'Individual Resident',
+    CdslClients_AccountCategory = 'Individual', CdslClients_AccountOpeningDate = '2020-03-15', CdslClients_BranchID = 2, CdslClients_GroupCode = 'G002'
+where CdslClients_BOID = '00067890';
 insert into Master_NsdlClients values ('10012345', 'IN300001', 'Ravi Kumar Sharma', 'Meena Sharma', 'ABCPS1234K', 'ABCPS5678L', 'Individual',
     'Resident', 'Active', '12 MG Road', 'Fort', 'Mumbai', 'Maharashtra', '400001', '022-2200110', '9820000001', 'ravi@example.com', '2018-06-20', null, 1, 'G001');
 insert into Trans_ISINPrices values ('INE002A01018', '2026-12-11', 1318.75), ('INE062A01020', '2026-12-11', 812.40);

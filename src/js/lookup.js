@@ -11,13 +11,15 @@ function CallAjaxclient(box, kind, e) {
 }
 
 function lookup(box, kind, query, extra) {
+    var letters = box.value;
     var request = new XMLHttpRequest();
     request.open('POST', lookupUrl, true);
     request.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
     request.onreadystatechange = function () {
-        if (request.readyState == 4 && request.status == 200) showLookup(box, request.responseText);
+        // a reply to letters no longer in the box (typed over, or an entry chosen) is dropped
+        if (request.readyState == 4 && request.status == 200 && box.value == letters) showLookup(box, request.responseText);
     };
-    request.send('kind=' + encodeURIComponent(kind) + '&letters=' + encodeURIComponent(box.value)
+    request.send('kind=' + encodeURIComponent(kind) + '&letters=' + encodeURIComponent(letters)
         + (query ? '&query=' + encodeURIComponent(query) : '') + (extra || ''));
 }
 

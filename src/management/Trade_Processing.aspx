@@ -12,7 +12,7 @@
         <p>Processes the trades of the last settlement.</p>
         <dxe:ASPxComboBox ID="cmb" runat="server" ClientInstanceName="cmb" ClientVisible="false" OnCallback="cmb_Callback" OnCustomJSProperties="cmb_CustomJSProperties"
             ClientSideEvents-EndCallback="function(s,e){document.getElementById('result').innerHTML=s.cpretValue||'';}" />
-        <input type="button" value="Process" onclick="cmb.PerformCallback('process')" />
+        <input type="button" value="Process" onclick="window.cmb.PerformCallback('process')" />
         <div id="result"></div>
     </form>
 </body>

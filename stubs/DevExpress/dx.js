@@ -19,13 +19,24 @@ var dx = {
             window.WebForm_InitCallback();
         }
     },
+    // Started once the current script (maybe another callback's reply) is done: WebForm_DoCallback
+    // does not take a callback started inside another's reply.
     callback: function (o, arg) {
-        dx.refresh();
         o.inCallback = true;
+        setTimeout(function () { dx.send(o, arg); }, 0);
+    },
+    send: function (o, arg) {
+        dx.refresh();
         WebForm_DoCallback(o.uniqueId, arg, function (result) {
             o.inCallback = false;
             var r = JSON.parse(result);
-            if (r.html != null) document.getElementById(o.clientId).innerHTML = r.html;
+            if (r.html != null) {
+                var element = document.getElementById(o.clientId);
+                element.innerHTML = r.html;
+                // the client objects of the controls in the new HTML
+                var scripts = element.getElementsByTagName('script');
+                for (var i = 0; i < scripts.length; i++) (0, eval)(scripts[i].text);
+            }
             if (r.items) o.SetItems(r.items);
             for (var k in r.props) o[k] = r.props[k];
             if (o.EndCallback) o.EndCallback(o, {});
