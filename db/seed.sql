@@ -19,7 +19,7 @@ insert into Master_Settlements (Settlements_ExchangeSegmentID, Settlements_Numbe
 
 -- admin has every page; clerk (group 2) lacks some
 insert into tbl_master_user values
-    (1, 'Admin User', 'admin', 'admin123', 1, '1'),
+    (1, 'Admin User', 'admin', 'admin123', 1, '1,2'),
     (2, 'Clerk User', 'clerk', 'clerk123', 2, '1');
 insert into tbl_trans_Lastsegment values (1, 'COR0000001', 2, '2026-2027'), (2, 'COR0000001', 2, '2026-2027');
 
@@ -157,7 +157,7 @@ insert into tbl_trans_menu values
 insert into tbl_trans_access select 1, mnu_id from tbl_trans_menu where mnu_id between 13 and 16;
 
 -- A depository user on the CDSL segment; global settings; ISINs, CDSL clients, a billed month and its charges
-insert into tbl_master_user values (3, 'Depository User', 'dpuser', 'dpuser123', 1, '1');
+insert into tbl_master_user values (3, 'Depository User', 'dpuser', 'dpuser123', 1, '1,2');
 insert into tbl_trans_Lastsegment values (3, 'COR0000001', 7, '2026-2027');
 insert into tbl_master_globalSettings values (2, 'GS_DEBUGSTATE', 0), (7, 'GS_DEBUGSTATE', 0);
 insert into Master_ISIN values ('INE002A01018', 'Reliance Industries Ltd'), ('INE062A01020', 'State Bank of India');
