@@ -240,28 +240,18 @@ begin
 end
 $$;
 
-create or replace function Import_CYNONEX_ATIN(filepath text, modifyuser text, excsegmt text, companyid text, lcktradedate text, expiredate text, reimport text, "delete" text)
-returns setof refcursor language sql as $$ select import_trades($1, $2, $3, $4, $5, $6, $7, $8) $$;
-create or replace function Import_CYNONEX_Aarna(filepath text, modifyuser text, excsegmt text, companyid text, lcktradedate text, expiredate text, reimport text, "delete" text)
-returns setof refcursor language sql as $$ select import_trades($1, $2, $3, $4, $5, $6, $7, $8) $$;
-create or replace function Import_CYNONEX_INBX(filepath text, modifyuser text, excsegmt text, companyid text, lcktradedate text, expiredate text, reimport text, "delete" text)
-returns setof refcursor language sql as $$ select import_trades($1, $2, $3, $4, $5, $6, $7, $8) $$;
-create or replace function Import_CYNONEX_DGCX(filepath text, modifyuser text, excsegmt text, companyid text, lcktradedate text, expiredate text, reimport text, "delete" text)
-returns setof refcursor language sql as $$ select import_trades($1, $2, $3, $4, $5, $6, $7, $8) $$;
-create or replace function Import_Orient_Trades_CYNONEX(filepath text, modifyuser text, excsegmt text, companyid text, lcktradedate text, expiredate text, reimport text, "delete" text)
-returns setof refcursor language sql as $$ select import_trades($1, $2, $3, $4, $5, $6, $7, $8) $$;
-create or replace function Import_CYNONEX_EDF40(filepath text, modifyuser text, excsegmt text, companyid text, lcktradedate text, expiredate text, reimport text, "delete" text)
-returns setof refcursor language sql as $$ select import_trades($1, $2, $3, $4, $5, $6, $7, $8) $$;
-create or replace function Import_MCX_Trades_CYNONEX(filepath text, modifyuser text, excsegmt text, companyid text, lcktradedate text, expiredate text, reimport text, "delete" text)
-returns setof refcursor language sql as $$ select import_trades($1, $2, $3, $4, $5, $6, $7, $8) $$;
-create or replace function Import_CYNONEX_CQG(filepath text, modifyuser text, excsegmt text, companyid text, lcktradedate text, expiredate text, reimport text, "delete" text)
-returns setof refcursor language sql as $$ select import_trades($1, $2, $3, $4, $5, $6, $7, $8) $$;
-create or replace function Import_CYNONEX_Stonex(filepath text, modifyuser text, excsegmt text, companyid text, lcktradedate text, expiredate text, reimport text, "delete" text)
-returns setof refcursor language sql as $$ select import_trades($1, $2, $3, $4, $5, $6, $7, $8) $$;
-create or replace function Import_CYNONEX_Iress(filepath text, modifyuser text, excsegmt text, companyid text, lcktradedate text, expiredate text, reimport text, "delete" text)
-returns setof refcursor language sql as $$ select import_trades($1, $2, $3, $4, $5, $6, $7, $8) $$;
-create or replace function Import_CYNONEX_OpenTrades(filepath text, modifyuser text, excsegmt text, companyid text, lcktradedate text, expiredate text, reimport text, "delete" text)
-returns setof refcursor language sql as $$ select import_trades($1, $2, $3, $4, $5, $6, $7, $8) $$;
+-- The 11 file kinds of Frm_ARBETRADES, one procedure each, all with the body above.
+do $$
+declare
+    procedure text;
+begin
+    foreach procedure in array array['Import_CYNONEX_ATIN', 'Import_CYNONEX_Aarna', 'Import_CYNONEX_INBX', 'Import_CYNONEX_DGCX', 'Import_Orient_Trades_CYNONEX', 'Import_CYNONEX_EDF40', 'Import_MCX_Trades_CYNONEX', 'Import_CYNONEX_CQG', 'Import_CYNONEX_Stonex', 'Import_CYNONEX_Iress', 'Import_CYNONEX_OpenTrades'] loop
+        execute format('create or replace function %s(filepath text, modifyuser text, excsegmt text, companyid text, lcktradedate text, '
+            'expiredate text, reimport text, "delete" text) returns setof refcursor language sql as $body$ '
+            'select import_trades($1, $2, $3, $4, $5, $6, $7, $8) $body$', procedure);
+    end loop;
+end
+$$;
 
 -- Scrip code file (ScripCode,Symbol), Module NSECL_CODES: each code set on the product of that symbol.
 -- A message row, then the codes whose symbol is no product's.

@@ -43,9 +43,6 @@ namespace DevExpress.Web.ASPxClasses
         public string Click { get { return Get("Click"); } set { handlers["Click"] = value; } }
         public string EndCallback { get { return Get("EndCallback"); } set { handlers["EndCallback"] = value; } }
         public string SelectedIndexChanged { get { return Get("SelectedIndexChanged"); } set { handlers["SelectedIndexChanged"] = value; } }
-        public string ValueChanged { get { return Get("ValueChanged"); } set { handlers["ValueChanged"] = value; } }
-        public string KeyUp { get { return Get("KeyUp"); } set { handlers["KeyUp"] = value; } }
-        public string Init { get { return Get("Init"); } set { handlers["Init"] = value; } }
         internal IDictionary<string, string> Handlers { get { return handlers; } }
 
         string Get(string name)

@@ -149,10 +149,6 @@ namespace DevExpress.Web.ASPxEditors
             set { Text = Convert.ToString(value); }
         }
 
-        public string Password { get; set; }
-
-        public event EventHandler TextChanged;
-
         protected override bool LoadPosted(string posted)
         {
             bool changed = posted != Text;
@@ -160,17 +156,9 @@ namespace DevExpress.Web.ASPxEditors
             return changed;
         }
 
-        protected override void OnValueChanged()
-        {
-            if (TextChanged != null)
-            {
-                TextChanged(this, EventArgs.Empty);
-            }
-        }
-
         protected override void Render(HtmlTextWriter writer)
         {
-            RenderInput(writer, Password == "true" ? "password" : "text", Text);
+            RenderInput(writer, "text", Text);
             RenderClientObject(writer);
         }
     }
@@ -194,8 +182,6 @@ namespace DevExpress.Web.ASPxEditors
             set { Value = value; }
         }
 
-        public event EventHandler DateChanged;
-
         protected override bool LoadPosted(string posted)
         {
             object old = Value;
@@ -210,14 +196,6 @@ namespace DevExpress.Web.ASPxEditors
                 Value = date;
             }
             return !Equals(old, Value);
-        }
-
-        protected override void OnValueChanged()
-        {
-            if (DateChanged != null)
-            {
-                DateChanged(this, EventArgs.Empty);
-            }
         }
 
         protected override void Render(HtmlTextWriter writer)
@@ -254,7 +232,6 @@ namespace DevExpress.Web.ASPxEditors
 
         public string TextField { get; set; }
         public string ValueField { get; set; }
-        public Type ValueType { get; set; }
 
         public event EventHandler SelectedIndexChanged;
         public event CallbackEventHandlerBase Callback;

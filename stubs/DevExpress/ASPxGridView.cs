@@ -69,8 +69,6 @@ namespace DevExpress.Web.ASPxGridView
             set { ViewState["KeyFieldName"] = value; }
         }
 
-        public bool AutoGenerateColumns { get; set; }
-
         public string FilterExpression
         {
             get { return (string)ViewState["FilterExpression"] ?? ""; }
@@ -94,11 +92,6 @@ namespace DevExpress.Web.ASPxGridView
         public bool IsNewRowEditing
         {
             get { return isNewRow; }
-        }
-
-        public int VisibleRowCount
-        {
-            get { return Rows.Count; }
         }
 
         #endregion
@@ -329,12 +322,7 @@ namespace DevExpress.Web.ASPxGridView
         {
             if (StartRowEditing != null)
             {
-                ASPxStartRowEditingEventArgs args = new ASPxStartRowEditingEventArgs(GetRowValues(visibleIndex, KeyFieldName));
-                StartRowEditing(this, args);
-                if (args.Cancel)
-                {
-                    return;
-                }
+                StartRowEditing(this, new ASPxStartRowEditingEventArgs());
             }
             editingIndex = visibleIndex;
             isNewRow = false;
@@ -406,7 +394,7 @@ namespace DevExpress.Web.ASPxGridView
 
         bool Validate(OrderedDictionary keys, OrderedDictionary newValues)
         {
-            ASPxDataValidationEventArgs args = new ASPxDataValidationEventArgs(isNewRow, keys, RowValues(editingIndex, false), newValues);
+            ASPxDataValidationEventArgs args = new ASPxDataValidationEventArgs(keys, newValues);
             if (RowValidating != null)
             {
                 RowValidating(this, args);
@@ -508,7 +496,7 @@ namespace DevExpress.Web.ASPxGridView
                 case "CANCEL":
                     if (CancelRowEditing != null)
                     {
-                        CancelRowEditing(this, new ASPxStartRowEditingEventArgs(GetRowValues(editingIndex, KeyFieldName)));
+                        CancelRowEditing(this, new ASPxStartRowEditingEventArgs());
                     }
                     CancelEdit();
                     break;
@@ -550,17 +538,14 @@ namespace DevExpress.Web.ASPxGridView
                 writer.Write("<input type=\"hidden\" name=\"" + UniqueID + "$Keys\" value=\"" + HttpUtility.HtmlAttributeEncode(ToJson(keys)) + "\" />");
             }
             writer.Write("<table class=\"dxgvTable\" border=\"1\" cellspacing=\"0\" cellpadding=\"3\">");
-            if (settings.ShowColumnHeaders)
+            writer.Write("<tr class=\"dxgvHeader\">");
+            foreach (GridViewColumn column in visible)
             {
-                writer.Write("<tr class=\"dxgvHeader\">");
-                foreach (GridViewColumn column in visible)
-                {
-                    GridViewCommandColumn command = column as GridViewCommandColumn;
-                    writer.Write("<th>" + HttpUtility.HtmlEncode(column.HeaderText)
-                        + (command != null && command.NewButton.Visible ? CommandLink("AddNewRow()", command.NewButton.Text, true) : "") + "</th>");
-                }
-                writer.Write("</tr>");
+                GridViewCommandColumn command = column as GridViewCommandColumn;
+                writer.Write("<th>" + HttpUtility.HtmlEncode(column.HeaderText)
+                    + (command != null && command.NewButton.Visible ? CommandLink("AddNewRow()", command.NewButton.Text, true) : "") + "</th>");
             }
+            writer.Write("</tr>");
             if (settings.ShowFilterRow && !filterCleared)
             {
                 writer.Write("<tr class=\"dxgvFilterRow\">");
@@ -575,13 +560,13 @@ namespace DevExpress.Web.ASPxGridView
             }
             if (isNewRow)
             {
-                RenderEditForm(writer, visible.Count, -1);
+                RenderEditForm(writer, visible.Count);
             }
             for (int i = 0; i < view.Count; i++)
             {
                 if (i == editingIndex)
                 {
-                    RenderEditForm(writer, visible.Count, i);
+                    RenderEditForm(writer, visible.Count);
                 }
                 else
                 {
@@ -635,18 +620,18 @@ namespace DevExpress.Web.ASPxGridView
         string CommandButtons(GridViewCommandColumn column, int visibleIndex, bool cellEnabled)
         {
             string html = "";
-            html += CommandButton(column.EditButton, ColumnCommandButtonType.Edit, visibleIndex, "StartEditRow(" + visibleIndex + ")", cellEnabled);
-            html += CommandButton(column.DeleteButton, ColumnCommandButtonType.Delete, visibleIndex, "DeleteRow(" + visibleIndex + ")", cellEnabled);
+            html += CommandButton(column.EditButton, visibleIndex, "StartEditRow(" + visibleIndex + ")", cellEnabled);
+            html += CommandButton(column.DeleteButton, visibleIndex, "DeleteRow(" + visibleIndex + ")", cellEnabled);
             return html;
         }
 
-        string CommandButton(GridViewCommandColumnButton button, ColumnCommandButtonType type, int visibleIndex, string call, bool cellEnabled)
+        string CommandButton(GridViewCommandColumnButton button, int visibleIndex, string call, bool cellEnabled)
         {
             if (!button.Visible)
             {
                 return "";
             }
-            ASPxGridViewCommandButtonEventArgs args = new ASPxGridViewCommandButtonEventArgs(type, visibleIndex);
+            ASPxGridViewCommandButtonEventArgs args = new ASPxGridViewCommandButtonEventArgs(visibleIndex);
             if (CommandButtonInitialize != null)
             {
                 CommandButtonInitialize(this, args);
@@ -654,7 +639,7 @@ namespace DevExpress.Web.ASPxGridView
             return args.Visible ? CommandLink(call, button.Text, args.Enabled && cellEnabled) : "";
         }
 
-        void RenderEditForm(HtmlTextWriter writer, int columnCount, int visibleIndex)
+        void RenderEditForm(HtmlTextWriter writer, int columnCount)
         {
             EnsureChildControls();
             if (editForm == null)
@@ -665,7 +650,7 @@ namespace DevExpress.Web.ASPxGridView
             {
                 if (CellEditorInitialize != null)
                 {
-                    CellEditorInitialize(this, new ASPxGridViewEditorEventArgs(editor.Key, visibleIndex, editor.Value, editor.Value.Value));
+                    CellEditorInitialize(this, new ASPxGridViewEditorEventArgs(editor.Key, editor.Value));
                 }
                 if (editor.Value is ASPxComboBox)
                 {

@@ -20,10 +20,8 @@ namespace DevExpress.Web.ASPxGridView
         }
 
         public string Caption { get; set; }
-        public string Name { get; set; }
         public bool Visible { get; set; }
         public int VisibleIndex { get; set; }
-        public Unit Width { get; set; }
 
         internal virtual string HeaderText
         {
@@ -42,17 +40,9 @@ namespace DevExpress.Web.ASPxGridView
 
     public class ComboBoxProperties : EditPropertiesBase
     {
-        readonly ListEditItemCollection items = new ListEditItemCollection();
-
         public string DataSourceID { get; set; }
         public string TextField { get; set; }
         public string ValueField { get; set; }
-
-        [PersistenceMode(PersistenceMode.InnerProperty)]
-        public ListEditItemCollection Items
-        {
-            get { return items; }
-        }
     }
 
     public class GridViewDataColumn : GridViewColumn
@@ -151,10 +141,6 @@ namespace DevExpress.Web.ASPxGridView
             combo.DataSourceID = properties.DataSourceID ?? "";
             combo.TextField = properties.TextField;
             combo.ValueField = properties.ValueField;
-            foreach (ListEditItem item in properties.Items)
-            {
-                combo.Items.Add(item.Text, item.Value);
-            }
             return combo;
         }
     }
@@ -170,8 +156,6 @@ namespace DevExpress.Web.ASPxGridView
         readonly GridViewCommandColumnButton edit = new GridViewCommandColumnButton { Text = "Edit" };
         readonly GridViewCommandColumnButton create = new GridViewCommandColumnButton { Text = "New" };
         readonly GridViewCommandColumnButton delete = new GridViewCommandColumnButton { Text = "Delete" };
-        readonly GridViewCommandColumnButton update = new GridViewCommandColumnButton { Text = "Update", Visible = true };
-        readonly GridViewCommandColumnButton cancel = new GridViewCommandColumnButton { Text = "Cancel", Visible = true };
 
         [PersistenceMode(PersistenceMode.InnerProperty)]
         public GridViewCommandColumnButton EditButton { get { return edit; } }
@@ -179,22 +163,12 @@ namespace DevExpress.Web.ASPxGridView
         public GridViewCommandColumnButton NewButton { get { return create; } }
         [PersistenceMode(PersistenceMode.InnerProperty)]
         public GridViewCommandColumnButton DeleteButton { get { return delete; } }
-        [PersistenceMode(PersistenceMode.InnerProperty)]
-        public GridViewCommandColumnButton UpdateButton { get { return update; } }
-        [PersistenceMode(PersistenceMode.InnerProperty)]
-        public GridViewCommandColumnButton CancelButton { get { return cancel; } }
     }
 
     [TypeConverter(typeof(ExpandableObjectConverter))]
     public class ASPxGridViewSettings
     {
         public bool ShowFilterRow { get; set; }
-        public bool ShowColumnHeaders { get; set; }
-
-        public ASPxGridViewSettings()
-        {
-            ShowColumnHeaders = true;
-        }
     }
 
     public class ASPxGridViewTemplates
@@ -218,14 +192,9 @@ namespace DevExpress.Web.ASPxGridView
         public object DataItem { get; private set; }
         public int DataItemIndex { get { return VisibleIndex; } }
         public int DisplayIndex { get { return VisibleIndex; } }
-
-        public object KeyValue
-        {
-            get { return DataItem == null || string.IsNullOrEmpty(Grid.KeyFieldName) ? null : DataBinder.Eval(DataItem, Grid.KeyFieldName); }
-        }
     }
 
-    public enum TemplateReplacementType { EditFormUpdateButton, EditFormCancelButton, EditFormEditors }
+    public enum TemplateReplacementType { EditFormUpdateButton, EditFormCancelButton }
 
     /// <summary>Stands in a template for one of the grid's own parts (the Update or Cancel button).</summary>
     public class ASPxGridViewTemplateReplacement : Control

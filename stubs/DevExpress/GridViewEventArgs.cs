@@ -10,18 +10,14 @@ namespace DevExpress.Web.Data
 {
     public class ASPxDataValidationEventArgs : EventArgs
     {
-        public ASPxDataValidationEventArgs(bool isNewRow, OrderedDictionary keys, OrderedDictionary oldValues, OrderedDictionary newValues)
+        public ASPxDataValidationEventArgs(OrderedDictionary keys, OrderedDictionary newValues)
         {
-            IsNewRow = isNewRow;
             Keys = keys;
-            OldValues = oldValues;
             NewValues = newValues;
             RowError = "";
         }
 
-        public bool IsNewRow { get; private set; }
         public OrderedDictionary Keys { get; private set; }
-        public OrderedDictionary OldValues { get; private set; }
         public OrderedDictionary NewValues { get; private set; }
         public string RowError { get; set; }
     }
@@ -64,13 +60,6 @@ namespace DevExpress.Web.Data
 
     public class ASPxStartRowEditingEventArgs : EventArgs
     {
-        public ASPxStartRowEditingEventArgs(object editingKeyValue)
-        {
-            EditingKeyValue = editingKeyValue;
-        }
-
-        public object EditingKeyValue { get; private set; }
-        public bool Cancel { get; set; }
     }
 
     public class ASPxParseValueEventArgs : EventArgs
@@ -95,9 +84,7 @@ namespace DevExpress.Web.Data
 
 namespace DevExpress.Web.ASPxGridView
 {
-    public enum GridViewRowType { Data, Header, Filter, EditForm, InlineEdit, Footer, EmptyDataRow }
-
-    public enum ColumnCommandButtonType { Edit, New, Delete, Select, Update, Cancel, ClearFilter, ApplyFilter }
+    public enum GridViewRowType { Data }
 
     public class ASPxGridViewTableRowEventArgs : EventArgs
     {
@@ -123,15 +110,13 @@ namespace DevExpress.Web.ASPxGridView
 
     public class ASPxGridViewCommandButtonEventArgs : EventArgs
     {
-        public ASPxGridViewCommandButtonEventArgs(ColumnCommandButtonType buttonType, int visibleIndex)
+        public ASPxGridViewCommandButtonEventArgs(int visibleIndex)
         {
-            ButtonType = buttonType;
             VisibleIndex = visibleIndex;
             Enabled = true;
             Visible = true;
         }
 
-        public ColumnCommandButtonType ButtonType { get; private set; }
         public int VisibleIndex { get; private set; }
         public bool Enabled { get; set; }
         public bool Visible { get; set; }
@@ -149,18 +134,14 @@ namespace DevExpress.Web.ASPxGridView
 
     public class ASPxGridViewEditorEventArgs : EventArgs
     {
-        public ASPxGridViewEditorEventArgs(GridViewDataColumn column, int visibleIndex, ASPxEditors.ASPxEditBase editor, object value)
+        public ASPxGridViewEditorEventArgs(GridViewDataColumn column, ASPxEditors.ASPxEditBase editor)
         {
             Column = column;
-            VisibleIndex = visibleIndex;
             Editor = editor;
-            Value = value;
         }
 
         public GridViewDataColumn Column { get; private set; }
-        public int VisibleIndex { get; private set; }
         public ASPxEditors.ASPxEditBase Editor { get; private set; }
-        public object Value { get; private set; }
     }
 
     public class ASPxGridViewEditFormEventArgs : EventArgs

@@ -58,39 +58,21 @@ dx.Control.prototype = {
     element: function () { return document.getElementById(this.clientId); },
     PerformCallback: function (arg) { dx.callback(this, (this.kind == 'grid' ? 'CUSTOM|' : '') + arg); },
     GetValue: function () { var e = this.element(); return e && e.value !== '' ? e.value : null; },
-    SetValue: function (v) { this.element().value = v == null ? '' : v; },
     GetText: function () {
         var e = this.element();
         if (e.tagName == 'SELECT') return e.selectedIndex < 0 ? '' : e.options[e.selectedIndex].text;
         return e.value;
     },
-    SetText: function (t) { this.SetValue(t); },
-    GetDate: function () { var v = this.GetValue(); return v == null ? null : new Date(v); },
-    SetDate: function (d) { this.SetValue(d == null ? '' : (d.getMonth() + 1) + '/' + d.getDate() + '/' + d.getFullYear()); },
-    GetSelectedIndex: function () { return this.element().selectedIndex; },
-    SetSelectedIndex: function (i) { this.element().selectedIndex = i; },
-    GetSelectedItem: function () {
-        var e = this.element();
-        return e.selectedIndex < 0 ? null : { text: e.options[e.selectedIndex].text, value: e.options[e.selectedIndex].value, index: e.selectedIndex };
-    },
-    GetItemCount: function () { return this.element().options.length; },
     SetItems: function (items) {
         var e = this.element();
         e.options.length = 0;
         for (var i = 0; i < items.length; i++) e.options[e.options.length] = new Option(items[i][0], items[i][1]);
     },
-    SetEnabled: function (b) { this.element().disabled = !b; },
-    GetEnabled: function () { return !this.element().disabled; },
-    SetVisible: function (b) { this.element().style.display = b ? '' : 'none'; },
-    GetVisible: function () { return this.element().style.display != 'none'; },
-    Focus: function () { this.element().focus(); },
-    InCallback: function () { return !!this.inCallback; },
     // grid
     StartEditRow: function (i) { dx.callback(this, 'STARTEDIT|' + i); },
     AddNewRow: function () { dx.callback(this, 'ADDNEW'); },
     UpdateEdit: function () { dx.callback(this, 'UPDATE'); },
     CancelEdit: function () { dx.callback(this, 'CANCEL'); },
     DeleteRow: function (i) { dx.callback(this, 'DELETE|' + i); },
-    ApplyFilter: function () { dx.callback(this, 'FILTER'); },
-    GetRowKey: function (i) { return this.keys ? this.keys[i] : null; }
+    ApplyFilter: function () { dx.callback(this, 'FILTER'); }
 };

@@ -33,25 +33,16 @@ public sealed class TdsReader
     public byte[] Bytes(int n) { pos += n; return data.AsSpan(pos - n, n).ToArray(); }
     public string Ucs2(int chars) => Encoding.Unicode.GetString(Bytes(chars * 2));
 
+    // The types SqlClient sends the project's parameters in (nullable numbers, dates, text, binary).
     public TypeInfo TypeInfo()
     {
         var t = new TypeInfo { Type = Byte() };
         switch (t.Type)
         {
-            case 0x30: case 0x32: t.MaxLength = 1; break;
-            case 0x34: t.MaxLength = 2; break;
-            case 0x38: case 0x3A: case 0x3B: case 0x7A: t.MaxLength = 4; break;
-            case 0x7F: case 0x3D: case 0x3E: case 0x3C: t.MaxLength = 8; break;
-            case 0x1F: break;
-            case 0x26: case 0x68: case 0x6D: case 0x6F: case 0x6E: case 0x24: t.MaxLength = Byte(); break;
+            case 0x26: case 0x68: case 0x6D: case 0x6F: t.MaxLength = Byte(); break;
             case 0x6A: case 0x6C: t.MaxLength = Byte(); t.Precision = Byte(); t.Scale = Byte(); break;
-            case 0x28: break;
-            case 0x29: case 0x2A: case 0x2B: t.Scale = Byte(); break;
             case 0xA7: case 0xAF: case 0xE7: case 0xEF: t.MaxLength = UShort(); t.Collation = Bytes(5); break;
             case 0xA5: case 0xAD: t.MaxLength = UShort(); break;
-            case 0x23: case 0x63: t.MaxLength = Int(); t.Collation = Bytes(5); break;
-            case 0x22: t.MaxLength = Int(); break;
-            case 0xF1: Byte(); t.MaxLength = 0xFFFF; break;
             default: throw new InvalidCastException("unsupported TDS parameter type 0x" + t.Type.ToString("X2"));
         }
         return t;
@@ -62,22 +53,18 @@ public sealed class TdsReader
         byte[] b;
         switch (t.Type)
         {
-            case 0x1F: return null;
-            case 0x30: case 0x32: case 0x34: case 0x38: case 0x7F: case 0x3A: case 0x3B: case 0x7A: case 0x3D: case 0x3E: case 0x3C:
-                return Fixed(t.Type, Bytes(t.MaxLength));
-            case 0x26: case 0x68: case 0x6D: case 0x6F: case 0x6E: case 0x24:
+            case 0x26: case 0x68: case 0x6D: case 0x6F:
                 {
                     int n = Byte();
                     if (n == 0) return null;
                     b = Bytes(n);
                     return t.Type switch
                     {
-                        0x26 => Fixed(n == 1 ? (byte)0x30 : n == 2 ? (byte)0x34 : n == 4 ? (byte)0x38 : (byte)0x7F, b),
+                        0x26 => n == 1 ? b[0] : n == 2 ? BitConverter.ToInt16(b) : n == 4 ? BitConverter.ToInt32(b) : (object)BitConverter.ToInt64(b),
                         0x68 => b[0] != 0,
                         0x6D => n == 4 ? BitConverter.ToSingle(b) : BitConverter.ToDouble(b),
-                        0x6F => Fixed(n == 4 ? (byte)0x3A : (byte)0x3D, b),
-                        0x6E => Fixed(n == 4 ? (byte)0x7A : (byte)0x3C, b),
-                        _ => new Guid(b)
+                        _ => n == 4 ? Epoch.AddDays(BitConverter.ToUInt16(b)).AddMinutes(BitConverter.ToUInt16(b, 2))
+                            : Epoch.AddDays(BitConverter.ToInt32(b)).AddMilliseconds(Math.Round(BitConverter.ToUInt32(b, 4) * 10 / 3.0))
                     };
                 }
             case 0x6A: case 0x6C:
@@ -90,20 +77,7 @@ public sealed class TdsReader
                     v /= Pow10(t.Scale);
                     return b[0] == 1 ? v : -v;
                 }
-            case 0x28: case 0x29: case 0x2A: case 0x2B:
-                {
-                    int n = Byte();
-                    if (n == 0) return null;
-                    b = Bytes(n);
-                    int timeLength = t.Type == 0x28 ? 0 : (t.Scale <= 2 ? 3 : t.Scale <= 4 ? 4 : 5);
-                    long ticks = 0;
-                    for (int i = timeLength - 1; i >= 0; i--) ticks = ticks * 256 + b[i];
-                    TimeSpan time = TimeSpan.FromTicks(ticks * (long)Math.Pow(10, 7 - t.Scale));
-                    if (t.Type == 0x29) return time;
-                    int days = b[timeLength] | (b[timeLength + 1] << 8) | (b[timeLength + 2] << 16);
-                    return DateTime.MinValue.AddDays(days).Add(time);
-                }
-            case 0xA7: case 0xAF: case 0xE7: case 0xEF: case 0xA5: case 0xAD:
+            default:
                 if (t.Plp)
                 {
                     b = Plp();
@@ -115,24 +89,12 @@ public sealed class TdsReader
                     b = Bytes(n);
                 }
                 break;
-            case 0x23: case 0x63: case 0x22:
-                {
-                    int n = Int();
-                    if (n == -1) return null;
-                    b = Bytes(n);
-                    break;
-                }
-            case 0xF1:
-                b = Plp();
-                return b == null ? null : Encoding.Unicode.GetString(b);
-            default:
-                throw new InvalidCastException("unsupported TDS parameter type 0x" + t.Type.ToString("X2"));
         }
         if (b == null) return null;
         return t.Type switch
         {
-            0xE7 or 0xEF or 0x63 => Encoding.Unicode.GetString(b),
-            0xA7 or 0xAF or 0x23 => Encoding.Latin1.GetString(b),
+            0xE7 or 0xEF => Encoding.Unicode.GetString(b),
+            0xA7 or 0xAF => Encoding.Latin1.GetString(b),
             _ => b
         };
     }
@@ -147,24 +109,6 @@ public sealed class TdsReader
             int n = Int();
             if (n == 0) return ms.ToArray();
             ms.Write(Bytes(n));
-        }
-    }
-
-    static object Fixed(byte type, byte[] b)
-    {
-        switch (type)
-        {
-            case 0x30: return (long)b[0];
-            case 0x32: return b[0] != 0;
-            case 0x34: return (long)BitConverter.ToInt16(b);
-            case 0x38: return (long)BitConverter.ToInt32(b);
-            case 0x7F: return BitConverter.ToInt64(b);
-            case 0x3B: return BitConverter.ToSingle(b);
-            case 0x3E: return BitConverter.ToDouble(b);
-            case 0x7A: return BitConverter.ToInt32(b) / 10000m;
-            case 0x3C: return ((long)BitConverter.ToInt32(b) << 32 | BitConverter.ToUInt32(b, 4)) / 10000m;
-            case 0x3A: return Epoch.AddDays(BitConverter.ToUInt16(b)).AddMinutes(BitConverter.ToUInt16(b, 2));
-            default: return Epoch.AddDays(BitConverter.ToInt32(b)).AddMilliseconds(Math.Round(BitConverter.ToUInt32(b, 4) * 10 / 3.0));
         }
     }
 
