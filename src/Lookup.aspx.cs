@@ -1,5 +1,4 @@
 using System;
-using System.Configuration;
 using System.Data;
 using System.Data.SqlClient;
 using System.Text;
@@ -66,10 +65,9 @@ public partial class Lookup : System.Web.UI.Page
             Response.End();
             return;
         }
-        SqlCommand cmd = new SqlCommand(strSql, new SqlConnection(ConfigurationManager.AppSettings["DBConnectionDefault"]));
+        SqlCommand cmd = new SqlCommand(strSql);
         cmd.Parameters.AddWithValue("@Letters", "%" + (Request.Form["letters"] ?? "").Trim() + "%");
-        DataTable dt = new DataTable();
-        new SqlDataAdapter(cmd).Fill(dt);
+        DataTable dt = new DBEngine(string.Empty).GetDataTable(cmd);
         StringBuilder sb = new StringBuilder();
         foreach (DataRow dr in dt.Rows)
         {

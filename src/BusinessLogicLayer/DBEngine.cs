@@ -68,6 +68,18 @@ public class DBEngine
         return Fill(cmd);
     }
 
+    /// <summary>Every result set of a command (such as a stored procedure call), in order.</summary>
+    public DataSet GetDataSet(SqlCommand cmd)
+    {
+        using (SqlConnection con = new SqlConnection(strConnection))
+        {
+            cmd.Connection = con;
+            DataSet ds = new DataSet();
+            new SqlDataAdapter(cmd).Fill(ds);
+            return ds;
+        }
+    }
+
     public DataTable GetDataTable(string strTable, string strFields, string strWhere)
     {
         return GetDataTable(Select(strTable, strFields, strWhere, null));

@@ -1,5 +1,4 @@
 using System;
-using System.Configuration;
 using System.Data;
 using System.Data.SqlClient;
 using System.IO;
@@ -25,21 +24,16 @@ public class GenericMethod
     /// <summary>The value of a scalar function; its arguments given as "a~b~...".</summary>
     public int CallGeneric_ScalerFunction_Int(string FunctionName, string Arguments)
     {
-        using (SqlConnection con = new SqlConnection(ConfigurationManager.AppSettings["DBConnectionDefault"]))
+        string[] Values = Arguments.Split('~');
+        SqlCommand cmd = new SqlCommand();
+        string[] Names = new string[Values.Length];
+        for (int i = 0; i < Values.Length; i++)
         {
-            string[] Values = Arguments.Split('~');
-            SqlCommand cmd = new SqlCommand();
-            string[] Names = new string[Values.Length];
-            for (int i = 0; i < Values.Length; i++)
-            {
-                Names[i] = "@p" + i;
-                cmd.Parameters.AddWithValue(Names[i], Values[i]);
-            }
-            cmd.CommandText = "select dbo." + FunctionName + "(" + string.Join(",", Names) + ")";
-            cmd.Connection = con;
-            con.Open();
-            return Convert.ToInt32(cmd.ExecuteScalar());
+            Names[i] = "@p" + i;
+            cmd.Parameters.AddWithValue(Names[i], Values[i]);
         }
+        cmd.CommandText = "select dbo." + FunctionName + "(" + string.Join(",", Names) + ")";
+        return Convert.ToInt32(new DBEngine(string.Empty).GetDataTable(cmd).Rows[0][0]);
     }
 
     /// <summary>Writes the text to the file at the virtual path, making its folder.</summary>

@@ -1,5 +1,4 @@
 using System;
-using System.Configuration;
 using System.Data;
 using System.Data.SqlClient;
 using System.Globalization;
@@ -56,19 +55,14 @@ public class GenericStoreProcedure
     /// <summary>Runs the procedure; every result set it returns, in order.</summary>
     public DataSet Procedure_DataSet(string[] ParamSpecs, string ProcedureName)
     {
-        using (SqlConnection con = new SqlConnection(ConfigurationManager.AppSettings["DBConnectionDefault"]))
+        SqlCommand cmd = new SqlCommand(ProcedureName);
+        cmd.CommandType = CommandType.StoredProcedure;
+        cmd.CommandTimeout = 0;
+        foreach (string strSpec in ParamSpecs)
         {
-            SqlCommand cmd = new SqlCommand(ProcedureName, con);
-            cmd.CommandType = CommandType.StoredProcedure;
-            cmd.CommandTimeout = 0;
-            foreach (string strSpec in ParamSpecs)
-            {
-                cmd.Parameters.Add(Parameter(strSpec));
-            }
-            DataSet ds = new DataSet();
-            new SqlDataAdapter(cmd).Fill(ds);
-            return ds;
+            cmd.Parameters.Add(Parameter(strSpec));
         }
+        return new DBEngine(string.Empty).GetDataSet(cmd);
     }
 
     /// <summary>The EXEC statement that the parameters make (for the debug file).</summary>

@@ -1,5 +1,4 @@
 using System;
-using System.Configuration;
 using System.Data;
 using System.Data.SqlClient;
 using System.Globalization;
@@ -18,23 +17,18 @@ public class SQLProcedures
 
     public static DataSet SelectProcedureArrDS(string ProcedureName, string[] InputName, string[] InputType, string[] InputValue)
     {
-        using (SqlConnection con = new SqlConnection(ConfigurationManager.AppSettings["DBConnectionDefault"]))
+        SqlCommand cmd = new SqlCommand(ProcedureName);
+        cmd.CommandType = CommandType.StoredProcedure;
+        cmd.CommandTimeout = 0;
+        for (int i = 0; i < InputName.Length; i++)
         {
-            SqlCommand cmd = new SqlCommand(ProcedureName, con);
-            cmd.CommandType = CommandType.StoredProcedure;
-            cmd.CommandTimeout = 0;
-            for (int i = 0; i < InputName.Length; i++)
+            if (string.IsNullOrEmpty(InputName[i]))
             {
-                if (string.IsNullOrEmpty(InputName[i]))
-                {
-                    continue;
-                }
-                cmd.Parameters.Add(Parameter(InputName[i], InputType[i], InputValue[i]));
+                continue;
             }
-            DataSet ds = new DataSet();
-            new SqlDataAdapter(cmd).Fill(ds);
-            return ds;
+            cmd.Parameters.Add(Parameter(InputName[i], InputType[i], InputValue[i]));
         }
+        return new DBEngine(string.Empty).GetDataSet(cmd);
     }
 
     static SqlParameter Parameter(string Name, string Type, string Value)
