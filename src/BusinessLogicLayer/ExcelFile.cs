@@ -20,7 +20,7 @@ public class ExcelFile
         return Lines;
     }
 
-    static void Send(byte[] Content, string ContentType, string FileName)
+    internal static void Send(byte[] Content, string ContentType, string FileName)
     {
         HttpResponse Response = HttpContext.Current.Response;
         Response.Clear();
@@ -30,12 +30,11 @@ public class ExcelFile
         Response.End();
     }
 
-    public void ExportToExcelforExcel(DataTable Data, string HeaderText, string Title, DataTable HeaderRows, DataTable FooterRows)
+    /// <summary>Writes the header lines, the column names and the rows from the sheet's first row; the next free row.</summary>
+    internal static int WriteTable(ISheet Sheet, IEnumerable<string> HeaderLines, DataTable Data)
     {
-        HSSFWorkbook Book = new HSSFWorkbook();
-        ISheet Sheet = Book.CreateSheet(Title);
         int r = 0;
-        foreach (string strLine in Lines(HeaderRows))
+        foreach (string strLine in HeaderLines)
         {
             Sheet.CreateRow(r++).CreateCell(0).SetCellValue(strLine);
         }
@@ -52,6 +51,14 @@ public class ExcelFile
                 Row.CreateCell(c).SetCellValue(dr[c].ToString());
             }
         }
+        return r;
+    }
+
+    public void ExportToExcelforExcel(DataTable Data, string HeaderText, string Title, DataTable HeaderRows, DataTable FooterRows)
+    {
+        HSSFWorkbook Book = new HSSFWorkbook();
+        ISheet Sheet = Book.CreateSheet(Title);
+        int r = WriteTable(Sheet, Lines(HeaderRows), Data);
         foreach (string strLine in Lines(FooterRows))
         {
             Sheet.CreateRow(r++).CreateCell(0).SetCellValue(strLine);

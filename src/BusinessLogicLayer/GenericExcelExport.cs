@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.IO;
-using System.Web;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
 using NPOI.XSSF.UserModel;
@@ -17,27 +16,10 @@ namespace BusinessLogicLayer
         {
             IWorkbook Book = Style == "2007" ? (IWorkbook)new XSSFWorkbook() : new HSSFWorkbook();
             ISheet Sheet = Book.CreateSheet("Sheet1");
-            int r = 0;
-            foreach (string strLine in HeaderLines)
+            ExcelFile.WriteTable(Sheet, HeaderLines, Data);
+            for (int c = 0; c < Data.Columns.Count && c < ColumnWidth.Length; c++)
             {
-                Sheet.CreateRow(r++).CreateCell(0).SetCellValue(strLine);
-            }
-            IRow Header = Sheet.CreateRow(r++);
-            for (int c = 0; c < Data.Columns.Count; c++)
-            {
-                Header.CreateCell(c).SetCellValue(Data.Columns[c].ColumnName);
-                if (c < ColumnWidth.Length)
-                {
-                    Sheet.SetColumnWidth(c, Convert.ToInt32(ColumnWidth[c]) * 40);
-                }
-            }
-            foreach (DataRow dr in Data.Rows)
-            {
-                IRow Row = Sheet.CreateRow(r++);
-                for (int c = 0; c < Data.Columns.Count; c++)
-                {
-                    Row.CreateCell(c).SetCellValue(dr[c].ToString());
-                }
+                Sheet.SetColumnWidth(c, Convert.ToInt32(ColumnWidth[c]) * 40);
             }
             string strFile = Path.Combine(FolderPath, FileName + (Style == "2007" ? ".xlsx" : ".xls"));
             Directory.CreateDirectory(FolderPath);
@@ -45,12 +27,8 @@ namespace BusinessLogicLayer
             {
                 Book.Write(fs);
             }
-            HttpResponse Response = HttpContext.Current.Response;
-            Response.Clear();
-            Response.ContentType = Style == "2007" ? "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet" : "application/vnd.ms-excel";
-            Response.AddHeader("Content-Disposition", "attachment; filename=\"" + Path.GetFileName(strFile) + "\"");
-            Response.BinaryWrite(File.ReadAllBytes(strFile));
-            Response.End();
+            ExcelFile.Send(File.ReadAllBytes(strFile), Style == "2007" ? "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet" : "application/vnd.ms-excel",
+                Path.GetFileName(strFile));
         }
     }
 }
