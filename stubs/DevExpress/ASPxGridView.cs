@@ -200,7 +200,8 @@ namespace DevExpress.Web.ASPxGridView
 
         public object GetRowValues(int visibleIndex, string fieldName)
         {
-            return visibleIndex < 0 || visibleIndex >= Rows.Count ? null : Rows[visibleIndex][fieldName];
+            DataView rows = Rows;
+            return visibleIndex < 0 || visibleIndex >= rows.Count ? null : rows[visibleIndex][fieldName];
         }
 
         /// <summary>The grid keeps the order of its data; there is no sorting to clear.</summary>
@@ -217,15 +218,16 @@ namespace DevExpress.Web.ASPxGridView
                 values[KeyFieldName] = postedKeys[visibleIndex];
                 return values;
             }
-            if (visibleIndex < 0 || visibleIndex >= Rows.Count)
+            DataView rows = Rows;
+            if (visibleIndex < 0 || visibleIndex >= rows.Count)
             {
                 return values;
             }
-            foreach (DataColumn column in Rows.Table.Columns)
+            foreach (DataColumn column in rows.Table.Columns)
             {
                 if (!keysOnly || string.Equals(column.ColumnName, KeyFieldName, StringComparison.OrdinalIgnoreCase))
                 {
-                    values[keysOnly ? KeyFieldName : column.ColumnName] = Rows[visibleIndex][column.ColumnName];
+                    values[keysOnly ? KeyFieldName : column.ColumnName] = rows[visibleIndex][column.ColumnName];
                 }
             }
             return values;
