@@ -1,6 +1,6 @@
 // Stand-in for SQL Server: rewrites the T-SQL forms that the project's SQL uses into PostgreSQL,
 // outside string literals: [name], TOP n, CONVERT(type, x[, style]), 'alias', LIKE (case-insensitive),
-// T-SQL type names, dbo. prefixes, and @parameters (to $n, in order of first use).
+// dbo. prefixes, and @parameters (to $n, in order of first use).
 using System.Text;
 
 namespace SqlServerStandIn;
@@ -13,15 +13,7 @@ public static class Rewriter
 
     static readonly Dictionary<string, string> Styles = new(StringComparer.OrdinalIgnoreCase)
     {
-        ["100"] = "Mon DD YYYY HH12:MIAM", ["101"] = "MM/DD/YYYY", ["103"] = "DD/MM/YYYY", ["105"] = "DD-MM-YYYY",
-        ["106"] = "DD Mon YYYY", ["107"] = "Mon DD, YYYY", ["108"] = "HH24:MI:SS", ["112"] = "YYYYMMDD",
-        ["113"] = "DD Mon YYYY HH24:MI:SS:MS", ["120"] = "YYYY-MM-DD HH24:MI:SS", ["121"] = "YYYY-MM-DD HH24:MI:SS.MS"
-    };
-
-    static readonly Dictionary<string, string> Types = new(StringComparer.OrdinalIgnoreCase)
-    {
-        ["datetime"] = "timestamp", ["smalldatetime"] = "timestamp", ["datetime2"] = "timestamp", ["nvarchar"] = "varchar",
-        ["nchar"] = "char", ["ntext"] = "text", ["money"] = "numeric(19,4)", ["tinyint"] = "smallint"
+        ["106"] = "DD Mon YYYY", ["113"] = "DD Mon YYYY HH24:MI:SS:MS"
     };
 
     public static string Rewrite(string sql, List<string> parameters)
@@ -194,7 +186,7 @@ public static class Rewriter
                 i = Convert(t, next, sb, parameters);
                 continue;
             }
-            sb.Append(Types.TryGetValue(v, out string mapped) && !Is(t, next, "(") ? mapped : v);
+            sb.Append(v);
         }
         if (limits.TryGetValue(t.Count, out var last))
         {
