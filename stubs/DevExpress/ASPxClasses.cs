@@ -161,7 +161,16 @@ namespace DevExpress.Web.ASPxClasses
         }
 
         /// <summary>Handles a client callback; returns JSON with html, items and props for the client object.</summary>
-        protected abstract string ProcessCallback(string argument);
+        protected virtual string ProcessCallback(string argument)
+        {
+            return ToJson(new Dictionary<string, object> { { "props", ClientProperties() } });
+        }
+
+        /// <summary>The disabled and hidden attributes of the control's element.</summary>
+        protected string StateAttributes()
+        {
+            return (!Enabled || !ClientEnabled ? " disabled=\"disabled\"" : "") + (!ClientVisible ? " style=\"display:none\"" : "");
+        }
     }
 
     /// <summary>A control that binds DataSource or DataSourceID.</summary>

@@ -104,15 +104,7 @@ namespace DevExpress.Web.ASPxEditors
 
         protected void RenderInput(HtmlTextWriter writer, string type, string text)
         {
-            writer.Write("<input type=\"" + type + "\" id=\"" + ClientID + "\" name=\"" + UniqueID + "\" value=\"" + HttpUtility.HtmlAttributeEncode(text) + "\"");
-            if (!Enabled || !ClientEnabled)
-            {
-                writer.Write(" disabled=\"disabled\"");
-            }
-            if (!Visible || !ClientVisible)
-            {
-                writer.Write(" style=\"display:none\"");
-            }
+            writer.Write("<input type=\"" + type + "\" id=\"" + ClientID + "\" name=\"" + UniqueID + "\" value=\"" + HttpUtility.HtmlAttributeEncode(text) + "\"" + StateAttributes());
             foreach (string key in Attributes.Keys)
             {
                 writer.Write(" " + key + "=\"" + HttpUtility.HtmlAttributeEncode(Attributes[key]) + "\"");
@@ -122,11 +114,6 @@ namespace DevExpress.Web.ASPxEditors
                 writer.Write(" onchange=\"" + HttpUtility.HtmlAttributeEncode(PostBackScript) + "\"");
             }
             writer.Write(" />");
-        }
-
-        protected override string ProcessCallback(string argument)
-        {
-            return ToJson(new Dictionary<string, object> { { "props", ClientProperties() } });
         }
     }
 
@@ -350,15 +337,7 @@ namespace DevExpress.Web.ASPxEditors
 
         protected override void Render(HtmlTextWriter writer)
         {
-            writer.Write("<select id=\"" + ClientID + "\" name=\"" + UniqueID + "\"");
-            if (!Enabled || !ClientEnabled)
-            {
-                writer.Write(" disabled=\"disabled\"");
-            }
-            if (!Visible || !ClientVisible)
-            {
-                writer.Write(" style=\"display:none\"");
-            }
+            writer.Write("<select id=\"" + ClientID + "\" name=\"" + UniqueID + "\"" + StateAttributes());
             string change = PostBackScript + (ClientSideEvents.SelectedIndexChanged != null ? ";dx.raise('" + ClientName + "','SelectedIndexChanged')" : "");
             writer.Write(" onchange=\"" + HttpUtility.HtmlAttributeEncode(change) + "\">");
             int selected = SelectedIndex;
@@ -430,13 +409,8 @@ namespace DevExpress.Web.ASPxEditors
             string click = ClientSideEvents.Click != null ? "dx.raise('" + ClientName + "','Click');" : "";
             writer.Write("<input type=\"" + (AutoPostBack ? "submit" : "button") + "\" id=\"" + ClientID + "\" name=\"" + UniqueID + "\" value=\""
                 + HttpUtility.HtmlAttributeEncode(Text) + "\"" + (click != "" ? " onclick=\"" + click + "\"" : "")
-                + (!Enabled || !ClientEnabled ? " disabled=\"disabled\"" : "") + (!Visible || !ClientVisible ? " style=\"display:none\"" : "") + " />");
+                + StateAttributes() + " />");
             RenderClientObject(writer);
-        }
-
-        protected override string ProcessCallback(string argument)
-        {
-            return ToJson(new Dictionary<string, object> { { "props", ClientProperties() } });
         }
     }
 }
