@@ -8,7 +8,7 @@ public sealed class TypeInfo
 {
     public byte Type;
     public int MaxLength;
-    public byte Precision, Scale;
+    public byte Scale;
     public byte[] Collation;
     public bool Plp => MaxLength == 0xFFFF;
 }
@@ -40,7 +40,7 @@ public sealed class TdsReader
         switch (t.Type)
         {
             case 0x26: case 0x68: case 0x6D: case 0x6F: t.MaxLength = Byte(); break;
-            case 0x6A: case 0x6C: t.MaxLength = Byte(); t.Precision = Byte(); t.Scale = Byte(); break;
+            case 0x6A: case 0x6C: t.MaxLength = Byte(); Byte(); /* precision */ t.Scale = Byte(); break;
             case 0xA7: case 0xAF: case 0xE7: case 0xEF: t.MaxLength = UShort(); t.Collation = Bytes(5); break;
             case 0xA5: case 0xAD: t.MaxLength = UShort(); break;
             default: throw new InvalidCastException("unsupported TDS parameter type 0x" + t.Type.ToString("X2"));
@@ -281,7 +281,7 @@ public sealed class TokenWriter
 
     #region Output parameters
 
-    // RETURNVALUE in the type the client declared for the parameter.
+    // RETURNVALUE in the type the client declared for the parameter (the pages' output parameters are integers and text).
     public void ReturnValue(ushort ordinal, RpcParam p, object v)
     {
         TypeInfo t = p.Type;
@@ -294,16 +294,9 @@ public sealed class TokenWriter
         Byte(t.Type);
         switch (t.Type)
         {
-            case 0x26: case 0x68: case 0x6D: case 0x6F:
+            case 0x26:
                 Byte((byte)t.MaxLength);
-                if (t.Type == 0x26) IntValue(t.MaxLength, v);
-                else if (t.Type == 0x68) { if (v == null) Byte(0); else { Byte(1); Byte((byte)(Convert.ToBoolean(v) ? 1 : 0)); } }
-                else if (t.Type == 0x6D) FloatValue(t.MaxLength, v);
-                else DateValue(v == null ? null : Convert.ToDateTime(v));
-                break;
-            case 0x6A: case 0x6C:
-                Byte((byte)t.MaxLength); Byte(t.Precision); Byte(t.Scale);
-                DecimalValue(t.MaxLength, t.Scale, v);
+                IntValue(t.MaxLength, v);
                 break;
             case 0xE7: case 0xEF: case 0xA7: case 0xAF:
                 {

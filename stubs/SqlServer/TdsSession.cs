@@ -352,7 +352,7 @@ public sealed class ResultColumn
 {
     public string Name;
     public Type ClrType;
-    public byte Precision = 38, Scale;
+    public byte Scale;
 }
 
 public sealed class ResultSet
