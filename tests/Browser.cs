@@ -63,6 +63,12 @@ public sealed class Browser
         {
             Props[p.Name] = p.Value.ValueKind == System.Text.Json.JsonValueKind.String ? p.Value.GetString() : p.Value.ToString();
         }
+        if (json.TryGetProperty("items", out var items))
+        {
+            // the browser shows the first item and posts the list back with the form (dx.js SetItems)
+            this.fields[target + "$Items"] = items.GetRawText();
+            this.fields[target] = items.GetArrayLength() > 0 ? items[0][1].GetString() : "";
+        }
         if (!json.TryGetProperty("html", out var html))
         {
             return text;

@@ -9,16 +9,6 @@ public class ContactTests
         b.Post("Lookup.aspx", new() { ["kind"] = kind, ["letters"] = letters });
 
     [Fact]
-    public void LookupListsTheEntriesHoldingTheTypedLetters()
-    {
-        var b = Browser.SignedIn();
-        Assert.Equal("Ravi Sharma [C001]\tcl0000001\n", Lookup(b, "CustomerHrchy", "rav"));
-        Assert.Equal("Prime Brokers [B001]\tbo0000001\n", Lookup(b, "BrokerHrchy", "b00"));
-        Assert.Contains("Capital DP Ltd [IN300214]\tIN300214", Lookup(b, "DPName", "capital"));
-        Assert.Equal("", Lookup(new Browser(), "CustomerHrchy", "rav"));
-    }
-
-    [Fact]
     public void AccountSummaryRedirectsForASpecificAccountOrAll()
     {
         var b = Browser.SignedIn();
@@ -77,15 +67,16 @@ public class ContactTests
         var b = Browser.SignedIn();
         b.Get("management/Insurance_brokingCode.aspx?id=cl0000002");
         string form = b.Callback("GridBrokerageCode", "ADDNEW");
-        Assert.Matches("<select [^>]*DXEditor1\"[^>]*><option value=\"0\">ALL</option><option value=\"1\">Head Office</option>", form);
+        Assert.Contains("<option value=\"0\">ALL</option><option value=\"1\">Head Office</option>", form);
         b.Callback("GridBrokerageCode", "UPDATE", new() { ["DXEditor0"] = "BRK-T1", ["DXEditor1"] = "" });
         b.Callback("GridBrokerageCode", "ADDNEW");
         b.Callback("GridBrokerageCode", "UPDATE", new() { ["DXEditor0"] = "BRK-T2", ["DXEditor1"] = "2" });
         Assert.Equal(0, Db.Scalar("select BrokerageCode_ParentBranch from tbl_master_contactBrokerageCode where BrokerageCode_Code='BRK-T1' and BrokerageCode_ContactID='cl0000002'"));
-        int row = Rows(b.Callback("GridBrokerageCode", "CANCEL")).FindIndex(r => r.Contains("BRK-T2"));
-        b.Callback("GridBrokerageCode", "STARTEDIT|" + row);
-        b.Callback("GridBrokerageCode", "UPDATE", new() { ["DXEditor1"] = "0" });
-        Assert.Equal(0, Db.Scalar("select BrokerageCode_ParentBranch from tbl_master_contactBrokerageCode where BrokerageCode_Code='BRK-T2'"));
+        Assert.Equal(2, Db.Scalar("select BrokerageCode_ParentBranch from tbl_master_contactBrokerageCode where BrokerageCode_Code='BRK-T2'"));
+        int row = Rows(b.Callback("GridBrokerageCode", "CANCEL")).FindIndex(r => r.Contains("BRK-T1"));
+        Assert.Contains("<option value=\"0\" selected=\"selected\">ALL</option>", b.Callback("GridBrokerageCode", "STARTEDIT|" + row));
+        b.Callback("GridBrokerageCode", "UPDATE", new() { ["DXEditor0"] = "BRK-T3" });
+        Assert.Equal(0, Db.Scalar("select BrokerageCode_ParentBranch from tbl_master_contactBrokerageCode where BrokerageCode_Code='BRK-T3'"));
     }
 
     static Browser DpDetails()

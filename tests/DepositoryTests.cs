@@ -58,5 +58,11 @@ public class DepositoryTests
             Assert.Contains(value, text);
         }
         Assert.DoesNotContain("S1002", text);
+        if (format == "P")
+        {
+            // a header wider than its column goes on in a second line, not over the next column
+            Assert.DoesNotContain("(TransactionType) Tj", text);
+            Assert.Contains("TransactionTypeMarketType", RateListTests.PdfText(text).Replace(" ", ""));
+        }
     }
 }

@@ -38,9 +38,10 @@ public class ProductTests
         string added = b.Callback("grdExchDetails", "ADDNEW");
         Assert.Contains("<option value=\"OPTSTK\">OPTSTK</option>", added);
         Assert.Contains("<option value=\"PE\">PE</option>", added);
-        b.Callback("grdExchDetails", "UPDATE", new() { ["DXEditor0"] = "RELIANCE26DEC1400CE", ["DXEditor1"] = "OPTSTK", ["DXEditor2"] = "CE",
+        b.Callback("grdExchDetails", "UPDATE", new() { ["DXEditor0"] = "RELIANCE26DEC1400CE", ["DXEditor2"] = "CE",
             ["DXEditor3"] = "1400", ["DXEditor4"] = "500", ["DXEditor10"] = "12/31/2026" });
         Assert.Equal(1400m, Db.Scalar("select Equity_StrikePrice from Master_Equity where Equity_TickerSymbol='RELIANCE26DEC1400CE' and Equity_ProductID=1"));
+        Assert.Equal(DBNull.Value, Db.Scalar("select Equity_FOIdentifier from Master_Equity where Equity_TickerSymbol='RELIANCE26DEC1400CE'"));
 
         b.Get(Exchange);
         int row = b.Html.Split("<tr class=\"dxgvDataRow\">").Skip(1).ToList().FindIndex(r => r.Contains("RELIANCE26DEC1400CE"));

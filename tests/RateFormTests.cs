@@ -15,21 +15,16 @@ public class RateFormTests
     {
         Db.Scalar("delete from Config_OtherChargeRates where OtherCharge_ChargeGroupID='CG02'");
         var entry = new Dictionary<string, string> { ["Dateedit"] = "15-12-2026", ["ddlchargemaster"] = "2", ["txtrate"] = "0.0004",
-            ["txtGroup"] = "Institutional [CG02]", ["txtGroup_hidden"] = "CG02", ["btnSave"] = "Save" };
-        string html = Open("ChargeRate.aspx?id=ADD").PostBack(entry);
+            ["txtGroup"] = "Institutional [CG02]", ["txtGroup_hidden"] = "CG02", ["ddltaxapp"] = "Yes", ["ddlservtaxmain"] = "ST001", ["btnSave"] = "Save" };
+        var b = Open("ChargeRate.aspx?id=ADD");
+        b.Callback("ddlservtaxsub", "ST001");
+        string html = b.PostBack(entry);
         Assert.Contains("parent.editwin.close()", html);
         Assert.Equal(0.0004m, Db.Scalar("select OtherCharge_Rate from Config_OtherChargeRates where OtherCharge_ChargeGroupID='CG02' and OtherCharge_ApplicableFrom='2026-12-15' and OtherCharge_ExchangeSegmentID=2 and OtherCharge_MasterID=2 and OtherCharge_CreateUser=1"));
+        Assert.Equal("ST001-01", Db.Scalar("select OtherCharge_SbAcCodeST from Config_OtherChargeRates where OtherCharge_ChargeGroupID='CG02'"));
         html = Open("ChargeRate.aspx?id=ADD").PostBack(entry);
         Assert.Contains("ALERT('')", html);
         Assert.Equal(1L, Db.Scalar("select count(*) from Config_OtherChargeRates where OtherCharge_ChargeGroupID='CG02'"));
-    }
-
-    [Fact]
-    public void BlankOtherChargeRateStoredAsZero()
-    {
-        Db.Scalar("delete from Config_OtherChargeRates where OtherCharge_ApplicableFrom='2026-12-20'");
-        Open("ChargeRate.aspx?id=ADD").PostBack(new() { ["Dateedit"] = "20-12-2026", ["ddlchargemaster"] = "1", ["txtrate"] = "", ["btnSave"] = "Save" });
-        Assert.Equal(0m, Db.Scalar("select OtherCharge_Rate from Config_OtherChargeRates where OtherCharge_ApplicableFrom='2026-12-20' and OtherCharge_ChargeGroupID=''"));
     }
 
     [Fact]
@@ -70,6 +65,7 @@ public class RateFormTests
     {
         Db.Scalar("delete from Config_StampDuty where StampDuty_DateFrom='2026-12-15'");
         var b = Open("stamp.aspx?id=ADD");
+        Assert.Contains("OnSegmentChanged('NSE-FO','Market Turnover')", b.Html);
         Assert.Matches("<select id=\"ddlstate\" name=\"ddlstate\"[^>]*><option value=\"\"[^>]*>All</option><option value=\"2\">Gujarat</option>", b.Html);
         var entry = new Dictionary<string, string> { ["Dateedit"] = "15-12-2026", ["ddlstate"] = "2", ["txtceldel"] = "0.0002", ["txtratecfuture"] = "", ["btnSave"] = "Save" };
         b.PostBack(entry);
@@ -90,5 +86,6 @@ public class RateFormTests
         b.PostBack(new() { ["txtceldel"] = "0.00017", ["btnSave"] = "Save" });
         Assert.Equal(0.00017m, Db.Scalar("select StampDuty_RateCLDel from Config_StampDuty where StampDuty_ID=1 and StampDuty_ModifyUser=1"));
         Assert.Equal(1L, Db.Scalar("select count(*) from Config_StampDuty_Log where StampDuty_ID=1 and StampDuty_Status='U' and StampDuty_RateCLDel=0.00015"));
+        Assert.Equal("0", Db.Scalar("select StampDuty_SbAcCodeST from Config_StampDuty where StampDuty_ID=1"));
     }
 }

@@ -30,7 +30,8 @@ public class RateListTests
         b.Get(Margin);
         string shown = b.Callback("grid", "CUSTOM|s");
         Assert.Contains("grid$F1", shown);
-        string filtered = b.Callback("grid", "FILTER", new() { ["grid$F1"] = "crude" });
+        Assert.DoesNotContain("grid$F13", shown);
+        string filtered = b.Callback("grid", "FILTER", new() { ["grid$F1"] = "crude", ["grid$F13"] = "x" });
         Assert.Equal(2, Rows(filtered).Count);
         Assert.DoesNotContain("Gold", filtered);
         Assert.Contains("Gold [ GOLD ]", b.Callback("grid", "CUSTOM|All"));
@@ -87,6 +88,10 @@ public class RateListTests
         Assert.Equal(contentType, b.Response.Content.Headers.ContentType.MediaType);
         Assert.StartsWith(start, System.Text.Encoding.Latin1.GetString(b.Body));
         string text = System.Text.Encoding.Latin1.GetString(b.Body);
-        Assert.Contains(format == "1" ? "(Fixed Per Lot) Tj" : format == "2" ? "Crude Oil [ CRUDEOIL ]" : "0.000120", text);
+        Assert.Contains(format == "1" || format == "2" ? "Crude Oil [ CRUDEOIL ]" : "0.000120", format == "1" ? PdfText(text) : text);
     }
+
+    // The PDF's texts in the order they are drawn, a cell's lines joined by spaces.
+    internal static string PdfText(string pdf) =>
+        string.Join(" ", System.Text.RegularExpressions.Regex.Matches(pdf, @"\((.*?)\) Tj").Select(m => m.Groups[1].Value));
 }

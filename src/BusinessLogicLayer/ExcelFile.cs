@@ -91,7 +91,17 @@ public class ExcelFile
         }
         for (int r = -1; r < Data.Rows.Count; r++)
         {
-            if (y > Page.Height.Point - 40)
+            // each cell's text in lines that fit its column; the row as tall as its tallest cell
+            XFont CellFont = r < 0 ? Bold : Font;
+            double LineHeight = r < 0 ? 10 : 8;
+            List<string>[] Cells = new List<string>[Data.Columns.Count];
+            int LineCount = 1;
+            for (int c = 0; c < Data.Columns.Count; c++)
+            {
+                Cells[c] = WrapText(Gfx, r < 0 ? Data.Columns[c].ColumnName : Data.Rows[r][c].ToString(), CellFont, Width - 2);
+                LineCount = System.Math.Max(LineCount, Cells[c].Count);
+            }
+            if (y + LineCount * LineHeight > Page.Height.Point - 40)
             {
                 Page = Document.AddPage();
                 Page.Orientation = PdfSharp.PageOrientation.Landscape;
@@ -100,10 +110,12 @@ public class ExcelFile
             }
             for (int c = 0; c < Data.Columns.Count; c++)
             {
-                string strText = r < 0 ? Data.Columns[c].ColumnName : Data.Rows[r][c].ToString();
-                Gfx.DrawString(strText, r < 0 ? Bold : Font, XBrushes.Black, new XRect(20 + c * Width, y, Width - 2, 10), XStringFormats.TopLeft);
+                for (int i = 0; i < Cells[c].Count; i++)
+                {
+                    Gfx.DrawString(Cells[c][i], CellFont, XBrushes.Black, new XRect(20 + c * Width, y + i * LineHeight, Width - 2, LineHeight), XStringFormats.TopLeft);
+                }
             }
-            y += r < 0 ? 14 : 10;
+            y += LineCount * LineHeight + (r < 0 ? 4 : 2);
         }
         foreach (string strLine in Lines(FooterRows))
         {
@@ -112,5 +124,27 @@ public class ExcelFile
         MemoryStream ms = new MemoryStream();
         Document.Save(ms, false);
         Send(ms.ToArray(), "application/pdf", HeaderText + ".pdf");
+    }
+
+    /// <summary>The text in lines no wider than Width, broken after the last space that fits or else inside a word.</summary>
+    static List<string> WrapText(XGraphics Gfx, string strText, XFont CellFont, double Width)
+    {
+        List<string> Lines = new List<string>();
+        string strLine = "";
+        foreach (char ch in strText)
+        {
+            if (strLine != "" && Gfx.MeasureString(strLine + ch, CellFont).Width > Width)
+            {
+                int Space = ch == ' ' ? -1 : strLine.LastIndexOf(' ');
+                Lines.Add(Space > 0 ? strLine.Substring(0, Space) : strLine);
+                strLine = Space > 0 ? strLine.Substring(Space + 1) : "";
+            }
+            if (strLine != "" || ch != ' ')
+            {
+                strLine += ch;
+            }
+        }
+        Lines.Add(strLine);
+        return Lines;
     }
 }

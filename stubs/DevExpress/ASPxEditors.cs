@@ -244,10 +244,10 @@ namespace DevExpress.Web.ASPxEditors
             get { return SelectedIndex < 0 ? null : items[SelectedIndex]; }
         }
 
-        /// <summary>The selected item's text; set before the items are bound, it selects its item once they are.</summary>
+        /// <summary>The selected item's text; set before the items are bound, it is the text until they are and selects its item then.</summary>
         public string Text
         {
-            get { return SelectedItem == null ? Convert.ToString(Value) : SelectedItem.Text; }
+            get { return SelectedItem == null ? (string)ViewState["Text"] ?? Convert.ToString(Value) : SelectedItem.Text; }
             set
             {
                 ViewState["Text"] = value;
@@ -299,8 +299,18 @@ namespace DevExpress.Web.ASPxEditors
             base.OnPreRender(e);
         }
 
+        /// <summary>Takes the posted value, and the items that a callback put in the list (posted by the client as $Items).</summary>
         protected override bool LoadPosted(string posted)
         {
+            string list = Page.Request.Form[UniqueID + "$Items"];
+            if (list != null)
+            {
+                items.Clear();
+                foreach (string[] item in new System.Web.Script.Serialization.JavaScriptSerializer().Deserialize<string[][]>(list))
+                {
+                    items.Add(item[0], item[1]);
+                }
+            }
             bool changed = Convert.ToString(Value) != posted;
             Value = posted;
             return changed;
@@ -341,6 +351,11 @@ namespace DevExpress.Web.ASPxEditors
             string change = PostBackScript + (ClientSideEvents.SelectedIndexChanged != null ? ";dx.raise('" + ClientName + "','SelectedIndexChanged')" : "");
             writer.Write(" onchange=\"" + HttpUtility.HtmlAttributeEncode(change) + "\">");
             int selected = SelectedIndex;
+            if (selected < 0)
+            {
+                // nothing selected: the list shows empty and posts back the value it has
+                writer.Write("<option value=\"" + HttpUtility.HtmlAttributeEncode(Convert.ToString(Value, CultureInfo.InvariantCulture)) + "\" selected=\"selected\"></option>");
+            }
             for (int i = 0; i < items.Count; i++)
             {
                 writer.Write("<option value=\"" + HttpUtility.HtmlAttributeEncode(Convert.ToString(items[i].Value, CultureInfo.InvariantCulture)) + "\""

@@ -32,6 +32,7 @@ namespace DevExpress.Web.ASPxGridView
         DataTable data;
         bool filterCleared;
         GridViewEditFormTemplateContainer editForm;
+        bool editorsInitialized;
         readonly Dictionary<GridViewDataColumn, ASPxEditBase> editors = new Dictionary<GridViewDataColumn, ASPxEditBase>();
 
         public ASPxGridView() : base(HtmlTextWriterTag.Div)
@@ -160,7 +161,7 @@ namespace DevExpress.Web.ASPxGridView
             }
             if (settings.ShowFilterRow && !filterCleared)
             {
-                foreach (GridViewDataColumn column in VisibleColumns.OfType<GridViewDataColumn>())
+                foreach (GridViewDataColumn column in VisibleColumns.OfType<GridViewDataColumn>().Where(c => !string.IsNullOrEmpty(c.FieldName)))
                 {
                     string value = FilterValue(column);
                     if (value != "" && table.Columns.Contains(column.FieldName))
@@ -280,6 +281,7 @@ namespace DevExpress.Web.ASPxGridView
             Controls.Clear();
             editors.Clear();
             editForm = null;
+            editorsInitialized = false;
             if (!IsEditing)
             {
                 return;
@@ -310,8 +312,22 @@ namespace DevExpress.Web.ASPxGridView
             Controls.Add(editForm);
             if (dataItem != null)
             {
+                InitializeEditors();
                 editForm.DataBind();
             }
+        }
+
+        /// <summary>Raises CellEditorInitialize for each editor once, before the editors are bound.</summary>
+        void InitializeEditors()
+        {
+            foreach (KeyValuePair<GridViewDataColumn, ASPxEditBase> editor in editors)
+            {
+                if (CellEditorInitialize != null)
+                {
+                    CellEditorInitialize(this, new ASPxGridViewEditorEventArgs(editor.Key, editor.Value));
+                }
+            }
+            editorsInitialized = true;
         }
 
         void Restart()
@@ -554,7 +570,7 @@ namespace DevExpress.Web.ASPxGridView
                 foreach (GridViewColumn column in visible)
                 {
                     GridViewDataColumn data = column as GridViewDataColumn;
-                    writer.Write("<td>" + (data == null ? "" : "<input type=\"text\" name=\"" + UniqueID + "$F" + columns.IndexOf(data) + "\" value=\""
+                    writer.Write("<td>" + (data == null || string.IsNullOrEmpty(data.FieldName) ? "" : "<input type=\"text\" name=\"" + UniqueID + "$F" + columns.IndexOf(data) + "\" value=\""
                         + HttpUtility.HtmlAttributeEncode(FilterValue(data)) + "\" onkeydown=\"if(event.keyCode==13){"
                         + HttpUtility.HtmlAttributeEncode(ClientCall("ApplyFilter()")) + ";return false;}\" />") + "</td>");
                 }
@@ -648,12 +664,12 @@ namespace DevExpress.Web.ASPxGridView
             {
                 return;
             }
+            if (!editorsInitialized)
+            {
+                InitializeEditors();
+            }
             foreach (KeyValuePair<GridViewDataColumn, ASPxEditBase> editor in editors)
             {
-                if (CellEditorInitialize != null)
-                {
-                    CellEditorInitialize(this, new ASPxGridViewEditorEventArgs(editor.Key, editor.Value));
-                }
                 if (editor.Value is ASPxComboBox)
                 {
                     ((ASPxComboBox)editor.Value).EnsureDataBound();

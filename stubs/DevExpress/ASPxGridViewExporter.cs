@@ -101,7 +101,7 @@ namespace DevExpress.Web.ASPxGridView.Export
             Write("application/pdf", "pdf", Pdf(Table()));
         }
 
-        /// <summary>A PDF of the rows, the first row (the header) bold.</summary>
+        /// <summary>A PDF of the rows, the first row (the header) bold; a text wider than its cell wraps, the row as tall as its tallest cell.</summary>
         static byte[] Pdf(List<string[]> table)
         {
             if (PdfSharp.Fonts.GlobalFontSettings.FontResolver == null)
@@ -128,25 +128,47 @@ namespace DevExpress.Web.ASPxGridView.Export
             newPage();
             for (int r = 0; r < table.Count; r++)
             {
-                if (y > page.Height.Point - 30)
+                XFont cellFont = r == 0 ? bold : font;
+                List<string>[] cells = table[r].Select(text => Wrap(gfx, text, cellFont, width - 2)).ToArray();
+                double height = 10 * cells.Select(lines => lines.Count).DefaultIfEmpty(1).Max() + 2;
+                if (y + height > page.Height.Point - 30)
                 {
                     newPage();
                 }
-                for (int c = 0; c < table[r].Length; c++)
+                for (int c = 0; c < cells.Length; c++)
                 {
-                    XFont cellFont = r == 0 ? bold : font;
-                    string text = table[r][c];
-                    while (text.Length > 1 && gfx.MeasureString(text, cellFont).Width > width - 2)
+                    for (int i = 0; i < cells[c].Count; i++)
                     {
-                        text = text.Substring(0, text.Length - 1);
+                        gfx.DrawString(cells[c][i], cellFont, XBrushes.Black, new XRect(30 + c * width, y + i * 10, width - 2, 10), XStringFormats.TopLeft);
                     }
-                    gfx.DrawString(text, cellFont, XBrushes.Black, new XRect(30 + c * width, y, width - 2, 12), XStringFormats.TopLeft);
                 }
-                y += 12;
+                y += height;
             }
             MemoryStream ms = new MemoryStream();
             document.Save(ms, false);
             return ms.ToArray();
+        }
+
+        /// <summary>The text in lines no wider than width: broken at the last space that fits, else inside the word.</summary>
+        static List<string> Wrap(XGraphics gfx, string text, XFont font, double width)
+        {
+            List<string> lines = new List<string>();
+            string line = "";
+            foreach (char c in text)
+            {
+                if (line != "" && gfx.MeasureString(line + c, font).Width > width)
+                {
+                    int space = line.LastIndexOf(' ');
+                    lines.Add(c != ' ' && space > 0 ? line.Substring(0, space) : line);
+                    line = c != ' ' && space > 0 ? line.Substring(space + 1) : "";
+                }
+                if (line != "" || c != ' ')
+                {
+                    line += c;
+                }
+            }
+            lines.Add(line);
+            return lines;
         }
     }
 }

@@ -67,6 +67,15 @@ dx.Control.prototype = {
         var e = this.element();
         e.options.length = 0;
         for (var i = 0; i < items.length; i++) e.options[e.options.length] = new Option(items[i][0], items[i][1]);
+        // the list goes back with the form, so that the server knows the items at the next postback
+        var list = document.getElementsByName(this.uniqueId + '$Items')[0];
+        if (!list) {
+            list = document.createElement('input');
+            list.type = 'hidden';
+            list.name = this.uniqueId + '$Items';
+            e.parentNode.appendChild(list);
+        }
+        list.value = JSON.stringify(items);
     },
     // grid
     StartEditRow: function (i) { dx.callback(this, 'STARTEDIT|' + i); },
