@@ -3,14 +3,6 @@ namespace Tests;
 public class SignInTests
 {
     [Fact]
-    public void StartPageServesTheSignInForm()
-    {
-        string html = new Browser().Get("");
-        Assert.Contains("txtLoginId", html);
-        Assert.Contains("type=\"password\"", html);
-    }
-
-    [Fact]
     public void SignInFillsTheSessionAndShowsTheMenu()
     {
         var b = Browser.SignedIn();

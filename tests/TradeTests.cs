@@ -47,6 +47,10 @@ public class TradeTests
 
         html = b.Callback("GvBindXml", "DELETE|0");
         Assert.Equal(2, Rows(html).Count);
+        b.Callback("GvBindXml", "DELETE|0");
+        Assert.Contains("No data to display", b.Callback("GvBindXml", "DELETE|0"));
+        html = b.Callback("GvBindXml", "CUSTOM|Bind~x", ClientToClient("09-12-2026"));
+        Assert.Single(Rows(html));
         html = b.Callback("GvBindXml", "CUSTOM|Discard~x");
         Assert.Contains("No data to display", html);
     }

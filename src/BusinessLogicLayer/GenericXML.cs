@@ -72,6 +72,7 @@ namespace BusinessLogicLayer
             }
         }
 
+        /// <summary>Removes the record with that RowID; the file goes with its last record, as DataSet.ReadXml reads no table from an empty one.</summary>
         public void Delete_Row_XML(string XmlPath, string RowId)
         {
             string strFile = MapPath(XmlPath);
@@ -80,7 +81,14 @@ namespace BusinessLogicLayer
             if (Row != null)
             {
                 doc.DocumentElement.RemoveChild(Row);
-                doc.Save(strFile);
+                if (doc.DocumentElement.HasChildNodes)
+                {
+                    doc.Save(strFile);
+                }
+                else
+                {
+                    File.Delete(strFile);
+                }
             }
         }
 

@@ -1,5 +1,6 @@
 // Lookups: typing in a text box lists the matching entries from Lookup.aspx; choosing one puts its
-// text in the box and its id in the box's <name>_hidden field.
+// text in the box and its id in the box's <name>_hidden field. Once the box's text is no longer the
+// chosen entry's, the id is cleared; the list closes when the box loses focus.
 var lookupUrl = document.currentScript.src.replace(/js\/lookup\.js.*$/, 'Lookup.aspx');
 
 function CallList(box, kind, e) { lookup(box, kind, null); }
@@ -10,8 +11,14 @@ function CallAjaxclient(box, kind, e) {
     lookup(box, kind, null, segment ? '&segment=' + encodeURIComponent(segment.value) : '');
 }
 
+function hiddenOf(box) {
+    return document.getElementsByName(box.name + '_hidden')[0] || document.getElementById(box.id + '_hidden');
+}
+
 function lookup(box, kind, query, extra) {
     var letters = box.value;
+    // the text the id stands for: the chosen entry's, else the text the page came with
+    if (letters != (box.chosen != null ? box.chosen : box.defaultValue) && hiddenOf(box)) hiddenOf(box).value = '';
     var request = new XMLHttpRequest();
     request.open('POST', lookupUrl, true);
     request.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
@@ -31,6 +38,7 @@ function showLookup(box, text) {
         list.style.cssText = 'position:absolute;background:#fff;border:1px solid #888;z-index:100';
         document.body.appendChild(list);
     }
+    box.onblur = function () { list.style.display = 'none'; };
     var r = box.getBoundingClientRect();
     list.style.left = (r.left + window.scrollX) + 'px';
     list.style.top = (r.bottom + window.scrollY) + 'px';
@@ -42,10 +50,13 @@ function showLookup(box, text) {
         var entry = document.createElement('div');
         entry.textContent = parts[0];
         entry.style.cursor = 'pointer';
-        entry.onclick = (function (label, id) {
-            return function () {
+        // chosen on mousedown, before the box loses focus and the list closes
+        entry.onmousedown = (function (label, id) {
+            return function (e) {
+                e.preventDefault();
                 box.value = label;
-                var hidden = document.getElementsByName(box.name + '_hidden')[0] || document.getElementById(box.id + '_hidden');
+                box.chosen = label;
+                var hidden = hiddenOf(box);
                 if (hidden) hidden.value = id;
                 if (window.LookupChosen) window.LookupChosen(box, id);
                 list.style.display = 'none';

@@ -57,6 +57,7 @@ function textValidation() {
     }
     return true;
 }
-function ALERT(message) { alert('A rate for this date already exists.'); }
-// Opened on its own (not from the list page's window), saving closes this stand-in.
-var editwin = { close: function () { document.getElementById('saveMessage').innerHTML = 'Saved.'; } };
+var refused = false;
+function ALERT(message) { refused = true; alert('A rate for this date already exists.'); }
+// Opened on its own (not from the list page's window), saving closes this stand-in: "Saved." unless the save was refused.
+var editwin = { close: function () { if (!refused) document.getElementById('saveMessage').innerHTML = 'Saved.'; } };
