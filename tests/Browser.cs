@@ -1,8 +1,10 @@
 // Drives the Web Forms pages as a browser does: GET with cookies, postback with the page's fields,
-// ASP.NET client callbacks, and file uploads; Db reads the database the pages write.
+// ASP.NET client callbacks, and file uploads; Chromium runs a page's client scripts; Db reads the
+// database the pages write.
 using System.Net;
 using System.Text.RegularExpressions;
 using Npgsql;
+using PuppeteerSharp;
 
 namespace Tests;
 
@@ -23,6 +25,19 @@ public sealed class Browser
         b.Get("Default.aspx");
         b.PostBack(new() { ["txtLoginId"] = login, ["txtPassword"] = password, ["btnSignIn"] = "Sign In" });
         return b;
+    }
+
+    // Debian's chromium, signed in as admin, on the page; dispose of page.Browser when done.
+    public static async Task<IPage> Chromium(string url)
+    {
+        var browser = await Puppeteer.LaunchAsync(new LaunchOptions { ExecutablePath = "/usr/bin/chromium", Headless = true, Args = new[] { "--no-sandbox" } });
+        var page = await browser.NewPageAsync();
+        await page.GoToAsync(Site + "Default.aspx");
+        await page.TypeAsync("#txtLoginId", "admin");
+        await page.TypeAsync("#txtPassword", "admin123");
+        await Task.WhenAll(page.WaitForNavigationAsync(), page.ClickAsync("#btnSignIn"));
+        await page.GoToAsync(Site + url);
+        return page;
     }
 
     public string Get(string url)

@@ -52,6 +52,27 @@ public class ContactTests
     }
 
     [Fact]
+    public async Task LookupListClosesWhenTheBoxLosesFocusAndAnIdGoesWithItsText()
+    {
+        var page = await Browser.Chromium("management/Brk_dgcx.aspx");
+        await using var chromium = page.Browser;
+        string Hidden = "document.getElementById('txtCustomer_hidden').value";
+        await page.TypeAsync("#txtCustomer", "rav");
+        await page.WaitForSelectorAsync("#lookupList div", new() { Visible = true });
+        await page.Keyboard.PressAsync("Tab");
+        Assert.Equal("none", await page.EvaluateExpressionAsync<string>("document.getElementById('lookupList').style.display"));
+        await page.ClickAsync("#txtGroup");
+        Assert.Equal("", await page.EvaluateExpressionAsync<string>(Hidden));
+
+        await page.TypeAsync("#txtCustomer", "i");
+        await page.WaitForSelectorAsync("#lookupList div", new() { Visible = true });
+        await page.ClickAsync("#lookupList div");
+        Assert.Equal("cl0000001", await page.EvaluateExpressionAsync<string>(Hidden));
+        await page.Keyboard.PressAsync("Backspace");
+        Assert.Equal("", await page.EvaluateExpressionAsync<string>(Hidden));
+    }
+
+    [Fact]
     public void SegmentCheckOfACompany()
     {
         var b = Browser.SignedIn();

@@ -78,6 +78,24 @@ public class RateFormTests
     }
 
     [Fact]
+    public async Task ARefusedStampRateIsNotReportedSaved()
+    {
+        Db.Scalar("delete from Config_StampDuty where StampDuty_DateFrom='2026-12-16'");
+        var page = await Browser.Chromium("management/stamp.aspx?id=ADD");
+        await using var chromium = page.Browser;
+        var dialogs = new List<string>();
+        page.Dialog += async (sender, e) => { dialogs.Add(e.Dialog.Message); await e.Dialog.Accept(); };
+        foreach (string expected in new[] { "Saved.", "" })
+        {
+            await page.EvaluateExpressionAsync("document.getElementById('Dateedit').value = '12/16/2026'");
+            await Task.WhenAll(page.WaitForNavigationAsync(), page.ClickAsync("#btnSave"));
+            Assert.Equal(expected, await page.EvaluateExpressionAsync<string>("document.getElementById('saveMessage').innerHTML"));
+            await page.GoToAsync(Browser.Site + "management/stamp.aspx?id=ADD");
+        }
+        Assert.Equal(new[] { "A rate for this date already exists." }, dialogs);
+    }
+
+    [Fact]
     public void StampRateEditedWithTheOldRowLogged()
     {
         Db.Scalar("update Config_StampDuty set StampDuty_RateCLDel=0.00015 where StampDuty_ID=1; delete from Config_StampDuty_Log");
