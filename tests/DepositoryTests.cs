@@ -8,7 +8,7 @@ public class DepositoryTests
         var b = Browser.SignedIn();
         b.Get("management/frmNsdlQBR_ClientRelated.aspx");
         string id = b.Post("Lookup.aspx", new() { ["kind"] = "SearchClientIdbyDpId", ["letters"] = lookupLetters, ["segment"] = segment }).Split('\t', '\n')[1];
-        return b.PostBack(new() { ["hiddenSegment"] = segment, ["hiddenbenaccno"] = id, ["ddlSlipType"] = "1", ["Button1"] = "Show" });
+        return b.PostBack(new() { ["hiddenSegment"] = segment, ["hiddenbenaccno"] = id, ["Button1"] = "Show" });
     }
 
     [Fact]

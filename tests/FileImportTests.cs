@@ -5,10 +5,16 @@ public class FileImportTests
 {
     static byte[] Data(string name) => File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "data", name));
 
-    static string ImportTrades(Browser b, string fileName, string data, string kind, string mode)
+    // Without a mode, the mode list is posted as the page shows it.
+    static string ImportTrades(Browser b, string fileName, string data, string kind, string mode = null)
     {
         b.Get("management/Frm_ARBETRADES.aspx");
-        return b.Upload(new() { ["ComboChooseFile"] = kind, ["ComboReImpOrDel"] = mode, ["BtnSave"] = "Import" }, "OFDSelectFile", fileName, Data(data));
+        var form = new Dictionary<string, string> { ["ComboChooseFile"] = kind, ["BtnSave"] = "Import" };
+        if (mode != null)
+        {
+            form["ComboReImpOrDel"] = mode;
+        }
+        return b.Upload(form, "OFDSelectFile", fileName, Data(data));
     }
 
     [Fact]
@@ -34,8 +40,8 @@ public class FileImportTests
     public void LockedAndExpiredTradesRefused()
     {
         var b = Browser.SignedIn();
-        Assert.Contains("alert('LOCKED: trades on or before 30 Nov 2026 are locked')", ImportTrades(b, "locked.csv", "trades_locked.csv", "3", "0"));
-        Assert.Contains("alert('EXPIRED: the contract expired on 31 Mar 2027')", ImportTrades(b, "expired.csv", "trades_expired.csv", "3", "0"));
+        Assert.Contains("alert('LOCKED: trades on or before 30 Nov 2026 are locked')", ImportTrades(b, "locked.csv", "trades_locked.csv", "3"));
+        Assert.Contains("alert('EXPIRED: the contract expired on 31 Mar 2027')", ImportTrades(b, "expired.csv", "trades_expired.csv", "3"));
         Assert.Equal(0L, Db.Scalar("select count(*) from Trans_ExchangeTrades where ExchangeTrades_FileName in ('locked.csv', 'expired.csv')"));
     }
 

@@ -16,7 +16,7 @@
     <form id="form1" runat="server">
         <h3>Import Trades</h3>
         <table>
-            <tr><td>File Type</td><td><dxe:ASPxComboBox ID="ComboChooseFile" runat="server">
+            <tr><td>File Type</td><td><dxe:ASPxComboBox ID="ComboChooseFile" runat="server" SelectedIndex="0">
                 <Items>
                     <dxe:ListEditItem Text="ATIN" Value="0" />
                     <dxe:ListEditItem Text="Aarna" Value="1" />
@@ -31,7 +31,7 @@
                     <dxe:ListEditItem Text="Open Trades" Value="10" />
                 </Items>
             </dxe:ASPxComboBox></td></tr>
-            <tr><td>Mode</td><td><dxe:ASPxComboBox ID="ComboReImpOrDel" runat="server">
+            <tr><td>Mode</td><td><dxe:ASPxComboBox ID="ComboReImpOrDel" runat="server" SelectedIndex="0">
                 <Items>
                     <dxe:ListEditItem Text="Import" Value="0" />
                     <dxe:ListEditItem Text="Re-Import" Value="1" />

@@ -20,7 +20,7 @@
         <table>
             <tr>
                 <td>Report</td>
-                <td><dxe:ASPxComboBox ID="ddlSlipType" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlSlipType_SelectedIndexChanged"
+                <td><dxe:ASPxComboBox ID="ddlSlipType" runat="server" SelectedIndex="0" AutoPostBack="true" OnSelectedIndexChanged="ddlSlipType_SelectedIndexChanged"
                     OnCustomJSProperties="ddlSlipType_CustomJSProperties">
                     <Items>
                         <dxe:ListEditItem Text="Client Account Information" Value="1" />

@@ -197,6 +197,7 @@ namespace DevExpress.Web.ASPxEditors
     {
         readonly ListEditItemCollection items = new ListEditItemCollection();
         bool bound;
+        int declaredIndex = -1;
 
         protected override string ClientKind
         {
@@ -233,10 +234,24 @@ namespace DevExpress.Web.ASPxEditors
             set { base.Value = value; }
         }
 
+        /// <summary>Set in markup, before the items are, it selects its item at Init.</summary>
         public int SelectedIndex
         {
             get { return items.IndexOfValue(Value); }
-            set { Value = value < 0 || value >= items.Count ? null : items[value].Value; }
+            set
+            {
+                declaredIndex = items.Count == 0 ? value : -1;
+                Value = value < 0 || value >= items.Count ? null : items[value].Value;
+            }
+        }
+
+        protected override void OnInit(EventArgs e)
+        {
+            base.OnInit(e);
+            if (declaredIndex >= 0)
+            {
+                SelectedIndex = declaredIndex;
+            }
         }
 
         public ListEditItem SelectedItem
