@@ -18,7 +18,8 @@ function hiddenOf(box) {
 function lookup(box, kind, query, extra) {
     var letters = box.value;
     // the text the id stands for: the chosen entry's, else the text the page came with
-    if (letters != (box.chosen != null ? box.chosen : box.defaultValue) && hiddenOf(box)) hiddenOf(box).value = '';
+    var hidden = hiddenOf(box);
+    if (hidden && letters != (box.chosen != null ? box.chosen : box.defaultValue)) hidden.value = '';
     var request = new XMLHttpRequest();
     request.open('POST', lookupUrl, true);
     request.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');

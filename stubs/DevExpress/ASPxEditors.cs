@@ -320,11 +320,7 @@ namespace DevExpress.Web.ASPxEditors
             string list = Page.Request.Form[UniqueID + "$Items"];
             if (list != null)
             {
-                items.Clear();
-                foreach (string[] item in new System.Web.Script.Serialization.JavaScriptSerializer().Deserialize<string[][]>(list))
-                {
-                    items.Add(item[0], item[1]);
-                }
+                ReplaceItems(new System.Web.Script.Serialization.JavaScriptSerializer().Deserialize<string[][]>(list));
             }
             bool changed = Convert.ToString(Value) != posted;
             Value = posted;
@@ -353,8 +349,14 @@ namespace DevExpress.Web.ASPxEditors
         {
             Pair pair = (Pair)savedState;
             base.LoadViewState(pair.First);
+            ReplaceItems((string[][])pair.Second);
+        }
+
+        /// <summary>The items from (text, value) pairs, as the view state and the client keep them.</summary>
+        void ReplaceItems(string[][] list)
+        {
             items.Clear();
-            foreach (string[] item in (string[][])pair.Second)
+            foreach (string[] item in list)
             {
                 items.Add(item[0], item[1]);
             }
