@@ -42,6 +42,7 @@ public class FileImportTests
         var b = Browser.SignedIn();
         Assert.Contains("alert('LOCKED: trades on or before 30 Nov 2026 are locked')", ImportTrades(b, "locked.csv", "trades_locked.csv", "3"));
         Assert.Contains("alert('EXPIRED: the contract expired on 31 Mar 2027')", ImportTrades(b, "expired.csv", "trades_expired.csv", "3"));
+        Assert.Contains("alert('Error importing: ", ImportTrades(b, "header.csv", "trades_header.csv", "3"));
         Assert.Equal(0L, Db.Scalar("select count(*) from Trans_ExchangeTrades where ExchangeTrades_FileName in ('locked.csv', 'expired.csv')"));
     }
 
@@ -70,8 +71,11 @@ public class FileImportTests
         html = b.Upload(new() { ["BtnSave"] = "Import" }, "OFDSelectFile", "HOLD1130.txt", Data("cdsl_holding.txt"));
         Assert.Contains("hii()", html);
         Assert.DoesNotContain("Record Inserted", html);
+        var other = Browser.SignedIn("dpuser", "dpuser123");
+        other.Get("management/cdslImportHolding.aspx");
+        Assert.Contains("hii()", other.Upload(new() { ["BtnSave"] = "Import" }, "OFDSelectFile", "HOLD1201.txt", Data("cdsl_holding.txt")));
         html = b.PostBack(new() { ["Button1"] = "Import Again" });
-        Assert.Contains("No of Record Inserted: 2", html);
+        Assert.Contains("File HOLD1130.txt Successfully Updated <br>No of Record Inserted: 2", html);
         Assert.Equal(2L, Db.Scalar("select count(*) from Trans_CdslHolding where CdslHolding_DateTime='2026-11-30 18:30'"));
     }
 }

@@ -39,6 +39,16 @@ public class ImportTests
         Assert.Contains("alert('Selected File Cannot Be Blank!')", html);
     }
 
+    [Theory]
+    [InlineData("management/frm_NSEFOOrders.aspx", "OrderNumber,OrderDateTime,ClientCode\nORD009,2026-12-11 10:00:00,C001")]
+    [InlineData("management/ImportCTT_ACE.aspx", "TradeDate,TradeNumber,OrderNumber\n2026-12-11,T1009,O1009")]
+    public void FileThatCannotBeReadIsReportedNotImported(string page, string content)
+    {
+        string html = Import(Browser.SignedIn(), page, "header.csv", System.Text.Encoding.ASCII.GetBytes(content));
+        Assert.Contains("alert('Error importing: ", html);
+        Assert.DoesNotContain("Successfully", html);
+    }
+
     [Fact]
     public void UserWithoutTheRightToAPageIsSentToTheStartPage()
     {

@@ -230,8 +230,8 @@ public partial class management_Frm_ARBETRADES : System.Web.UI.Page
                     {
                         DateTime dtCurrent = oDBEngine.GetDate();
                         string dateTR = dtCurrent.ToString("yyyyMMddHHmmss");
-                        string FileFullPath = "../ExportFiles/ServerDebugging/Import_STRAITS_Trades17" + dateTR + ".txt";
-                        oGenericMethod.WriteFile(oGenericStoreProcedure.PrepareExecuteSpContent(UploadFilesInput,"Import_STRAITS_Trades17"), FileFullPath, false);
+                        string FileFullPath = "../ExportFiles/ServerDebugging/" + SPUploadFiles + dateTR + ".txt";
+                        oGenericMethod.WriteFile(oGenericStoreProcedure.PrepareExecuteSpContent(UploadFilesInput, SPUploadFiles), FileFullPath, false);
                     }
                     if (Delete == "N")
                     {
@@ -283,8 +283,9 @@ public partial class management_Frm_ARBETRADES : System.Web.UI.Page
                 }
             }
         }
-        catch (Exception)
+        catch (Exception ex)
         {
+            this.Page.ClientScript.RegisterStartupScript(this.GetType(), "JScript19", "<script language='javascript'>alert('Error importing: " + HttpUtility.JavaScriptStringEncode(ex.Message) + "');</script>");
         }
         finally
         {

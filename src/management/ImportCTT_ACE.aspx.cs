@@ -37,15 +37,15 @@ public partial class management_ImportCTT_ACE : System.Web.UI.Page
 
     #endregion 
     #region declare Variables
-    protected static String path;
-    protected static String path1;
-    protected static String FileName;
-    protected static String s;
+    protected String path;
+    protected String path1;
+    protected String FileName;
+    protected String s;
     protected static String pathHolding;
     protected static String pathRemat;
   
-    protected static String time  ;
-    protected static String cannotParse;
+    protected String time  ;
+    protected String cannotParse;
     
     #endregion 
     #region page_init
@@ -151,7 +151,7 @@ public partial class management_ImportCTT_ACE : System.Web.UI.Page
         }
         catch (Exception ex)
         {
-             
+            Page.ClientScript.RegisterStartupScript(this.GetType(), "PageScript", "<script language='javascript'>alert('Error importing: " + HttpUtility.JavaScriptStringEncode(ex.Message) + "');</script>");
         }
     }
 
@@ -164,10 +164,10 @@ public partial class management_ImportCTT_ACE : System.Web.UI.Page
     #endregion
     protected void btnYes_Click(object sender, EventArgs e)
     {
-        FileName = hdfname.Value;
+        FileName = System.IO.Path.GetFileName(hdfname.Value);
         if (File.Exists(Server.MapPath(ConfigurationManager.AppSettings["SaveCSV"].ToString() + FileName)))
         {
-            File.Delete(Server.MapPath(ConfigurationManager.AppSettings["SaveCSV"].ToString() + FileName));
+            if (MarketStatsSelectFile.HasFile) File.Delete(Server.MapPath(ConfigurationManager.AppSettings["SaveCSV"].ToString() + FileName));
             
             path = string.Empty;
             path1 = string.Empty;
@@ -178,9 +178,9 @@ public partial class management_ImportCTT_ACE : System.Web.UI.Page
             cannotParse = string.Empty;
 
             TransctionDescription TD = new TransctionDescription();
-            FileName = hdfname.Value;
+            FileName = System.IO.Path.GetFileName(hdfname.Value);
             string savepath = Server.MapPath(ConfigurationManager.AppSettings["SaveCSV"].ToString() + FileName);
-            MarketStatsSelectFile.PostedFile.SaveAs(savepath);
+            if (MarketStatsSelectFile.HasFile) MarketStatsSelectFile.PostedFile.SaveAs(savepath);
             FileInfo fileInfo = new FileInfo(savepath);
             path = System.IO.Path.Combine(ConfigurationManager.AppSettings["SaveCSVsql"], FileName);
 

@@ -49,6 +49,7 @@ public partial class management_Import_BSEScripsMap : System.Web.UI.Page
         oGenericStoreProcedure = new GenericStoreProcedure();
         try
         {
+            if (!OFDSelectFile.HasFile) return;
             string filename = System.IO.Path.GetExtension(OFDSelectFile.FileName);
             string tempPath = System.IO.Path.GetFullPath(OFDSelectFile.PostedFile.FileName);
             string FileName = System.IO.Path.GetFileName(OFDSelectFile.PostedFile.FileName);
@@ -76,8 +77,8 @@ public partial class management_Import_BSEScripsMap : System.Web.UI.Page
                     if (oGenericMethod.CallGeneric_ScalerFunction_Int("GetGlobalSettingsValue", Session["UserSegID"].ToString() + "~" + "GS_DEBUGSTATE") == 1)
                     {
                         string sNow = oDBEngine.GetDate().ToString("yyyyMMddHHmmss");
-                        string filepath = "../ExportFiles/ServerDebugging/Import_BerkeleyTrades" + sNow + ".txt";
-                        oGenericMethod.WriteFile(oGenericStoreProcedure.PrepareExecuteSpContent(stProcParam, "Import_BerkeleyTrades"), filepath, false);
+                        string filepath = "../ExportFiles/ServerDebugging/Update_NSECL_ScripCodes" + sNow + ".txt";
+                        oGenericMethod.WriteFile(oGenericStoreProcedure.PrepareExecuteSpContent(stProcParam, "Update_NSECL_ScripCodes"), filepath, false);
                     }
 
                     if (dataset.Tables.Count > 0)
@@ -110,8 +111,7 @@ public partial class management_Import_BSEScripsMap : System.Web.UI.Page
         }
         catch (Exception ex)
         {
-
-
+            this.Page.ClientScript.RegisterStartupScript(this.GetType(), "JScript18", "<script language='javascript'>alert('Error importing: " + HttpUtility.JavaScriptStringEncode(ex.Message) + "');</script>");
         }
 
 

@@ -21,16 +21,17 @@ public partial class management_cdslImportHolding : System.Web.UI.Page
     public string[] InputValue = new string[5];
     StringBuilder FileContent = new StringBuilder();
     DBEngine oDBEngine = new DBEngine(System.Configuration.ConfigurationSettings.AppSettings["DBConnectionDefault"]);
-    string p2;
+    string p2 { get { return (string)ViewState["p2"]; } set { ViewState["p2"] = value; } }
     string strOriginalSourcePath;
     string strOriginalServerPath;
     string[] lineSplit;
     string boId;
     string dpId;
-    static string path;
-    static string path1;
-    static string FileName;
-    static string s;
+    // The file waits in these between the upload and the answer to "Import it again?" (Button1).
+    string path { get { return (string)ViewState["path"]; } set { ViewState["path"] = value; } }
+    string path1 { get { return (string)ViewState["path1"]; } set { ViewState["path1"] = value; } }
+    string FileName { get { return (string)ViewState["FileName"]; } set { ViewState["FileName"] = value; } }
+    string s { get { return (string)ViewState["s"]; } set { ViewState["s"] = value; } }
 
     #region Page_Events_Handler
 
@@ -78,7 +79,7 @@ public partial class management_cdslImportHolding : System.Web.UI.Page
             path = Path.Combine(ConfigurationManager.AppSettings["SaveCSVsql"], FileName);
             p2 = path;
 
-            string imp = FileName.Substring(0, 5).ToUpper();
+            string imp = FileName.PadRight(5).Substring(0, 5).ToUpper();
             if (imp != "11DPM")
             {
                 path = (System.IO.Path.ChangeExtension(path, ".csv"));
@@ -190,9 +191,9 @@ public partial class management_cdslImportHolding : System.Web.UI.Page
     public void ClearArray()
     {
 
-        Array.Clear(InputName, 0, InputName.Length - 1);
-        Array.Clear(InputType, 0, InputType.Length - 1);
-        Array.Clear(InputValue, 0, InputValue.Length - 1);
+        Array.Clear(InputName, 0, InputName.Length);
+        Array.Clear(InputType, 0, InputType.Length);
+        Array.Clear(InputValue, 0, InputValue.Length);
     }
     DataTable dt;
     int checkHolding(string time)
@@ -231,7 +232,7 @@ public partial class management_cdslImportHolding : System.Web.UI.Page
     }
     private void insert(string path, string path1, string FileName, string status, string s)
     {
-        string impPath = FileName.Substring(0, 5).ToUpper();
+        string impPath = FileName.PadRight(5).Substring(0, 5).ToUpper();
         if (Session["userid"] != null)
         {
 

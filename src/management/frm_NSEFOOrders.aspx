@@ -18,7 +18,7 @@
                 <td><asp:Button ID="BtnSave" runat="server" Text="Import" OnClick="BtnSave_Click" /></td>
             </tr>
             <tr id="trYesNo" runat="server">
-                <td>Import as NSE CD orders?</td>
+                <td>Import the file again?</td>
                 <td>
                     <asp:Button ID="btnYes" runat="server" Text="Yes" OnClick="btnYes_Click" />
                     <asp:Button ID="btnNo" runat="server" Text="No" OnClick="btnNo_Click" />

@@ -21,12 +21,12 @@ public partial class management_frm_NSEFOOrders : System.Web.UI.Page
     public string[] InputType1 = new string[20];
     public string[] InputValue1 = new string[20];
     DataTable dt1 = new DataTable();
-    static  string path;
-    static string path1;
-    static string FileName;
-    static string s;
-    static string time;
-    static string cannotParse;
+    string path;
+    string path1;
+    string FileName;
+    string s;
+    string time;
+    string cannotParse;
     protected void Page_PreInit(object sender, EventArgs e)
     {
         if (!IsPostBack)
@@ -112,6 +112,7 @@ public partial class management_frm_NSEFOOrders : System.Web.UI.Page
         }
         catch (Exception ex)
         {
+            Page.ClientScript.RegisterStartupScript(this.GetType(), "PageScript", "<script language='javascript'>alert('Error importing: " + HttpUtility.JavaScriptStringEncode(ex.Message) + "');</script>");
         }
     }
     public void ClearArray()
@@ -125,7 +126,7 @@ public partial class management_frm_NSEFOOrders : System.Web.UI.Page
         FileName = System.IO.Path.GetFileName(hdfname.Value);
         if (System.IO.File.Exists(Server.MapPath(ConfigurationManager.AppSettings["SaveCSV"].ToString() + FileName)))
         {
-            System.IO.File.Delete(Server.MapPath(ConfigurationManager.AppSettings["SaveCSV"].ToString() + FileName));
+            if (MarketStatsSelectFile.HasFile) System.IO.File.Delete(Server.MapPath(ConfigurationManager.AppSettings["SaveCSV"].ToString() + FileName));
             path = string.Empty;
             path1 = string.Empty;
             FileName = string.Empty; ;
@@ -135,7 +136,7 @@ public partial class management_frm_NSEFOOrders : System.Web.UI.Page
             TransctionDescription transactionDescription = new TransctionDescription();
             FileName = System.IO.Path.GetFileName(hdfname.Value);
             string aex = (Server.MapPath(ConfigurationManager.AppSettings["SaveCSV"].ToString() + FileName));
-            MarketStatsSelectFile.PostedFile.SaveAs(aex);
+            if (MarketStatsSelectFile.HasFile) MarketStatsSelectFile.PostedFile.SaveAs(aex);
             FileInfo fiNew = new FileInfo(aex);
             path = System.IO.Path.Combine(ConfigurationManager.AppSettings["SaveCSVsql"], FileName);
             FIICXCSV = new FileInfo(aex);
@@ -156,7 +157,7 @@ public partial class management_frm_NSEFOOrders : System.Web.UI.Page
             InputValue[1] = Session["usersegid"].ToString().Trim();
             InputValue[2] = Session["userid"].ToString();
             InputValue[3] = path.ToString().Trim();
-            SQLProcedures.SelectProcedureArr("Import_NSECD_Orders", InputName, InputType, InputValue);
+            SQLProcedures.SelectProcedureArr("[Import_NSEFO_Orders]", InputName, InputType, InputValue);
             trYesNo.Visible = false;
             Page.ClientScript.RegisterStartupScript(this.GetType(), "PageScript", "<script language='javascript'>alert('Import Successfully!');</script>");
         }
