@@ -11,13 +11,28 @@ namespace Tests;
 public sealed class Browser
 {
     public const string Site = "http://127.0.0.1:8080/";
-    readonly HttpClient http = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer(), AllowAutoRedirect = false }) { BaseAddress = new Uri(Site), Timeout = TimeSpan.FromMinutes(5) };
+    readonly CookieContainer cookies = new CookieContainer();
+    readonly HttpClient http;
     Dictionary<string, string> fields = new Dictionary<string, string>();
     public string Url { get; private set; }
     public string Html { get; private set; }
     public HttpResponseMessage Response { get; private set; }
     public byte[] Body { get; private set; }
     public Dictionary<string, string> Props { get; private set; }
+
+    public Browser()
+    {
+        http = new HttpClient(new HttpClientHandler { CookieContainer = cookies, AllowAutoRedirect = false }) { BaseAddress = new Uri(Site), Timeout = TimeSpan.FromMinutes(5) };
+    }
+
+    // As when the session times out: the browser's next request starts a new, empty session.
+    public void EndSession()
+    {
+        foreach (Cookie c in cookies.GetAllCookies())
+        {
+            c.Expired = true;
+        }
+    }
 
     public static Browser SignedIn(string login = "admin", string password = "admin123")
     {

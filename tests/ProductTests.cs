@@ -18,6 +18,7 @@ public class ProductTests
         Assert.Contains("<option value=\"1/1/0001 12:00:00 AM\">Select</option>", html);
         Assert.Contains("<td>10 Dec 2026</td><td>76,850.00</td><td>77,320.00</td><td>76,600.00</td><td>77,105.00</td><td>77,105.00</td><td>13,870.00</td><td>1,069,446,350.00</td>", html);
         Assert.DoesNotContain("77,650.00", html);
+        Assert.Contains("Product :M&amp;M", new Browser().Get("management/frmProductComDerivativeRates.aspx?id=M%26M,3"));
     }
 
     [Fact]
@@ -72,5 +73,6 @@ public class ProductTests
         Assert.Contains("<td>11 Dec 2026</td><td>RELIANCE26DEC1300CE</td><td>1300.00</td><td>21.40</td><td>28.90</td>", html);
         Assert.DoesNotContain("RELIANCE26DECFUT", html);
         Assert.Matches("id=\"imgBtnCharts\" type=\"button\" value=\"Charts\" style=\"display:;\"", html);
+        Assert.Contains("<td>11 Dec 2026</td><td>RELIANCE26DEC1300CE</td>", b.PostBack(new() { ["ToDate"] = "", ["btnShow"] = "Show" }));
     }
 }

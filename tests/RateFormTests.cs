@@ -24,6 +24,9 @@ public class RateFormTests
         Assert.Equal("ST001-01", Db.Scalar("select OtherCharge_SbAcCodeST from Config_OtherChargeRates where OtherCharge_ChargeGroupID='CG02'"));
         html = Open("ChargeRate.aspx?id=ADD").PostBack(entry);
         Assert.Contains("ALERT('')", html);
+        entry["Dateedit"] = "16-12-2026";
+        entry["txtrate"] = "0.04%";
+        Assert.Contains("ALERT('Not saved: ", Open("ChargeRate.aspx?id=ADD").PostBack(entry));
         Assert.Equal(1L, Db.Scalar("select count(*) from Config_OtherChargeRates where OtherCharge_ChargeGroupID='CG02'"));
     }
 
@@ -74,6 +77,9 @@ public class RateFormTests
         entry["ddlstate"] = "";
         Open("stamp.aspx?id=ADD").PostBack(entry);
         Assert.Contains("ALERT('')", Open("stamp.aspx?id=ADD").PostBack(entry));
+        entry["Dateedit"] = "17-12-2026";
+        entry["txtceldel"] = "0.02%";
+        Assert.Contains("ALERT('Not saved: ", Open("stamp.aspx?id=ADD").PostBack(entry));
         Assert.Equal(2L, Db.Scalar("select count(*) from Config_StampDuty where StampDuty_DateFrom='2026-12-15'"));
     }
 

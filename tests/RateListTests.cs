@@ -59,7 +59,7 @@ public class RateListTests
         var rows = Rows(b.Html);
         Assert.Contains(rows, r => r.Contains("<td>Retail</td><td>0.000100</td>") && r.Contains("<td>30 Sep 2026</td><td><a disabled=\"disabled\">Edit</a> <a disabled=\"disabled\">Delete</a>"));
         Assert.Contains(rows, r => r.Contains("<td>Retail</td><td>0.000120</td>") && r.Contains("StartEditRow(") && r.Contains("DeleteRow("));
-        Assert.DoesNotContain("0.000600", b.Html);
+        Assert.Contains(rows, r => r.Contains("<td>0.000120</td><td>0.000600</td>"));
         Assert.Contains("\"cpEND\":\"2\"", b.Html);
     }
 

@@ -20,4 +20,20 @@ public class SignInTests
         b.Get("Default.aspx");
         Assert.DoesNotContain("Signed in as", b.Html);
     }
+
+    [Theory]
+    [InlineData("management/TradeEntry.aspx", "")]
+    [InlineData("management/frmNsdlQBR_ClientRelated.aspx", "")]
+    [InlineData("management/stamp.aspx?id=ADD", "")]
+    [InlineData("management/ChargeRate.aspx?id=ADD", "btnSave")]
+    [InlineData("management/CharityStockTransferCharges.aspx", "")]
+    public void PagePostedBackAfterTheSessionEndedSignsOff(string page, string button)
+    {
+        var b = Browser.SignedIn();
+        b.Get(page);
+        b.EndSession();
+        string html = b.PostBack(button == "" ? new() : new() { [button] = "Save" });
+        Assert.True(b.Response.IsSuccessStatusCode, html);
+        Assert.Contains("<script>SignOff();</script>", html);
+    }
 }

@@ -56,6 +56,19 @@ public class TradeTests
     }
 
     [Fact]
+    public void EntriesStagedOnTheDayTheModeOpensOnAreFoundWhenThatDateIsChosen()
+    {
+        var b = Browser.SignedIn();
+        b.Get("management/TradeEntry.aspx");
+        string today = DateTime.Today.ToString("dd-MM-yyyy");
+        b.Callback("GvBindXml", "CUSTOM|BtnOk~Pro~" + today + "~Cl~BoughtFrom~Cl~SoldTo~ModeSelection~Add", new() { ["TradeDt"] = today });
+        b.Callback("GvBindXml", "CUSTOM|Discard~x");
+        b.Callback("GvBindXml", "CUSTOM|Bind~x", ClientToClient("09-12-2026"));
+        Assert.Single(Rows(b.Callback("GvBindXml", "CUSTOM|date~" + DateTime.Today.ToString("yyyy-MM-dd") + "~Pro", new() { ["TradeDt"] = today })));
+        b.Callback("GvBindXml", "CUSTOM|Discard~x");
+    }
+
+    [Fact]
     public void ExpiredProductDateRefused()
     {
         var b = Staging("Add", "15-02-2027");

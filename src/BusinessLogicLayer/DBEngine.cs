@@ -93,7 +93,15 @@ public class DBEngine
     /// <summary>The rows as text, NULL as ""; "n" in [0,0] when no row matches.</summary>
     public string[,] GetFieldValue(string strTable, string strFields, string strWhere, int NoOfColumns)
     {
-        DataTable dt = GetDataTable(strTable, strFields, strWhere);
+        return GetFieldValue(strTable, strFields, strWhere, NoOfColumns, new SqlParameter[0]);
+    }
+
+    /// <summary>As above, with the values of the where clause's @parameters.</summary>
+    public string[,] GetFieldValue(string strTable, string strFields, string strWhere, int NoOfColumns, params SqlParameter[] Parameters)
+    {
+        SqlCommand cmd = new SqlCommand(Select(strTable, strFields, strWhere, null));
+        cmd.Parameters.AddRange(Parameters);
+        DataTable dt = Fill(cmd);
         string[,] values = new string[Math.Max(dt.Rows.Count, 1), NoOfColumns];
         if (dt.Rows.Count == 0)
         {

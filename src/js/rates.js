@@ -58,6 +58,7 @@ function textValidation() {
     return true;
 }
 var refused = false;
-function ALERT(message) { refused = true; alert('A rate for this date already exists.'); }
+// ALERT('') is the refusal of a second rate on a date; ALERT(message) a save that failed.
+function ALERT(message) { refused = true; alert(message || 'A rate for this date already exists.'); }
 // Opened on its own (not from the list page's window), saving closes this stand-in: "Saved." unless the save was refused.
 var editwin = { close: function () { if (!refused) document.getElementById('saveMessage').innerHTML = 'Saved.'; } };

@@ -121,14 +121,14 @@ public partial class management_AccountSummary : System.Web.UI.Page
          SqlCommand cmd = new SqlCommand("UpdateTransMainAccountSummary", conn);
          cmd.CommandType = System.Data.CommandType.StoredProcedure;
          cmd.Parameters.Add("@MainAccount_ReferenceID", SqlDbType.BigInt).Value = Convert.ToInt64(e.Keys[0].ToString());
-         cmd.Parameters.Add("@openingDR", SqlDbType.Decimal).Value = Convert.ToDecimal(e.NewValues["openingDR"].ToString());
-         cmd.Parameters.Add("@openingCR", SqlDbType.Decimal).Value = Convert.ToDecimal(e.NewValues["openingCR"].ToString());
+         cmd.Parameters.Add("@openingDR", SqlDbType.Decimal).Value = Convert.ToDecimal(e.NewValues["openingDR"]);
+         cmd.Parameters.Add("@openingCR", SqlDbType.Decimal).Value = Convert.ToDecimal(e.NewValues["openingCR"]);
          cmd.ExecuteNonQuery();
          cmd.Dispose();
 
          conn.Close();
          conn.Dispose();
-         SqlDsAccountGroup.SelectCommand = "select a.mainAccount_Name as AccountName,a.MainAccount_ReferenceID,a.MainAccount_accountCode as AccountCode,b.MainAccountSummary_MainAccountID,b.MainAccountSummary_OpeningDr as openingCR,b.MainAccountSummary_OpeningCr as openingDR from Master_MainAccount as a, Trans_MainAccountSummary as b where b.MainAccountSummary_MainAccountID='307' or a.MainAccount_ReferenceID='" + txtAccountName_hidden.Value.ToString().Replace("'", "''") + "'";
+         SqlDsAccountGroup.SelectCommand = "select a.mainAccount_Name as AccountName,a.MainAccount_ReferenceID,a.MainAccount_accountCode as AccountCode,b.MainAccountSummary_MainAccountID,b.MainAccountSummary_OpeningDr as openingDR,b.MainAccountSummary_OpeningCr as openingCR from Master_MainAccount as a, Trans_MainAccountSummary as b where b.MainAccountSummary_MainAccountID=a.MainAccount_ReferenceID and a.MainAccount_ReferenceID='" + txtAccountName_hidden.Value.ToString().Replace("'", "''") + "'";
 
      }
     protected void AccountGroup_ParseValue(object sender, DevExpress.Web.Data.ASPxParseValueEventArgs e)
@@ -216,7 +216,7 @@ public partial class management_AccountSummary : System.Web.UI.Page
         conn.Open();
         SqlCommand cmd = new SqlCommand("InsertTransMainAccountSummary", conn);
         cmd.CommandType = System.Data.CommandType.StoredProcedure;
-        cmd.Parameters.Add("@FinancialYear", SqlDbType.VarChar).Value = "2009-2010";
+        cmd.Parameters.Add("@FinancialYear", SqlDbType.VarChar).Value = Session["LastFinYear"].ToString();
         cmd.Parameters.Add("@MainAccount_ReferenceID", SqlDbType.BigInt).Value = Convert.ToInt64(txtAccountName_hidden.Value.ToString());
         cmd.Parameters.Add("@openingDR", SqlDbType.VarChar).Value = e.NewValues["openingDR"].ToString();
         cmd.Parameters.Add("@openingCR", SqlDbType.VarChar).Value = e.NewValues["openingCR"].ToString();

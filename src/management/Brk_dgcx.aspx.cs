@@ -219,6 +219,8 @@ public partial class management_Brk_dgcx : System.Web.UI.Page, System.Web.UI.ICa
         cmd.Parameters.AddWithValue("@Client", BrokerId.ToString().Trim());
         cmd.Parameters.AddWithValue("@Segment", strSegment);
         cmd.ExecuteNonQuery();
+        cmd.Dispose();
+        con.Close();
 
         BrokerageDataSource.SelectCommand = "Select (select exh_shortName from [tbl_master_exchange] where exh_cntId=exch_exchId)+'-'+exch_segmentId as Segment,BrokerageMain_ID,Convert(varchar(12),BrokerageMain_FromDate,106) as BrokerageMain_FromDate,Convert(varchar(12),BrokerageMain_UntilDate,106) as BrokerageMain_UntilDate from Config_BrokerageMain,tbl_master_companyExchange WHERE BrokerageMain_CustomerID=@CustomerID and BrokerageMain_CompanyID=@CompanyID and BrokerageMain_SegmentID=@SegmentID and exch_internalId=@SegmentID";
         SetBrokerageParameters(BrokerId, cmbCompany.Value.ToString(), strSegment);

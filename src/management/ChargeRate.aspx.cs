@@ -48,6 +48,7 @@ public partial class management_ChargeRate : System.Web.UI.Page, System.Web.UI.I
         if (HttpContext.Current.Session["userid"] == null)
         {
             Page.ClientScript.RegisterStartupScript(this.GetType(), "SighOff", "<script>SignOff();</script>");
+            return;
         }
         Dateedit.EditFormatString = objConverter.GetDateFormat("Date");
 
@@ -246,6 +247,10 @@ public partial class management_ChargeRate : System.Web.UI.Page, System.Web.UI.I
 
     protected void btnSave_Click(object sender, EventArgs e)
     {
+        if (HttpContext.Current.Session["userid"] == null)
+        {
+            return;
+        }
         Convert.ToInt32(HttpContext.Current.Session["userid"].ToString());
         createuser = HttpContext.Current.Session["userid"].ToString();
         if (Int32.Parse(HttpContext.Current.Session["KeyVal"].ToString()) != 0)
@@ -376,7 +381,7 @@ public partial class management_ChargeRate : System.Web.UI.Page, System.Web.UI.I
             /*Insert*/
         else
         {
-
+            SqlConnection sqlConnection = null;
             try
             {
                 string CheckValue = "";
@@ -400,7 +405,7 @@ public partial class management_ChargeRate : System.Web.UI.Page, System.Web.UI.I
                     createdate = oDBEngine.GetDate().ToString();
                     Session["cdate"] = createdate;
                     string connectionString = ConfigurationSettings.AppSettings["DBConnectionDefault"];
-                    SqlConnection sqlConnection = new SqlConnection(connectionString);
+                    sqlConnection = new SqlConnection(connectionString);
                     sqlConnection.Open();
                     SqlCommand sqlCommand = new SqlCommand("OtherChargeInsert", sqlConnection);
                     sqlCommand.CommandType = CommandType.StoredProcedure;
@@ -502,7 +507,7 @@ public partial class management_ChargeRate : System.Web.UI.Page, System.Web.UI.I
                         sqlCommand.Parameters.AddWithValue("@OtherCharge_GnAcCodeCharge", "");
 
                     }
-                    if (ddlotherchargesub.Items.Count != 0)
+                    if (ddlotherchargesub.SelectedItem != null)
                     {
                         sqlCommand.Parameters.AddWithValue("@OtherCharge_SbAcCodeCharge", ddlotherchargesub.SelectedItem.Value);
 
@@ -520,7 +525,7 @@ public partial class management_ChargeRate : System.Web.UI.Page, System.Web.UI.I
                     {
                         sqlCommand.Parameters.AddWithValue("@OtherCharge_GnAcCodeST", "");
                     }
-                    if (ddlservtaxsub.Items.Count != 0)
+                    if (ddlservtaxsub.SelectedItem != null)
                     {
                         sqlCommand.Parameters.AddWithValue("@OtherCharge_SbAcCodeST", ddlservtaxsub.SelectedItem.Value);
                     }
@@ -547,9 +552,13 @@ public partial class management_ChargeRate : System.Web.UI.Page, System.Web.UI.I
                 }
 
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                Page.ClientScript.RegisterStartupScript(this.GetType(), "JScript21", "<script>ALERT('Not saved: " + HttpUtility.JavaScriptStringEncode(ex.Message) + "');</script>");
+            }
+            finally
+            {
+                if (sqlConnection != null) sqlConnection.Close();
             }
         }
     }

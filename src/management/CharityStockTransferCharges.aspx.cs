@@ -44,6 +44,11 @@ public partial class management_IPFTCharge : System.Web.UI.Page, System.Web.Sess
     protected void Page_Load(object sender, EventArgs e)
     {
 
+        if (System.Web.HttpContext.Current.Session["userid"] == null)
+        {
+            this.Page.ClientScript.RegisterStartupScript(this.GetType(), "SighOff", "<script>SignOff();</script>");
+            return;
+        }
         DBEngine oDBEngine = new DBEngine(ConfigurationSettings.AppSettings["DBConnectionDefault"]);
         string sa = "";
 
@@ -70,7 +75,7 @@ public partial class management_IPFTCharge : System.Web.UI.Page, System.Web.Sess
         
        if (ssa[0, 0] == "FO" || ssa[0, 0] == "CDX")
         { 
-            IPFTGrid.Columns[4].Visible = false;
+            IPFTGrid.Columns[4].Visible = true;
         }
         else
         { 
@@ -79,10 +84,6 @@ public partial class management_IPFTCharge : System.Web.UI.Page, System.Web.Sess
 
         IPFTGrid.DataBind();
 
-        if (System.Web.HttpContext.Current.Session["userid"] == null)
-        {
-            this.Page.ClientScript.RegisterStartupScript(this.GetType(), "SighOff", "<script>SignOff();</script>");
-        }
         this.Page.ClientScript.RegisterStartupScript(this.GetType(), "heightL", "<script>height();</script>");
     }
 

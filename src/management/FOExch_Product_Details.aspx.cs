@@ -30,7 +30,7 @@ public partial class management_FOExch_Product_Details : System.Web.UI.Page
         imgBtnCharts.Style["display"] = "none";
         #region Variables
 
-        if (Request.QueryString["Flag"].ToString() != null && Request.QueryString["Flag"].ToString() != "")
+        if (Request.QueryString["Flag"] != null && Request.QueryString["Flag"].ToString() != "")
         {
             Flag = Request.QueryString["Flag"].ToString();
         }
@@ -229,7 +229,7 @@ public partial class management_FOExch_Product_Details : System.Web.UI.Page
         if (fromdate.Value != null)
         {
             FromDt = fromdate.Value.ToString();
-            ToDt = ToDate.Value.ToString();
+            ToDt = Convert.ToString(ToDate.Value);
         }
 
         ClearArr();

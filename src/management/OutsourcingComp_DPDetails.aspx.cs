@@ -9,6 +9,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using DevExpress.Web.Data;
 using DevExpress.Web.ASPxGridView;
+using System.Data.SqlClient;
 
 
 public partial class management_OutsourcingComp_DPDetails : System.Web.UI.Page
@@ -28,7 +29,7 @@ public partial class management_OutsourcingComp_DPDetails : System.Web.UI.Page
             + "+case when cnt_lastName is null then ''"
             + " else cnt_lastName end"
             + "+' ['+cnt_shortName+']' as name "
-            , " cnt_internalId='" + HttpContext.Current.Session["KeyVal_InternalID"] + "'", 1);
+            , " cnt_internalId=@InternalID", 1, new SqlParameter("@InternalID", Convert.ToString(HttpContext.Current.Session["KeyVal_InternalID"])));
 
         // "n" means no contact matched, and the header then keeps its markup text.
         if (Name[0, 0] != "n")
@@ -81,7 +82,7 @@ public partial class management_OutsourcingComp_DPDetails : System.Web.UI.Page
         if (DpDetailsGrid.IsNewRowEditing)
         {
             String Category = e.NewValues["Category"].ToString();
-            DT = dbEngine.GetFieldValue("tbl_master_contactDPDetails", "dpd_accountType", " dpd_cntId='" + Session["KeyVal_InternalID"].ToString() + "' and dpd_accountType='" + Category.Replace("'", "''") + "'", 1);
+            DT = dbEngine.GetFieldValue("tbl_master_contactDPDetails", "dpd_accountType", " dpd_cntId=@InternalID and dpd_accountType='" + Category.Replace("'", "''") + "'", 1, new SqlParameter("@InternalID", Session["KeyVal_InternalID"].ToString()));
             // On insert, an error is raised only when the chosen category is "Default" and this
             // contact already has one.
             if (DT[0, 0] != "n" && DT[0, 0] == "Default")
@@ -94,7 +95,7 @@ public partial class management_OutsourcingComp_DPDetails : System.Web.UI.Page
         {
             String DPID = e.Keys["Id"].ToString();
             String Category = e.NewValues["Category"].ToString();
-            DT = dbEngine.GetFieldValue("tbl_master_contactDPDetails", "dpd_id", " dpd_cntId='" + Session["KeyVal_InternalID"].ToString() + "' and dpd_accountType='" + Category.Replace("'", "''") + "'", 1);
+            DT = dbEngine.GetFieldValue("tbl_master_contactDPDetails", "dpd_id", " dpd_cntId=@InternalID and dpd_accountType='" + Category.Replace("'", "''") + "'", 1, new SqlParameter("@InternalID", Session["KeyVal_InternalID"].ToString()));
             // On edit, as on insert, only another "Default" row of this contact blocks the save.
             // The id of the row being edited is allowed to match itself.
             if (DT[0, 0] != "n" && DPID != DT[0, 0] && Category == "Default")

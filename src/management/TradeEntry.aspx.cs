@@ -564,7 +564,7 @@ public partial class management_TradeEntry : System.Web.UI.Page, System.Web.Sess
 
                 if (EntryType == "CC")
                 {
-                    string EffDate = EffectiveDate == "" ? EffectiveDate : Convert.ToDateTime(EffectiveDate).ToString("MM/dd/yyyy hh:mm:ss");
+                    string EffDate = EffectiveDate == "" ? EffectiveDate : Convert.ToDateTime(EffectiveDate).ToString("MM/dd/yyyy HH:mm:ss");
 
                     string[] strNameValue = { FileUsingUserId, UserID, "[" + OrderNo + "]", "[" + TradeNo + "]", "[" + Instrument + "]", "[" + Quantity + "]", "[" + MarketRate + "]", "", "[" + BoughtFromClient + "]", "", "", "[" + SoldToClient + "]", "", "[" + Brokerage + "]", "[" + TradeCategory + "]", EffDate,
                                               OrderNo, TradeNo, Instrument, Quantity, MarketRate,
@@ -585,7 +585,7 @@ public partial class management_TradeEntry : System.Web.UI.Page, System.Web.Sess
 
                 if (EntryType == "EC")
                 {
-                    string EffDate = EffectiveDate == "" ? EffectiveDate : Convert.ToDateTime(EffectiveDate).ToString("MM/dd/yyyy hh:mm:ss");
+                    string EffDate = EffectiveDate == "" ? EffectiveDate : Convert.ToDateTime(EffectiveDate).ToString("MM/dd/yyyy HH:mm:ss");
 
                     string[] strNameValue = { FileUsingUserId, UserID, "[" + OrderNo + "]", "[" + TradeNo + "]", "[" + Instrument + "]", "[" + Quantity + "]", "[" + MarketRate + "]", "[" + BoughtFrom + "]", "", "", "", "[" + SoldToClient + "]", "", "[" + Brokerage + "]", "[" + TradeCategory + "]", EffDate,
                                               OrderNo, TradeNo, Instrument, Quantity, MarketRate,
@@ -606,7 +606,7 @@ public partial class management_TradeEntry : System.Web.UI.Page, System.Web.Sess
 
                 if (EntryType == "CE")
                 {
-                    string EffDate = EffectiveDate == "" ? EffectiveDate : Convert.ToDateTime(EffectiveDate).ToString("MM/dd/yyyy hh:mm:ss");
+                    string EffDate = EffectiveDate == "" ? EffectiveDate : Convert.ToDateTime(EffectiveDate).ToString("MM/dd/yyyy HH:mm:ss");
 
                     string[] strNameValue = { FileUsingUserId, UserID, "[" + OrderNo + "]", "[" + TradeNo + "]", "[" + Instrument + "]", "[" + Quantity + "]", "[" + MarketRate + "]", "", "[" + BoughtFromClient + "]", "", "[" + SoldTo + "]", "", "", "[" + Brokerage + "]", "[" + TradeCategory + "]", EffDate,
                                               OrderNo, TradeNo, Instrument, Quantity, MarketRate,
@@ -641,10 +641,11 @@ public partial class management_TradeEntry : System.Web.UI.Page, System.Web.Sess
 
     protected void Page_Load(object sender, EventArgs e)
     {
-        string UserId = Session["UserID"].ToString();
+        string UserId = Convert.ToString(Session["UserID"]);
         if (System.Web.HttpContext.Current.Session["userid"] == null)
         {
             this.Page.ClientScript.RegisterStartupScript(this.GetType(), "SighOff", "<script>SignOff();</script>");
+            return;
         }
         this.Page.ClientScript.RegisterStartupScript(this.GetType(), "heightL", "<script>height();</script>");
 
@@ -961,6 +962,12 @@ public partial class management_TradeEntry : System.Web.UI.Page, System.Web.Sess
                     {
                         GvBindXml.JSProperties["cpGiveMsg"] = "Qt";
                         TxtQuantityUpdate.Focus();
+                        checkforUPdate = "T";
+                    }
+                    if (TxtMarketRateUpdate.Text == "0.00")
+                    {
+                        GvBindXml.JSProperties["cpGiveMsg"] = "Mr";
+                        TxtMarketRateUpdate.Focus();
                         checkforUPdate = "T";
                     }
                 }
@@ -1315,7 +1322,7 @@ public partial class management_TradeEntry : System.Web.UI.Page, System.Web.Sess
                 {
                     string ConvDT;
 
-                    ConvDT = BindDay + BindMonth + BindYear;
+                    ConvDT = BindYear + BindMonth + BindDay;
                     if (PModeType == "Add")
                     {
 

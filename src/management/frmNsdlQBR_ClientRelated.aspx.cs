@@ -54,7 +54,7 @@ public partial class management_frmNsdlQBR_ClientRelated : System.Web.UI.Page, S
         if (Session["userid"] == null)
         {
             this.Page.ClientScript.RegisterStartupScript(this.GetType(), "SighOff", "<script>SignOff();</script>");
-
+            return;
         }
         if (!ClientScript.IsStartupScriptRegistered("Today"))
         {
@@ -249,23 +249,23 @@ public partial class management_frmNsdlQBR_ClientRelated : System.Web.UI.Page, S
 
                     if (aodmonth < currentMonth)
                     {
-                        DateTime amc = new DateTime(currentyear + 1, aodmonth, aoddate);
+                        DateTime amc = new DateTime(currentyear + 1, aodmonth, 1).AddDays(aoddate - 1);
                         lblnxtamc.Text = amc.ToString("dd MMM yyyy");
 
                     }
                     else if (aodmonth > currentMonth)
                     {
-                        DateTime amc = new DateTime(currentyear, aodmonth, aoddate);
+                        DateTime amc = new DateTime(currentyear, aodmonth, 1).AddDays(aoddate - 1);
                         lblnxtamc.Text = amc.ToString("dd MMM yyyy");
                     }
                     else if (aodmonth == currentMonth && aoddate < today)
                     {
-                        DateTime amc = new DateTime(currentyear + 1, aodmonth, aoddate);
+                        DateTime amc = new DateTime(currentyear + 1, aodmonth, 1).AddDays(aoddate - 1);
                         lblnxtamc.Text = amc.ToString("dd MMM yyyy");
                     }
                     else
                     {
-                        DateTime amc = new DateTime(currentyear, aodmonth, aoddate);
+                        DateTime amc = new DateTime(currentyear, aodmonth, 1).AddDays(aoddate - 1);
                         lblnxtamc.Text = amc.ToString("dd MMM yyyy");
                     }
                 }
@@ -383,23 +383,23 @@ public partial class management_frmNsdlQBR_ClientRelated : System.Web.UI.Page, S
 
                       if (aodmonth < currentMonth)
                       {
-                          DateTime amc = new DateTime(currentyear + 1, aodmonth, aoddate);
+                          DateTime amc = new DateTime(currentyear + 1, aodmonth, 1).AddDays(aoddate - 1);
                           lblnxtamc.Text = amc.ToString("dd MMM yyyy");
 
                       }
                       else if (aodmonth > currentMonth)
                       {
-                          DateTime amc = new DateTime(currentyear, aodmonth, aoddate);
+                          DateTime amc = new DateTime(currentyear, aodmonth, 1).AddDays(aoddate - 1);
                           lblnxtamc.Text = amc.ToString("dd MMM yyyy");
                       }
                       else if (aodmonth == currentMonth && aoddate < today)
                       {
-                          DateTime amc = new DateTime(currentyear + 1, aodmonth, aoddate);
+                          DateTime amc = new DateTime(currentyear + 1, aodmonth, 1).AddDays(aoddate - 1);
                           lblnxtamc.Text = amc.ToString("dd MMM yyyy");
                       }
                       else
                       {
-                          DateTime amc = new DateTime(currentyear, aodmonth, aoddate);
+                          DateTime amc = new DateTime(currentyear, aodmonth, 1).AddDays(aoddate - 1);
                           lblnxtamc.Text = amc.ToString("dd MMM yyyy");
                       }
                   }

@@ -14,7 +14,7 @@ public partial class management_frmProductComDerivativeRates : System.Web.UI.Pag
             String[] strURLData;
             string strURL = Request.QueryString["id"].ToString();                
             strURLData = strURL.Split(',');                
-            lblCaption.Text = "Product :" + strURLData[0].ToString();
+            lblCaption.Text = "Product :" + System.Web.HttpUtility.HtmlEncode(strURLData[0].ToString());
             hdnProductID.Value = strURLData[1];
             long productId;
             long.TryParse(strURLData[1], out productId);
@@ -31,7 +31,7 @@ public partial class management_frmProductComDerivativeRates : System.Web.UI.Pag
     }
     protected void btnShow_Click(object sender, EventArgs e)
     {
-        if (ddExpDt.SelectedValue.ToString() != "1/1/0001 12:00:00 AM")
+        if (ddExpDt.SelectedValue.ToString() != DateTime.MinValue.ToString())
         {
             
             DateTime dt = Convert.ToDateTime(ddExpDt.SelectedValue);
@@ -49,7 +49,7 @@ public partial class management_frmProductComDerivativeRates : System.Web.UI.Pag
                 "TS.ComDailyStat_Low as DailyStat_Low",
                 "TS.ComDailyStat_DateTime Between '" + fromDt.ToString("yyyy-MM-dd'T'HH:mm:ss", CultureInfo.InvariantCulture) + "' AND '" + toDt.ToString("yyyy-MM-dd'T'HH:mm:ss", CultureInfo.InvariantCulture) +
                 "'AND MC.Commodity_ProductSeriesID=TS.ComDailyStat_ProductSeriesID "+
-                "AND MC.Commodity_ExpiryDate='" +dtTemp+"' "+
+                "AND MC.Commodity_ExpiryDate='" +dtTemp.ToString("yyyy-MM-dd'T'HH:mm:ss", CultureInfo.InvariantCulture)+"' "+
                 "AND MC.Commodity_ProductID=" + productId + "");
             grdDailyStatDetails.DataSource = dtDailyStat;
             grdDailyStatDetails.DataBind();

@@ -50,12 +50,13 @@ public partial class management_stamp : System.Web.UI.Page, ICallbackEventHandle
     protected void Page_Load(object sender, EventArgs e)
     {
 
-        seg1 = oDBEngine.GetFieldValue(@"tbl_master_segment", "seg_name", " seg_id='" + System.Web.HttpContext.Current.Session["userlastsegment"].ToString() + "'", 1);
-
         if (System.Web.HttpContext.Current.Session["userid"] == null)
         {
             this.Page.ClientScript.RegisterStartupScript(this.GetType(), "SighOff", "<script>SignOff();</script>");
+            return;
         }
+
+        seg1 = oDBEngine.GetFieldValue(@"tbl_master_segment", "seg_name", " seg_id='" + System.Web.HttpContext.Current.Session["userlastsegment"].ToString() + "'", 1);
         Dateedit.EditFormatString = objConverter.GetDateFormat("Date");
 
         if (!IsPostBack)
@@ -275,7 +276,7 @@ public partial class management_stamp : System.Web.UI.Page, ICallbackEventHandle
             else
             {
 
-                r1 = oDBEngine.GetFieldValue("Master_ChargeGroup", "(isnull(ChargeGroup_Name,''))+'[' + ChargeGroup_Code+']'as d", "ChargeGroup_Type='2'and ChargeGroup_Code='" + Bindata[0, 47] + "'", 1);
+                r1 = oDBEngine.GetFieldValue("Master_ChargeGroup", "(isnull(ChargeGroup_Name,''))+'[' + ChargeGroup_Code+']'as d", "ChargeGroup_Type='2'and ChargeGroup_Code=@ChargeGroupCode", 1, new SqlParameter("@ChargeGroupCode", Bindata[0, 47]));
                 txtGroup.Text = r1[0, 0];
                 txtGroup_hidden.Text = Bindata[0, 47];
 
@@ -1173,7 +1174,7 @@ public partial class management_stamp : System.Web.UI.Page, ICallbackEventHandle
                             destinationCommand.Parameters.AddWithValue("@StampDuty_GnAcCode", ddltransclientmain.SelectedItem.Value);
                         else
                             destinationCommand.Parameters.AddWithValue("@StampDuty_GnAcCode", "");
-                        if (ddltransclientsub.Items.Count != 0)
+                        if (ddltransclientsub.SelectedItem != null)
                             destinationCommand.Parameters.AddWithValue("@StampDuty_SbAcCode", ddltransclientsub.SelectedItem.Value);
                         else
                             destinationCommand.Parameters.AddWithValue("@StampDuty_SbAcCode", "");
@@ -1181,7 +1182,7 @@ public partial class management_stamp : System.Web.UI.Page, ICallbackEventHandle
                             destinationCommand.Parameters.AddWithValue("@StampDuty_GnAcCodeST", ddltranchargemain.SelectedItem.Value);
                         else
                             destinationCommand.Parameters.AddWithValue("@StampDuty_GnAcCodeST", "");
-                        if (ddltranchargesub.Items.Count != 0)
+                        if (ddltranchargesub.SelectedItem != null)
                             destinationCommand.Parameters.AddWithValue("@StampDuty_SbAcCodeST", ddltranchargesub.SelectedItem.Value);
                         else
                             destinationCommand.Parameters.AddWithValue("@StampDuty_SbAcCodeST", "");
@@ -1232,11 +1233,9 @@ public partial class management_stamp : System.Web.UI.Page, ICallbackEventHandle
 
         }
 
-        catch (Exception)
+        catch (Exception ex)
         {
-
-
-
+            this.Page.ClientScript.RegisterStartupScript(this.GetType(), "JScript21", "<script>ALERT('Not saved: " + HttpUtility.JavaScriptStringEncode(ex.Message) + "');</script>");
         }
 
 

@@ -205,6 +205,11 @@ namespace DevExpress.Web.ASPxClasses
             {
                 IDataSource source = (IDataSource)FindDataSource();
                 IEnumerable result = null;
+                // As on ASP.NET, a SqlDataSource without a SelectCommand selects nothing (Mono's would run an empty command).
+                if (source is SqlDataSource && string.IsNullOrEmpty(((SqlDataSource)source).SelectCommand))
+                {
+                    return null;
+                }
                 source.GetView("").Select(DataSourceSelectArguments.Empty, delegate(IEnumerable data) { result = data; });
                 return result;
             }
