@@ -201,7 +201,7 @@ public partial class management_ChargeRate : System.Web.UI.Page, System.Web.UI.I
             }
             else
             {
-                r1 = oDBEngine.GetFieldValue("Master_ChargeGroup", "(isnull(ChargeGroup_Name,''))+'['" + " + ChargeGroup_Code+']'" + "as d", "ChargeGroup_Type='2'and ChargeGroup_Code='" + t[0, 13] + "'", 1);
+                r1 = oDBEngine.GetFieldValue("Master_ChargeGroup", "(isnull(ChargeGroup_Name,''))+'['" + " + ChargeGroup_Code+']'" + "as d", "ChargeGroup_Type='2'and ChargeGroup_Code=@ChargeGroupCode", 1, new SqlParameter("@ChargeGroupCode", t[0, 13]));
                 txtGroup.Text = r1[0, 0];
                 txtGroup_hidden.Text = t[0, 13].ToString();
             }
