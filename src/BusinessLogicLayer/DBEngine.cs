@@ -90,13 +90,7 @@ public class DBEngine
         return GetDataTable(Select(strTable, strFields, strWhere, strOrderBy));
     }
 
-    /// <summary>The rows as text, NULL as ""; "n" in [0,0] when no row matches.</summary>
-    public string[,] GetFieldValue(string strTable, string strFields, string strWhere, int NoOfColumns)
-    {
-        return GetFieldValue(strTable, strFields, strWhere, NoOfColumns, new SqlParameter[0]);
-    }
-
-    /// <summary>As above, with the values of the where clause's @parameters.</summary>
+    /// <summary>The rows as text, NULL as ""; "n" in [0,0] when no row matches. Parameters: the values of the where clause's @parameters.</summary>
     public string[,] GetFieldValue(string strTable, string strFields, string strWhere, int NoOfColumns, params SqlParameter[] Parameters)
     {
         SqlCommand cmd = new SqlCommand(Select(strTable, strFields, strWhere, null));

@@ -27,7 +27,7 @@ public partial class management_cdslImportHolding : System.Web.UI.Page
     string[] lineSplit;
     string boId;
     string dpId;
-    // The file waits in these between the upload and the answer to "Import it again?" (Button1).
+    // The file waits in these (and p2) between the upload and the answer to "Import it again?" (Button1).
     string path { get { return (string)ViewState["path"]; } set { ViewState["path"] = value; } }
     string path1 { get { return (string)ViewState["path1"]; } set { ViewState["path1"] = value; } }
     string FileName { get { return (string)ViewState["FileName"]; } set { ViewState["FileName"] = value; } }
