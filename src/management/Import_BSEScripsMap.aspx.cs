@@ -50,16 +50,13 @@ public partial class management_Import_BSEScripsMap : System.Web.UI.Page
         try
         {
             if (!OFDSelectFile.HasFile) return;
-            string filename = System.IO.Path.GetExtension(OFDSelectFile.FileName);
-            string tempPath = System.IO.Path.GetFullPath(OFDSelectFile.PostedFile.FileName);
             string FileName = System.IO.Path.GetFileName(OFDSelectFile.PostedFile.FileName);
             path = Server.MapPath(ConfigurationManager.AppSettings["SaveCSV"].ToString() + FileName);
             OFDSelectFile.PostedFile.SaveAs(path);
             FileInfo fileinfo = new FileInfo(path);
-            string imageLoc = System.IO.Path.Combine(ConfigurationManager.AppSettings["SaveCSVsql"], FileName);
-            fileinfo = new FileInfo(path);
+            string sqlFilePath = System.IO.Path.Combine(ConfigurationManager.AppSettings["SaveCSVsql"], FileName);
             string[] stProcParam = new string[3];
-            System.IO.File.Copy(path, imageLoc, true);
+            System.IO.File.Copy(path, sqlFilePath, true);
             if (OFDSelectFile.HasFile)
             {
                 oDBEngine = new DBEngine(System.Configuration.ConfigurationManager.AppSettings["DBConnectionDefault"]);
@@ -68,7 +65,7 @@ public partial class management_Import_BSEScripsMap : System.Web.UI.Page
                 if (Session["userid"] != null)
                 {
                     stProcParam[0] = "Module|" + GenericStoreProcedure.ParamDBType.VARCHAR + "|100|NSECL_CODES|" + GenericStoreProcedure.ParamType.IN;
-                    stProcParam[1] = "FilePath|" + GenericStoreProcedure.ParamDBType.VARCHAR + "|250|" +  imageLoc.ToString().Trim() + "|" + GenericStoreProcedure.ParamType.IN;
+                    stProcParam[1] = "FilePath|" + GenericStoreProcedure.ParamDBType.VARCHAR + "|250|" +  sqlFilePath.Trim() + "|" + GenericStoreProcedure.ParamType.IN;
                     stProcParam[2] = "ModifyUser|" + GenericStoreProcedure.ParamDBType.VARCHAR + "|50|" + Session["userid"].ToString() + "|" + GenericStoreProcedure.ParamType.IN;
 
                     DataSet dataset = oGenericStoreProcedure.Procedure_DataSet(stProcParam, "Update_NSECL_ScripCodes");
@@ -101,9 +98,9 @@ public partial class management_Import_BSEScripsMap : System.Web.UI.Page
                 {
                     System.IO.File.Delete(path);
                 }
-                if (System.IO.File.Exists(imageLoc))
+                if (System.IO.File.Exists(sqlFilePath))
                 {
-                    System.IO.File.Delete(imageLoc);
+                    System.IO.File.Delete(sqlFilePath);
                 }
 
 

@@ -68,7 +68,6 @@ public partial class management_cdslImportHolding : System.Web.UI.Page
             FileName = Path.GetFileName(OFDSelectFile.PostedFile.FileName);
 
             path1 = Path.Combine(ConfigurationManager.AppSettings["SaveCSV"], FileName);
-            string sss = path1;
            
 
             OFDSelectFile.SaveAs(MapPath(path1));
@@ -90,7 +89,6 @@ public partial class management_cdslImportHolding : System.Web.UI.Page
                 StreamReader srHoldingPath = new StreamReader(fileinfo.ToString());
                 try
                 {
-                    string FilePath = System.IO.File.ReadAllText(fileinfo.ToString());
                     while ((HoldingPath = srHoldingPath.ReadLine()) != null)
                     {
                         lineSplit = HoldingPath.Split('~');
@@ -141,15 +139,15 @@ public partial class management_cdslImportHolding : System.Web.UI.Page
 
                         else if (lineSplit[0] == "06")
                         {
-                            string[] my;
-                            my = lineSplit[3].Split(' ');
-                            if (my[2] == "")
+                            string[] dateParts;
+                            dateParts = lineSplit[3].Split(' ');
+                            if (dateParts[2] == "")
                             {
-                                s = Convert.ToDateTime(my[1] + " " + my[3] + " " + my[5] + " " + my[4]).ToString("s") + ".000";
+                                s = Convert.ToDateTime(dateParts[1] + " " + dateParts[3] + " " + dateParts[5] + " " + dateParts[4]).ToString("s") + ".000";
                             }
                             else
                             {
-                                s = Convert.ToDateTime(my[1] + " " + my[2] + " " + my[4] + " " + my[3]).ToString("s") + ".000";
+                                s = Convert.ToDateTime(dateParts[1] + " " + dateParts[2] + " " + dateParts[4] + " " + dateParts[3]).ToString("s") + ".000";
                             }
                             s = s.Replace("T", " ");
                         }
@@ -159,7 +157,7 @@ public partial class management_cdslImportHolding : System.Web.UI.Page
                 }
                 finally
                 {
-                    if (srHoldingPath != null) ((IDisposable)srHoldingPath).Dispose();
+                    srHoldingPath.Dispose();
                 }
 
                 StreamWriter sw = new StreamWriter(path);
@@ -169,7 +167,6 @@ public partial class management_cdslImportHolding : System.Web.UI.Page
             else
             {
                 path = tempPath;
-                tempPath.Trim().ToLower();
                 System.IO.File.Copy(filepath,p2, true);
             }
             if (checkHolding(s) == 1)
@@ -183,7 +180,7 @@ public partial class management_cdslImportHolding : System.Web.UI.Page
         }
         catch (Exception oexc)
         {
-            importstatus.Text = oexc.Message.ToString() + "<br>";
+            importstatus.Text = oexc.Message + "<br>";
             importstatus.Text += "Error importing. Please try again";
         }
 
@@ -212,8 +209,7 @@ public partial class management_cdslImportHolding : System.Web.UI.Page
         }
         else
         {
-            DataRow[] emptyArray = new DataRow[0];
-            FlagTrue = emptyArray.Length;
+            FlagTrue = 0;
         }
         if (FlagTrue > 0)
         {
@@ -289,7 +285,7 @@ public partial class management_cdslImportHolding : System.Web.UI.Page
         string CompanyId, dp_Id, SegmentId, BillnoFincalY;
         bind_CompanyID_SegmentID(out CompanyId, out dp_Id, out SegmentId, out BillnoFincalY);
 
-        DataTable dd = new DataTable();
+        DataTable billedMonth = new DataTable();
         using (SqlConnection connection = new SqlConnection(ConfigurationManager.AppSettings["DBConnectionDefault"]))
         {
             SqlCommand cmd = new SqlCommand("cdsl_ISBilledMonth", connection);
@@ -297,16 +293,16 @@ public partial class management_cdslImportHolding : System.Web.UI.Page
             cmd.Parameters.AddWithValue("@currentDate", time);
             cmd.Parameters.AddWithValue("@dpid", dp_Id);
             cmd.CommandTimeout = 0;
-            SqlDataAdapter aa = new SqlDataAdapter();
-            aa.SelectCommand = cmd;
-            aa.Fill(dd);
+            SqlDataAdapter adapter = new SqlDataAdapter();
+            adapter.SelectCommand = cmd;
+            adapter.Fill(billedMonth);
         }
-        if (dd.Rows[0][0].ToString() == "1")
+        if (billedMonth.Rows[0][0].ToString() == "1")
         {
             string monthName = string.Format("{0:MMM}", Convert.ToDateTime(s));
             cdslBillViewCalculation cdsl_Bill_View_Holdingcalculation = new cdslBillViewCalculation();
             cdsl_Bill_View_Holdingcalculation.holdingCalculation(monthName, CompanyId, dp_Id, SegmentId, "CDSL", time, BillnoFincalY);
-            dd.Reset();
+            billedMonth.Reset();
         }
 
     }

@@ -69,12 +69,12 @@ public partial class management_frm_NSEFOOrders : System.Web.UI.Page
                 FilePath = System.IO.Path.GetFullPath(MarketStatsSelectFile.PostedFile.FileName);
                 FileName = System.IO.Path.GetFileName(FilePath);
                 hdfname.Value = FileName;
-                string aex = (Server.MapPath(ConfigurationManager.AppSettings["SaveCSV"].ToString() + FileName));
-                MarketStatsSelectFile.PostedFile.SaveAs(aex);
-                FileInfo fiNew = new FileInfo(aex);
+                string savepath = Server.MapPath(ConfigurationManager.AppSettings["SaveCSV"].ToString() + FileName);
+                MarketStatsSelectFile.PostedFile.SaveAs(savepath);
+                FileInfo fiNew = new FileInfo(savepath);
                 path = System.IO.Path.Combine(ConfigurationManager.AppSettings["SaveCSVsql"], FileName);
-                FIICXCSV = new FileInfo(aex);
-                System.IO.File.Copy(aex, path, true);
+                FIICXCSV = new FileInfo(savepath);
+                System.IO.File.Copy(savepath, path, true);
 
                 ClearArray();
                 DBEngine oDBEngine = new DBEngine(ConfigurationSettings.AppSettings["DBConnectionDefault"]);
@@ -95,9 +95,9 @@ public partial class management_frm_NSEFOOrders : System.Web.UI.Page
 
                 SQLProcedures.SelectProcedureArr("[Import_NSEFO_Orders]", InputName, InputType, InputValue);
 
-                if (System.IO.File.Exists(aex))
+                if (System.IO.File.Exists(savepath))
                 {
-                    System.IO.File.Delete(aex);
+                    System.IO.File.Delete(savepath);
                 }
                 if (System.IO.File.Exists(path))
                 {
@@ -135,12 +135,12 @@ public partial class management_frm_NSEFOOrders : System.Web.UI.Page
             cannotParse = string.Empty;
             TransctionDescription transactionDescription = new TransctionDescription();
             FileName = System.IO.Path.GetFileName(hdfname.Value);
-            string aex = (Server.MapPath(ConfigurationManager.AppSettings["SaveCSV"].ToString() + FileName));
-            if (MarketStatsSelectFile.HasFile) MarketStatsSelectFile.PostedFile.SaveAs(aex);
-            FileInfo fiNew = new FileInfo(aex);
+            string savepath = Server.MapPath(ConfigurationManager.AppSettings["SaveCSV"].ToString() + FileName);
+            if (MarketStatsSelectFile.HasFile) MarketStatsSelectFile.PostedFile.SaveAs(savepath);
+            FileInfo fiNew = new FileInfo(savepath);
             path = System.IO.Path.Combine(ConfigurationManager.AppSettings["SaveCSVsql"], FileName);
-            FIICXCSV = new FileInfo(aex);
-            System.IO.File.Copy(aex, path, true);
+            FIICXCSV = new FileInfo(savepath);
+            System.IO.File.Copy(savepath, path, true);
             ClearArray();
             DBEngine oDBEngine = new DBEngine(ConfigurationSettings.AppSettings["DBConnectionDefault"]);
             InputName[0] = "COMPANY_ID";
