@@ -236,8 +236,8 @@ public partial class management_Brk_dgcx : System.Web.UI.Page, System.Web.UI.ICa
         int visibleindex = e.VisibleIndex;
         // A row with an until date is closed; its command buttons are disabled, so only open
         // setups can be deleted.
-        string last = (BrokerageMainGrid.GetRowValues(visibleindex, "BrokerageMain_UntilDate")).ToString();
-        if (last != "")
+        string untilDate = BrokerageMainGrid.GetRowValues(visibleindex, "BrokerageMain_UntilDate").ToString();
+        if (untilDate != "")
         {
             e.Enabled = false;
         }

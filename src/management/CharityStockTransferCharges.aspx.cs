@@ -50,16 +50,16 @@ public partial class management_IPFTCharge : System.Web.UI.Page, System.Web.Sess
             return;
         }
         DBEngine oDBEngine = new DBEngine(ConfigurationSettings.AppSettings["DBConnectionDefault"]);
-        string sa = "";
+        string exchangeInternalId = "";
 
         
             // Finds the exchange internal ID of the user's last segment within the last company. A
-            // first cell of "n" means no match, and sa then stays empty but is still passed as
-            // @SegmentID.
-            string[,] strCompid = oDBEngine.GetFieldValue("(select A.EXCH_INTERNALID AS exch_internalId ,isnull((TME.EXH_ShortName + '-' + A.EXCH_SEGMENTID),exch_membershipType) AS segment_name from (SELECT TMCE.* FROM TBL_MASTER_COMPANYEXCHANGE AS TMCE WHERE  TMCE.EXCH_COMPID='" + Session["LastCompany"].ToString() + "' ) AS A LEFT OUTER JOIN   TBL_MASTER_EXCHANGE AS TME ON TME.EXH_CNTID=A.EXCH_EXCHID) as K", "exch_internalId", " ltrim(rtrim(segment_name)) in(select ltrim(rtrim(seg_name)) from tbl_master_segment where seg_id='" + System.Web.HttpContext.Current.Session["userlastsegment"].ToString() + "')", 1);
-            if (strCompid[0, 0] != "n")
+            // first cell of "n" means no match, and exchangeInternalId then stays empty but is still
+            // passed as @SegmentID.
+            string[,] strExchInternalId = oDBEngine.GetFieldValue("(select A.EXCH_INTERNALID AS exch_internalId ,isnull((TME.EXH_ShortName + '-' + A.EXCH_SEGMENTID),exch_membershipType) AS segment_name from (SELECT TMCE.* FROM TBL_MASTER_COMPANYEXCHANGE AS TMCE WHERE  TMCE.EXCH_COMPID='" + Session["LastCompany"].ToString() + "' ) AS A LEFT OUTER JOIN   TBL_MASTER_EXCHANGE AS TME ON TME.EXH_CNTID=A.EXCH_EXCHID) as K", "exch_internalId", " ltrim(rtrim(segment_name)) in(select ltrim(rtrim(seg_name)) from tbl_master_segment where seg_id='" + System.Web.HttpContext.Current.Session["userlastsegment"].ToString() + "')", 1);
+            if (strExchInternalId[0, 0] != "n")
             {
-                sa = strCompid[0, 0].ToString();
+                exchangeInternalId = strExchInternalId[0, 0];
             }
             
         // The dates come back as varchar style 106 text ("dd mon yyyy"), so later code treats
@@ -69,11 +69,11 @@ public partial class management_IPFTCharge : System.Web.UI.Page, System.Web.Sess
         // Page_Load runs on every request, including grid callbacks, so clearing first keeps
         // exactly one @SegmentID parameter.
         IPFTDataSource.SelectParameters.Clear();
-        IPFTDataSource.SelectParameters.Add("SegmentID", sa);
+        IPFTDataSource.SelectParameters.Add("SegmentID", exchangeInternalId);
 
-        string[,] ssa = oDBEngine.GetFieldValue("tbl_master_companyexchange", "exch_segmentid", " exch_internalid='" + HttpContext.Current.Session["usersegid"].ToString() + "'", 1);
+        string[,] segmentId = oDBEngine.GetFieldValue("tbl_master_companyexchange", "exch_segmentid", " exch_internalid='" + HttpContext.Current.Session["usersegid"].ToString() + "'", 1);
         
-       if (ssa[0, 0] == "FO" || ssa[0, 0] == "CDX")
+       if (segmentId[0, 0] == "FO" || segmentId[0, 0] == "CDX")
         { 
             IPFTGrid.Columns[4].Visible = true;
         }
@@ -91,8 +91,8 @@ public partial class management_IPFTCharge : System.Web.UI.Page, System.Web.Sess
     protected void cmbExport_SelectedIndexChanged(object sender, EventArgs e)
     {
         // Values 1 to 4 select PDF, XLS, RTF and CSV; any other value writes nothing.
-        int Change = int.Parse(cmbExport.SelectedItem.Value.ToString());
-        switch (Change)
+        int exportType = int.Parse(cmbExport.SelectedItem.Value.ToString());
+        switch (exportType)
         {
             case 1:
                 exporter.WritePdfToResponse();
@@ -123,11 +123,11 @@ public partial class management_IPFTCharge : System.Web.UI.Page, System.Web.Sess
     }
     protected void IPFTGrid_CommandButtonInitialize(object sender, ASPxGridViewCommandButtonEventArgs e)
     {
-        int year1 = e.VisibleIndex;
+        int visibleIndex = e.VisibleIndex;
         // A null DateTo arrives as DBNull, and its ToString() is "". Only those open-ended rows
         // keep their command buttons enabled. A row with any end date is disabled.
-        string cost = IPFTGrid.GetRowValues(year1, "IPFTCharge_DateTo").ToString();
-        if (cost != "")
+        string dateTo = IPFTGrid.GetRowValues(visibleIndex, "IPFTCharge_DateTo").ToString();
+        if (dateTo != "")
         {
             e.Enabled = false;
 
