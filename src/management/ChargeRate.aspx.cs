@@ -25,7 +25,7 @@ public partial class management_ChargeRate : System.Web.UI.Page, System.Web.UI.I
     int ID;
     DataTable DT = new DataTable();
     DBEngine oDBEngine = new DBEngine(System.Configuration.ConfigurationSettings.AppSettings["DBConnectionDefault"]);
-    String[,] r1;
+    String[,] chargeGroup;
     Decimal rate;
     String createdate;
     String modifydate;
@@ -92,49 +92,49 @@ public partial class management_ChargeRate : System.Web.UI.Page, System.Web.UI.I
                 HttpContext.Current.Session["KeyVal"] = ID;
             }
             Dateedit.Enabled = false;
-            String[,] t;
+            String[,] Bindata;
             if (ID != 0)
             {
-                t = oDBEngine.GetFieldValue("Config_OtherChargeRates", "OtherCharge_CompanyID,OtherCharge_ExchangeSegmentID,OtherCharge_ApplicableFrom,OtherCharge_Rate,OtherCharge_MasterID,OtherCharge_SlabID,OtherCharge_STApplicable,OtherCharge_ApplicableFor, OtherCharge_GnAcCodeClient,OtherCharge_GnAcCodeCharge,OtherCharge_SbAcCodeCharge,OtherCharge_GnAcCodeST,OtherCharge_SbAcCodeST,OtherCharge_ChargeGroupID", "OtherCharge_ID=" + ID, 14);
+                Bindata = oDBEngine.GetFieldValue("Config_OtherChargeRates", "OtherCharge_CompanyID,OtherCharge_ExchangeSegmentID,OtherCharge_ApplicableFrom,OtherCharge_Rate,OtherCharge_MasterID,OtherCharge_SlabID,OtherCharge_STApplicable,OtherCharge_ApplicableFor, OtherCharge_GnAcCodeClient,OtherCharge_GnAcCodeCharge,OtherCharge_SbAcCodeCharge,OtherCharge_GnAcCodeST,OtherCharge_SbAcCodeST,OtherCharge_ChargeGroupID", "OtherCharge_ID=" + ID, 14);
             }
             else
             {
-                t = oDBEngine.GetFieldValue("Config_OtherChargeRates", "OtherCharge_CompanyID, OtherCharge_ExchangeSegmentID,OtherCharge_ApplicableFrom,OtherCharge_Rate,OtherCharge_MasterID,OtherCharge_SlabID,OtherCharge_STApplicable,OtherCharge_ApplicableFor, OtherCharge_GnAcCodeClient,OtherCharge_GnAcCodeCharge,OtherCharge_SbAcCodeCharge,OtherCharge_GnAcCodeST,OtherCharge_SbAcCodeST,OtherCharge_ChargeGroupID", "OtherCharge_ID=" + ID, 14);
+                Bindata = oDBEngine.GetFieldValue("Config_OtherChargeRates", "OtherCharge_CompanyID, OtherCharge_ExchangeSegmentID,OtherCharge_ApplicableFrom,OtherCharge_Rate,OtherCharge_MasterID,OtherCharge_SlabID,OtherCharge_STApplicable,OtherCharge_ApplicableFor, OtherCharge_GnAcCodeClient,OtherCharge_GnAcCodeCharge,OtherCharge_SbAcCodeCharge,OtherCharge_GnAcCodeST,OtherCharge_SbAcCodeST,OtherCharge_ChargeGroupID", "OtherCharge_ID=" + ID, 14);
             }
-            ddlcmpname.Value = t[0, 0];
+            ddlcmpname.Value = Bindata[0, 0];
             ddlcmpname.ClientEnabled = false;
             ddlsegment.ClientEnabled = false;
-            string seg= t[0,1].ToString ();
+            string seg= Bindata[0,1].ToString ();
             if (seg != "0")
             {
                 Page.ClientScript.RegisterStartupScript(typeof(Page), "script", "<script>display();</script>");
             } 
-            ddlsegment.Value = t[0, 1];
-            if (t[0, 2] != "")
+            ddlsegment.Value = Bindata[0, 1];
+            if (Bindata[0, 2] != "")
             {
-                Dateedit.Value = Convert.ToDateTime(t[0, 2]);
+                Dateedit.Value = Convert.ToDateTime(Bindata[0, 2]);
             }
             else
             {
                 Dateedit.Value = null;
 
             }
-            txtrate.Text = t[0, 3];
-            ddlchargemaster.Value = t[0, 4];
+            txtrate.Text = Bindata[0, 3];
+            ddlchargemaster.Value = Bindata[0, 4];
             
-            if (t[0, 3].Trim() == "0.000000")
+            if (Bindata[0, 3].Trim() == "0.000000")
             {
                 ddlslab.Enabled = true;
-                if (t[0, 5].Trim() != "")
+                if (Bindata[0, 5].Trim() != "")
                 {
-                    ddlslab.SelectedValue = t[0, 5];
+                    ddlslab.SelectedValue = Bindata[0, 5];
                 }
             }
             else
             {
                 ddlslab.Enabled = false;
             }
-            ddltaxapp.Value = t[0, 6];
+            ddltaxapp.Value = Bindata[0, 6];
 
             if (ddltaxapp.Text == "Yes")
             {
@@ -145,7 +145,7 @@ public partial class management_ChargeRate : System.Web.UI.Page, System.Web.UI.I
                 Page.ClientScript.RegisterStartupScript(typeof(Page), "js1", "<script>displaynottax();</script>");
 
             }
-            ddlcharge.Value = t[0, 7];
+            ddlcharge.Value = Bindata[0, 7];
 
             if (ddlcharge.Text == "None")
             {
@@ -162,11 +162,11 @@ public partial class management_ChargeRate : System.Web.UI.Page, System.Web.UI.I
 
             }
 
-            ddltransclientmain.Value = t[0, 8];
-            ddlotherchargemain.Value = t[0, 9];
+            ddltransclientmain.Value = Bindata[0, 8];
+            ddlotherchargemain.Value = Bindata[0, 9];
 
-            ddlotherchargesub.Value = t[0, 10];
-            if (t[0, 10].ToString() != "0" && ddlotherchargesub.Value != null)
+            ddlotherchargesub.Value = Bindata[0, 10];
+            if (Bindata[0, 10].ToString() != "0" && ddlotherchargesub.Value != null)
             {
                 Page.ClientScript.RegisterStartupScript(typeof(Page), "test9", "<script>displaycharge();</script>");
                 FillOtherChargeSubCombo(ddlotherchargemain.Value.ToString());
@@ -182,9 +182,9 @@ public partial class management_ChargeRate : System.Web.UI.Page, System.Web.UI.I
             
             }
 
-            ddlservtaxmain.Value = t[0, 11];
-            ddlservtaxsub.Value = t[0, 12];
-            if (t[0, 12].ToString() != "0" && ddlservtaxsub.Value != null)
+            ddlservtaxmain.Value = Bindata[0, 11];
+            ddlservtaxsub.Value = Bindata[0, 12];
+            if (Bindata[0, 12].ToString() != "0" && ddlservtaxsub.Value != null)
             {
                 Page.ClientScript.RegisterStartupScript(typeof(Page), "test12", "<script>displayservtax();</script>");
                 FillServTaxCombo(ddlservtaxmain.Value.ToString());
@@ -194,16 +194,16 @@ public partial class management_ChargeRate : System.Web.UI.Page, System.Web.UI.I
             {
                 Page.ClientScript.RegisterStartupScript(typeof(Page), "test12", "<script>displaynotservtax();</script>");
             }
-            FillServTaxCombo(t[0, 11]);
-            if (t[0, 13].ToString().Trim() == "")
+            FillServTaxCombo(Bindata[0, 11]);
+            if (Bindata[0, 13].ToString().Trim() == "")
             {
                 txtGroup.Text = "";
             }
             else
             {
-                r1 = oDBEngine.GetFieldValue("Master_ChargeGroup", "(isnull(ChargeGroup_Name,''))+'['" + " + ChargeGroup_Code+']'" + "as d", "ChargeGroup_Type='2'and ChargeGroup_Code=@ChargeGroupCode", 1, new SqlParameter("@ChargeGroupCode", t[0, 13]));
-                txtGroup.Text = r1[0, 0];
-                txtGroup_hidden.Text = t[0, 13].ToString();
+                chargeGroup = oDBEngine.GetFieldValue("Master_ChargeGroup", "(isnull(ChargeGroup_Name,''))+'['" + " + ChargeGroup_Code+']'" + "as d", "ChargeGroup_Type='2'and ChargeGroup_Code=@ChargeGroupCode", 1, new SqlParameter("@ChargeGroupCode", Bindata[0, 13]));
+                txtGroup.Text = chargeGroup[0, 0];
+                txtGroup_hidden.Text = Bindata[0, 13].ToString();
             }
         }
         else
@@ -601,10 +601,7 @@ public partial class management_ChargeRate : System.Web.UI.Page, System.Web.UI.I
     #region CallBackMethod
     void ICallbackEventHandler.RaiseCallbackEvent(String eventArgument)
     {
-        string strSplitCommand = eventArgument.ToString();
-        string Base = strSplitCommand;
-
-        string[] Data = Base.Split('~');
+        string[] Data = eventArgument.Split('~');
         if (Data[0] == "AccRel")
         {
             Session["Key"] = Data[1].ToString();

@@ -20,8 +20,8 @@ public partial class management_stamp : System.Web.UI.Page, ICallbackEventHandle
     string createdate, modifydate, createuser, lastmodifyuser;
 
     string group;
-    string[,] r1;
-    string[,] seg1;
+    string[,] chargeGroup;
+    string[,] segmentName;
     decimal client, clientmin, clientmax;
     decimal soffclient, soffclientmin, soffclientmax;
     decimal pro, promin, promax;
@@ -56,7 +56,7 @@ public partial class management_stamp : System.Web.UI.Page, ICallbackEventHandle
             return;
         }
 
-        seg1 = oDBEngine.GetFieldValue(@"tbl_master_segment", "seg_name", " seg_id='" + System.Web.HttpContext.Current.Session["userlastsegment"].ToString() + "'", 1);
+        segmentName = oDBEngine.GetFieldValue(@"tbl_master_segment", "seg_name", " seg_id='" + System.Web.HttpContext.Current.Session["userlastsegment"].ToString() + "'", 1);
         Dateedit.EditFormatString = objConverter.GetDateFormat("Date");
 
         if (!IsPostBack)
@@ -276,8 +276,8 @@ public partial class management_stamp : System.Web.UI.Page, ICallbackEventHandle
             else
             {
 
-                r1 = oDBEngine.GetFieldValue("Master_ChargeGroup", "(isnull(ChargeGroup_Name,''))+'[' + ChargeGroup_Code+']'as d", "ChargeGroup_Type='2'and ChargeGroup_Code=@ChargeGroupCode", 1, new SqlParameter("@ChargeGroupCode", Bindata[0, 47]));
-                txtGroup.Text = r1[0, 0];
+                chargeGroup = oDBEngine.GetFieldValue("Master_ChargeGroup", "(isnull(ChargeGroup_Name,''))+'[' + ChargeGroup_Code+']'as d", "ChargeGroup_Type='2'and ChargeGroup_Code=@ChargeGroupCode", 1, new SqlParameter("@ChargeGroupCode", Bindata[0, 47]));
+                txtGroup.Text = chargeGroup[0, 0];
                 txtGroup_hidden.Text = Bindata[0, 47];
 
             }
@@ -730,7 +730,7 @@ public partial class management_stamp : System.Web.UI.Page, ICallbackEventHandle
             {
                 group = txtGroup_hidden.Text.ToString();
             }
-            if (seg1[0, 0].ToString().Split('-')[1] != "COMM" && seg1[0, 0].ToString().Split('-')[1] != "CM")
+            if (segmentName[0, 0].ToString().Split('-')[1] != "COMM" && segmentName[0, 0].ToString().Split('-')[1] != "CM")
             {
                 if (Convert.ToString(ddlcalbasis.SelectedItem.Value) == "Market Turnover")
                 {
@@ -920,12 +920,12 @@ public partial class management_stamp : System.Web.UI.Page, ICallbackEventHandle
     protected void processonkeyvalue()
     {
 
-        string recondigitvalue = "";
+        string CheckValue = "";
         try
         {
             //checking record availability are start
 
-            recondigitvalue = "";
+            CheckValue = "";
 
 
             DataTable dt = oDBEngine.GetDataTable("select StampDuty_DateFrom from Config_StampDuty where StampDuty_ExchangeSegmentID='" + Session["Usersegid"].ToString() +
@@ -937,7 +937,7 @@ public partial class management_stamp : System.Web.UI.Page, ICallbackEventHandle
 
                 if (dt.Rows[i]["StampDuty_DateFrom"].ToString() == Convert.ToString(Dateedit.Value).ToString())
                 {
-                    recondigitvalue = "checked";
+                    CheckValue = "checked";
                     this.Page.ClientScript.RegisterStartupScript(this.GetType(), "JScript21", "<script>ALERT('');</script>");
 
                     return;
@@ -947,7 +947,7 @@ public partial class management_stamp : System.Web.UI.Page, ICallbackEventHandle
             }//checking record availability are end
 
 
-            if (recondigitvalue != "checked")
+            if (CheckValue != "checked")
             {
 
 
@@ -1103,7 +1103,7 @@ public partial class management_stamp : System.Web.UI.Page, ICallbackEventHandle
                             destinationCommand.Parameters.AddWithValue("@StampDuty_MaxPROOpt", Convert.ToDecimal("0"));
 
 
-                        if (seg1[0, 0].ToString().Split('-')[1] != "COMM" && seg1[0, 0].ToString().Split('-')[1] != "CM")
+                        if (segmentName[0, 0].ToString().Split('-')[1] != "COMM" && segmentName[0, 0].ToString().Split('-')[1] != "CM")
                         {
                             if (Convert.ToString(ddlcalbasis.SelectedItem.Value) == "Market Turnover")
                             {
@@ -1248,13 +1248,11 @@ public partial class management_stamp : System.Web.UI.Page, ICallbackEventHandle
     void ICallbackEventHandler.RaiseCallbackEvent(String eventArgument)
     {
 
-        String AutoHeader = eventArgument.ToString();
-
-        string[] Auto = AutoHeader.Split('~');
-        if (Auto[0] == "AccRel")
+        string[] Data = eventArgument.Split('~');
+        if (Data[0] == "AccRel")
         {
-            Session["Key"] = Auto[1].ToString();
-            DT = oDBEngine.GetDataTable(" Master_MainAccount ", "MainAccount_SubLedgerType", " MainAccount_AccountCode='" + SqlText(Auto[1]) + "'");
+            Session["Key"] = Data[1].ToString();
+            DT = oDBEngine.GetDataTable(" Master_MainAccount ", "MainAccount_SubLedgerType", " MainAccount_AccountCode='" + SqlText(Data[1]) + "'");
 
 
             if (DT.Rows.Count > 0)
@@ -1272,10 +1270,10 @@ public partial class management_stamp : System.Web.UI.Page, ICallbackEventHandle
 
         }
 
-        if (Auto[0] == "AccUnRel")
+        if (Data[0] == "AccUnRel")
         {
-            Session["Key"] = Auto[1].ToString();
-            DT = oDBEngine.GetDataTable(" Master_MainAccount ", "MainAccount_SubLedgerType", " MainAccount_AccountCode='" + SqlText(Auto[1]) + "'");
+            Session["Key"] = Data[1].ToString();
+            DT = oDBEngine.GetDataTable(" Master_MainAccount ", "MainAccount_SubLedgerType", " MainAccount_AccountCode='" + SqlText(Data[1]) + "'");
 
 
             if (DT.Rows.Count > 0)
@@ -1298,10 +1296,10 @@ public partial class management_stamp : System.Web.UI.Page, ICallbackEventHandle
 
 
 
-        if (Auto[0] == "Trancharge")
+        if (Data[0] == "Trancharge")
         {
-            Session["Key"] = Auto[1].ToString();
-            DT = oDBEngine.GetDataTable(" Master_MainAccount ", "MainAccount_SubLedgerType", " MainAccount_AccountCode='" + SqlText(Auto[1]) + "'");
+            Session["Key"] = Data[1].ToString();
+            DT = oDBEngine.GetDataTable(" Master_MainAccount ", "MainAccount_SubLedgerType", " MainAccount_AccountCode='" + SqlText(Data[1]) + "'");
 
 
             if (DT.Rows.Count > 0)
@@ -1319,10 +1317,10 @@ public partial class management_stamp : System.Web.UI.Page, ICallbackEventHandle
 
         }
 
-        if (Auto[0] == "Segment")
+        if (Data[0] == "Segment")
         {
-            Session["Key"] = Auto[1].ToString();
-            DT = oDBEngine.GetDataTable("tbl_master_companyExchange", "exch_segmentId", " exch_compId='" + SqlText(Auto[1]) + "'");
+            Session["Key"] = Data[1].ToString();
+            DT = oDBEngine.GetDataTable("tbl_master_companyExchange", "exch_segmentId", " exch_compId='" + SqlText(Data[1]) + "'");
 
 
             if (DT.Rows.Count > 0)
