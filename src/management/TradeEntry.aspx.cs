@@ -190,7 +190,7 @@ public partial class management_TradeEntry : System.Web.UI.Page, System.Web.Sess
 
                 string DtTimeExport;
 
-                string Datetime1 = oGenericMethod.GetDate(Convert.ToInt32(113)).ToString();
+                string Datetime1 = oGenericMethod.GetDate(113).ToString();
                 string Datetime = Datetime1.Replace(":", "");
 
                 string FormDt1 = Convert.ToString(TradeDt.Value).Replace(":", "").Replace("/", "");
@@ -201,10 +201,9 @@ public partial class management_TradeEntry : System.Web.UI.Page, System.Web.Sess
 
                 strFileName = "~/Documents/";
 
-                GenericMethod dtUser = new GenericMethod();
-                DataTable dtLastLogin = dtUser.GetDataTable("select ltrim(rtrim(cmp_Name)) as company from tbl_master_company where cmp_internalid ='" + Session["LastCompany"].ToString() + "'");
+                DataTable dtCompany = oGenericMethod.GetDataTable("select ltrim(rtrim(cmp_Name)) as company from tbl_master_company where cmp_internalid ='" + Session["LastCompany"].ToString() + "'");
 
-                replace = new string[] { "Interest Details Report of " + dtLastLogin.Rows[0]["company"] + " as on " + Convert.ToString(TradeDt.Value) + "" };
+                replace = new string[] { "Interest Details Report of " + dtCompany.Rows[0]["company"] + " as on " + Convert.ToString(TradeDt.Value) + "" };
                 string StylePath = "2007";
                 string[] Alignment = { "V", "V", "V", "V", "V", "V", "V", "V", "V", "V" };
                 string[] ColumnWidth = { "140", "140", "90", "170", "150", "170", "150", "150", "170", "150" };
@@ -747,7 +746,7 @@ public partial class management_TradeEntry : System.Web.UI.Page, System.Web.Sess
 
         #endregion
 
-        string weadd = Session["UserSegID"].ToString();
+        string UserSegment = Session["UserSegID"].ToString();
         string BindDay = string.Empty;
         string BindMonth = string.Empty;
         string BindYear = string.Empty;
@@ -794,11 +793,11 @@ public partial class management_TradeEntry : System.Web.UI.Page, System.Web.Sess
             PModeType = "Add";
             if (Seg == "CM")
             {
-                XMLPath = "../Documents/TDE_" + weadd + Convert.ToDateTime(Session["StartdateFundsPayindate"].ToString().Split(',')[0]).ToString("yyyyMMdd");
+                XMLPath = "../Documents/TDE_" + UserSegment + Convert.ToDateTime(Session["StartdateFundsPayindate"].ToString().Split(',')[0]).ToString("yyyyMMdd");
             }
             else
             {
-                XMLPath = "../Documents/TDE_" + weadd + Convert.ToDateTime(TradeDt.Value).ToString("yyyyMMdd");
+                XMLPath = "../Documents/TDE_" + UserSegment + Convert.ToDateTime(TradeDt.Value).ToString("yyyyMMdd");
             }
             if (File.Exists(HttpContext.Current.Server.MapPath(XMLPath)) == true)
             {
@@ -832,11 +831,11 @@ public partial class management_TradeEntry : System.Web.UI.Page, System.Web.Sess
         {
             if (Seg == "CM")
             {
-                XMLPath = "../Documents/TD_" + weadd + UserID + Convert.ToDateTime(Session["StartdateFundsPayindate"].ToString().Split(',')[0]).ToString("yyyyMMdd");
+                XMLPath = "../Documents/TD_" + UserSegment + UserID + Convert.ToDateTime(Session["StartdateFundsPayindate"].ToString().Split(',')[0]).ToString("yyyyMMdd");
             }
             else
             {
-                XMLPath = "../Documents/TD_" + weadd + UserID + Convert.ToDateTime(TradeDt.Value).ToString("yyyyMMdd");
+                XMLPath = "../Documents/TD_" + UserSegment + UserID + Convert.ToDateTime(TradeDt.Value).ToString("yyyyMMdd");
             }
 
             BindXmlWithGV();
@@ -880,8 +879,8 @@ public partial class management_TradeEntry : System.Web.UI.Page, System.Web.Sess
             string checkforUPdate = "F";
 
 
-            int IgridMode = GvBindXml.EditingRowVisibleIndex + 1;
-            var Index = IgridMode.ToString();
+            int EditingRowNumber = GvBindXml.EditingRowVisibleIndex + 1;
+            var Index = EditingRowNumber.ToString();
 
             String rowID = GvBindXml.GetRowValues(GvBindXml.EditingRowVisibleIndex, "RowID").ToString();
 
@@ -916,11 +915,11 @@ public partial class management_TradeEntry : System.Web.UI.Page, System.Web.Sess
 
             ASPxTextBox EditAvailability = (ASPxTextBox)GvBindXml.FindEditFormTemplateControl("EditAvailability");
             string MyEntryMode = EntryModeTxt.Text;
-            string MyEdinAvail = EditAvailability.Text;
+            string MyEditAvail = EditAvailability.Text;
 
             
 
-            if (MyEdinAvail == "NoEdit")
+            if (MyEditAvail == "NoEdit")
             {
                 GvBindXml.JSProperties["cpEditAvl"] = "NE";
                 GvBindXml.CancelEdit();
@@ -1209,17 +1208,17 @@ public partial class management_TradeEntry : System.Web.UI.Page, System.Web.Sess
             GvBindXml.JSProperties["cpFileAlreadyUsedBy"] = null;
         }
 
-        String AlertCallMode = null; string acm = null; string QuoteItem = null; string AjaxType = null; string SellClient = null; string SellAjaxType = null; string ModeChoose = null;
+        String AlertCallMode = null; string GivenTradeDate = null; string QuoteItem = null; string AjaxType = null; string SellClient = null; string SellAjaxType = null; string ModeChoose = null;
         if (CallMode == "date")
         {
             //this triggers if date is changed in tradedate
-            acm = ParameterItems[1];
+            GivenTradeDate = ParameterItems[1];
             AlertCallMode = ParameterItems[2];
         }
         else if (CallMode == "BtnOk")
         {
             AlertCallMode = ParameterItems[1];
-            acm = ParameterItems[2];
+            GivenTradeDate = ParameterItems[2];
             QuoteItem = ParameterItems[3];
             AjaxType = ParameterItems[4];
             SellClient = ParameterItems[5];
@@ -1231,7 +1230,7 @@ public partial class management_TradeEntry : System.Web.UI.Page, System.Web.Sess
         {
 
             AlertCallMode = ParameterItems[1];
-            acm = ParameterItems[2];
+            GivenTradeDate = ParameterItems[2];
             QuoteItem = ParameterItems[3];
             AjaxType = ParameterItems[4];
             SellClient = ParameterItems[5];
@@ -1284,7 +1283,7 @@ public partial class management_TradeEntry : System.Web.UI.Page, System.Web.Sess
             System.Globalization.DateTimeFormatInfo dateInfo = new System.Globalization.DateTimeFormatInfo();
             dateInfo.ShortDatePattern = "dd/MM/yyyy";
             dateInfo.DateSeparator = "-";
-            DateTime TradeDate = Convert.ToDateTime(acm, dateInfo);
+            DateTime TradeDate = Convert.ToDateTime(GivenTradeDate, dateInfo);
             ShowInstrumentList(TradeDate);
 
             CombinedProductQuery = CombinedProductQuery.Replace(@"\'", "'");
@@ -1326,7 +1325,7 @@ public partial class management_TradeEntry : System.Web.UI.Page, System.Web.Sess
                     if (PModeType == "Add")
                     {
 
-                        XMLPath = "../Documents/TD_" + weadd + UserID + ConvDT;
+                        XMLPath = "../Documents/TD_" + UserSegment + UserID + ConvDT;
                         if (File.Exists(HttpContext.Current.Server.MapPath(XMLPath)) == true)
                         {
                             BindXMLwthGvForDate(XMLPath);
@@ -1339,7 +1338,7 @@ public partial class management_TradeEntry : System.Web.UI.Page, System.Web.Sess
                     }
                     else if (PModeType == "Edit")
                     {
-                        XMLPath = "../Documents/TDE_" + weadd + ConvDT;
+                        XMLPath = "../Documents/TDE_" + UserSegment + ConvDT;
 
                         if (File.Exists(HttpContext.Current.Server.MapPath(XMLPath)) == true)
                         {
@@ -1388,13 +1387,13 @@ public partial class management_TradeEntry : System.Web.UI.Page, System.Web.Sess
                 {
                     TradeDt.Date = Convert.ToDateTime(TradeDateTime);
                     EffectiveDt.Date = Convert.ToDateTime(EffectiveDateTime);
-                    XMLPath = "../Documents/TD_" + weadd + UserID + Convert.ToDateTime(Session["StartdateFundsPayindate"].ToString().Split(',')[0]).ToString("yyyyMMdd");
+                    XMLPath = "../Documents/TD_" + UserSegment + UserID + Convert.ToDateTime(Session["StartdateFundsPayindate"].ToString().Split(',')[0]).ToString("yyyyMMdd");
                 }
                 else
                 {
                     TradeDt.Date = oDBEngine.GetDate();
                     EffectiveDt.Date = oDBEngine.GetDate();
-                    XMLPath = "../Documents/TD_" + weadd + UserID + Convert.ToDateTime(TradeDt.Value).ToString("yyyyMMdd");
+                    XMLPath = "../Documents/TD_" + UserSegment + UserID + Convert.ToDateTime(TradeDt.Value).ToString("yyyyMMdd");
                 }
 
                 BindXmlWithGV();
@@ -1405,13 +1404,13 @@ public partial class management_TradeEntry : System.Web.UI.Page, System.Web.Sess
                 {
                     TradeDt.Date = Convert.ToDateTime(TradeDateTime);
                     EffectiveDt.Date = Convert.ToDateTime(EffectiveDateTime);
-                    XMLPath = "../Documents/TDE_" + weadd + Convert.ToDateTime(Session["StartdateFundsPayindate"].ToString().Split(',')[0]).ToString("yyyyMMdd");
+                    XMLPath = "../Documents/TDE_" + UserSegment + Convert.ToDateTime(Session["StartdateFundsPayindate"].ToString().Split(',')[0]).ToString("yyyyMMdd");
                 }
                 else
                 {
                     TradeDt.Date = oDBEngine.GetDate();
                     EffectiveDt.Date = oDBEngine.GetDate();
-                    XMLPath = "../Documents/TDE_" + weadd + Convert.ToDateTime(TradeDt.Value).ToString("yyyyMMdd");
+                    XMLPath = "../Documents/TDE_" + UserSegment + Convert.ToDateTime(TradeDt.Value).ToString("yyyyMMdd");
                 }
 
                 if (File.Exists(HttpContext.Current.Server.MapPath(XMLPath)) == true)
@@ -1553,9 +1552,9 @@ public partial class management_TradeEntry : System.Web.UI.Page, System.Web.Sess
         ComboBoughtFromFocus.Focus();
 
         ASPxTextBox EditAvailability = (ASPxTextBox)GvBindXml.FindEditFormTemplateControl("EditAvailability");
-        string MyEdinAvail = EditAvailability.Text;
+        string MyEditAvail = EditAvailability.Text;
 
-        if (MyEdinAvail.Trim() == "NoEdit")
+        if (MyEditAvail.Trim() == "NoEdit")
         {
             GvBindXml.JSProperties["cpEdit"] = "F";
             GvBindXml.JSProperties["cpEditAvl"] = "NE";
@@ -1594,7 +1593,7 @@ public partial class management_TradeEntry : System.Web.UI.Page, System.Web.Sess
 
             #endregion Declare Controls
 
-            int par = 0;
+            int EditRowIndex = 0;
 
             string EditRowRowID;
 
@@ -1609,20 +1608,20 @@ public partial class management_TradeEntry : System.Web.UI.Page, System.Web.Sess
 
                 if (DsGotXml.Tables[0].Rows[i]["RowID"].ToString() == EditRowRowID)
                 {
-                    par = i;
+                    EditRowIndex = i;
                 }
             }
 
-            EffectiveDt.Date = Convert.ToDateTime(DsGotXml.Tables[0].Rows[par]["EffectiveDateD"].ToString());
+            EffectiveDt.Date = Convert.ToDateTime(DsGotXml.Tables[0].Rows[EditRowIndex]["EffectiveDateD"].ToString());
 
-            string ComboMode = DsGotXml.Tables[0].Rows[par]["BrokerageD"].ToString();
-            ComboBrokerage.Text = ComboMode;
+            string Brokerage = DsGotXml.Tables[0].Rows[EditRowIndex]["BrokerageD"].ToString();
+            ComboBrokerage.Text = Brokerage;
             
             #region Control & Query Selection
             ASPxButton btnUpdate = (ASPxButton)GvBindXml.FindControl("btnUpdate");
 
-            int IgridMode = GvBindXml.EditingRowVisibleIndex;
-            var Index = Convert.ToInt16(GvBindXml.GetRowValues(IgridMode, GvBindXml.KeyFieldName).ToString());
+            int EditingIndex = GvBindXml.EditingRowVisibleIndex;
+            var Index = Convert.ToInt16(GvBindXml.GetRowValues(EditingIndex, GvBindXml.KeyFieldName).ToString());
 
             if (ComboBoughtFrom.Text == "Exchange")
             {
